@@ -1,0 +1,123 @@
+using AlarmButtonMonitor.Setting;
+using CYSANIX.ComputerProperties.Software;
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace AlarmButtonMonitor
+{
+    internal static class Program
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [STAThread]
+        private static void Main(string[] args)
+        {
+            SetCulture();
+            RestartAsAdministratorIfNeeded(args);
+            CreateDataFolders();
+            MigrateOldSettings();
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            bakDA9lC1Wj1Jpt10YC.oWtTj4lYE0Y1AYXclGa.accngbvzsI1ft();
+
+            if (!AppConfig.Instance().IssetCompany() && !AppConfig.Instance().NotAnswerReg)
+            {
+                WriteEventLog(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14826));
+                Application.Run(new FormHello());
+                return;
+            }
+
+            FormMain form = new FormMain();
+            foreach (string arg in args)
+            {
+                if (arg == IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14600))
+                {
+                    form.LastFormState = form.WindowState;
+                    form.WindowState = FormWindowState.Minimized;
+                    form.ShowInTaskbar = false;
+                    form.trayIcon.Visible = true;
+                    form.trayIcon.ShowBalloonTip(2000, form.Text, IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14614), ToolTipIcon.Info);
+                    WriteEventLog(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14688));
+                }
+                else
+                {
+                    WriteEventLog(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14756));
+                }
+            }
+            Application.Run(form);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void WriteEventLog(string message)
+        {
+            try
+            {
+                using (EventLog log = new EventLog(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14910)))
+                {
+                    log.Source = IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14936);
+                    log.WriteEntry(message, EventLogEntryType.Information);
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void SetCulture()
+        {
+            CultureInfo culture = new CultureInfo(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14976));
+            Thread.CurrentThread.CurrentCulture = culture;
+            Thread.CurrentThread.CurrentUICulture = culture;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void RestartAsAdministratorIfNeeded(string[] args)
+        {
+            if (!Debugger.IsAttached && !OS.UserIsAdministartor())
+            {
+                string fileName = Process.GetCurrentProcess().MainModule.FileName;
+                string arguments = args.Length != 0 ? string.Join(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(4336), args) : "";
+                RunningProcesses.RunAsAdmin(fileName, arguments);
+                Environment.Exit(0);
+            }
+
+            if (!RunningProcesses.BlockingRunProcces(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14936)))
+            {
+                WriteEventLog(string.Concat(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14990), args != null && args.Length != 0 ? IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(15068) : IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(15038)));
+                MessageBox.Show(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(15114), IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(15290), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                Environment.Exit(0);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void CreateDataFolders()
+        {
+            PathCheck.IssetPath(PathCheck.PathData, true);
+            PathCheck.IssetPath(PathCheck.PathBackup, true);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void MigrateOldSettings()
+        {
+            MigrateSettings migrate = new MigrateSettings();
+            Values values;
+            if (!migrate.TryCheckToMigrate(out values))
+            {
+                return;
+            }
+
+            AppConfig config = (AppConfig)migrate.Migrate(values);
+            if (config == null)
+            {
+                return;
+            }
+
+            config.Write();
+            migrate.Delete();
+        }
+    }
+}

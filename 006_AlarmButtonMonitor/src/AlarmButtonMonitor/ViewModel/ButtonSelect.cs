@@ -1,0 +1,225 @@
+using System;
+using System.Windows.Forms;
+using AlarmButtonMonitor.Buttons;
+using AlarmButtonMonitor.ViewModel.ModelExtensions;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Threading;
+using CYSANIX.DataAssistant.ListTools;
+
+
+namespace AlarmButtonMonitor.ViewModel
+{
+    public class ButtonSelect: MainModel
+    {
+        private FormButtonSelect frmMain_;
+
+        private ButtonsManager _btnsManager;
+
+        private Thread _threadLoad;
+
+        private int _sortColumn = 0;
+
+        public int SortColumn { get => _sortColumn; set => _sortColumn = value; }
+
+        private int Index = 0;
+
+        public void ListLoadObjects()
+        {
+            if (_threadLoad != null && _threadLoad != Thread.CurrentThread)
+            {
+                _threadLoad.Abort();
+            }
+
+            _threadLoad = new Thread(ListThreadLoadObjects);
+            _threadLoad.Start();
+        }
+
+        public void ListSearchObjects(string value)
+        {
+            if (_threadLoad != null)
+            {
+                _threadLoad.Abort();
+            }
+
+            _threadLoad = new Thread(() => ThreadListSearchObjects(value.ToLower()));
+
+            _threadLoad.Start();
+        }
+
+        public int SelectItemIndex()
+        {
+            try
+            {
+                if (frmMain_.listButtons.SelectedItems.Count == 1)
+                {
+                    return int.Parse(frmMain_.listButtons.SelectedItems[0].SubItems[0].Text);
+                }
+            }
+            catch 
+            {
+            }
+
+            return -1;
+        }
+
+        private void ThreadListSearchObjects(string value)
+        {
+            if (_btnsManager.Buttons.Count <= 0 || value.Length <= 0)
+            {
+                ListLoadObjects();
+                return;
+            }
+
+            List<ListViewItem> items = new List<ListViewItem>();
+
+            value = value.ToUpperInvariant();
+
+            ItemButton[] list = _btnsManager.Buttons.ToArray();
+
+            for (int i = 0; i < list.Length; i++)
+            {
+                ItemButton row = list[i];
+
+                if (row.Index == Index)
+                {
+                    continue;
+                }
+
+                if (row.ButtonID.ToUpperInvariant().Contains(value) || row.Name.ToUpperInvariant().Contains(value) || row.Number.Contains(value) || row.Adds.ToUpperInvariant().Contains(value))
+                {
+                    ListViewItem item = new ListViewItem(new string[] { row.Index.ToString(), row.ButtonID, row.Number, row.Name });
+
+                    if (row.Enabled == false)
+                    {
+                        item.ForeColor = Color.Gray;
+                    }
+                    else
+                    {
+                        item.ForeColor = Color.Black;
+                    }
+
+                    items.Add(item);
+                }
+            }
+
+            SynchronizedInvoke(frmMain_.listButtons, () =>
+            {
+                frmMain_.listButtons.BeginUpdate();
+                frmMain_.listButtons.Items.Clear();
+
+                frmMain_.listButtons.Items.AddRange(items.ToArray());
+
+                frmMain_.listButtons.EndUpdate();
+
+                frmMain_.listButtons.Sort();
+
+                frmMain_.listButtons.ListViewItemSorter = new ListViewItemComparer(SortColumn, frmMain_.listButtons.Sorting);
+
+                int selected = SelectItemIndex();
+
+                if (selected > 0)
+                {
+                    try
+                    {
+                        var item = frmMain_.listButtons.FindItemWithText(selected.ToString(), false, 0);
+
+                        if (item != null)
+                        {
+                            frmMain_.listButtons.Items[item.Index].Selected = true;
+                        }
+                    }
+                    catch
+                    {
+                    }
+                }
+            });
+        }
+
+        private void ListThreadLoadObjects()
+        {
+            List<ListViewItem> items = new List<ListViewItem>();
+
+            ItemButton[] list = _btnsManager.Buttons.ToArray(); 
+
+            for (int i = 0; i < list.Length; i++)
+            {
+                ItemButton row = list[i];
+
+                if (row.Index == Index)
+                {
+                    continue;
+                }
+
+                ListViewItem item = new ListViewItem(new string[] { row.Index.ToString(), row.ButtonID, row.Number, row.Name });
+
+                 if (row.Enabled == false)
+                {
+                    item.ForeColor = Color.Gray;
+                }
+                else
+                {
+                    item.ForeColor = Color.Black;
+                }
+
+                items.Add(item);
+            }
+
+            SynchronizedInvoke(frmMain_.listButtons, () =>
+            {
+                frmMain_.listButtons.BeginUpdate();
+                frmMain_.listButtons.Items.Clear();
+
+                frmMain_.listButtons.Items.AddRange(items.ToArray());
+
+                frmMain_.listButtons.EndUpdate();
+
+                frmMain_.listButtons.Sort();
+
+                frmMain_.listButtons.ListViewItemSorter = new ListViewItemComparer(SortColumn, frmMain_.listButtons.Sorting);
+
+                int selected = SelectItemIndex();
+
+                if (selected > 0)
+                {
+                    try
+                    {
+                        var item= frmMain_.listButtons.FindItemWithText(selected.ToString(),false,0);
+
+                        if (item!=null)
+                        {
+                            frmMain_.listButtons.Items[item.Index].Selected = true;
+                        }
+                    }
+                    catch
+                    {
+                    }
+                }
+            });
+        }
+
+        public void ListObject_Sort(ColumnClickEventArgs e)
+        {
+            if (e.Column != SortColumn && e.Column != -1)
+            {
+                SortColumn = e.Column;
+                frmMain_.listButtons.Sorting = SortOrder.Ascending;
+            }
+            else
+            {
+                if (frmMain_.listButtons.Sorting == SortOrder.Ascending)
+                {
+                    frmMain_.listButtons.Sorting = SortOrder.Descending;
+                }
+                else
+                {
+                    frmMain_.listButtons.Sorting = SortOrder.Ascending;
+                }
+            }
+
+            frmMain_.listButtons.Sort();
+
+            this.frmMain_.listButtons.ListViewItemSorter = new ListViewItemComparer(e.Column, frmMain_.listButtons.Sorting);
+        }
+    }
+}

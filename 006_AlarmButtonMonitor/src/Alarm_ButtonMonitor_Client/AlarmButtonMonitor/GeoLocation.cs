@@ -1,0 +1,112 @@
+using System.Runtime.CompilerServices;
+using System;
+using System.Linq;
+
+namespace AlarmButtonMonitor
+{
+    public struct GeoLocation
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public GeoLocation(string lat, string lon) : this()
+        {
+            InitializeRuntime();
+            Latitude = lat;
+            Longitude = lon;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public GeoLocation(string location) : this()
+        {
+            InitializeRuntime();
+            string[] array = location.Split(new string[]
+            {
+                (string)GetString(17866)
+            }, StringSplitOptions.RemoveEmptyEntries);
+            if (array.Length != 2)
+            {
+                Latitude = "";
+                Longitude = "";
+                return;
+            }
+            Latitude = array[0];
+            Longitude = array[1];
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override string ToString()
+        {
+            string result;
+            if (!this.IsEmpty)
+            {
+                result = string.Concat(this.Latitude, (string)GetString(17866), this.Longitude);
+            }
+            else
+            {
+                result = "";
+            }
+            return result;
+        }
+
+        public static GeoLocation Default
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return new GeoLocation((string)GetString(17856), (string)GetString(17856));
+            }
+        }
+
+        public string Latitude
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.latitude;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.latitude = value;
+            }
+        }
+
+        public string Longitude
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.longitude;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                this.longitude = value;
+            }
+        }
+
+        public bool IsEmpty
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return string.IsNullOrEmpty(this.Latitude) || string.IsNullOrEmpty(this.Longitude);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object GetString(int e)
+        {
+            return StringStore.Resources.Get(e);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void InitializeRuntime()
+        {
+            RuntimeGuard.Startup.Initialize();
+        }
+
+        private string latitude;
+
+        private string longitude;
+    }
+}

@@ -23,7 +23,7 @@ namespace SimpleMemCache
         private void UpdateTimeNow()
         {
             var curr = Environment.TickCount;
-            if (curr > MaxTickCount)
+            if (unchecked(curr - MaxTickCount) > 0)
                 lock (locker)
                 {
                     Now = DateTime.Now;

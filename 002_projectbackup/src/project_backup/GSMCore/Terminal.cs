@@ -24,8 +24,8 @@ namespace CYSANIX.GSM
         /// Информация об GSM терминале
         /// </summary>
         public ModemInfo Information { get; internal set; } = new ModemInfo();
-        private Messages.Manager MessageManager { get; set; } = new Messages.Manager();
-        private Data.Manager DataManager { get; set; } = new Data.Manager();
+        internal Messages.Manager MessageManager { get; set; } = new Messages.Manager();
+        internal Data.Manager DataManager { get; set; } = new Data.Manager();
         private Calls.Manager CallsManager { get; set; } = new Calls.Manager();
         #endregion
         #region  Converter event
@@ -463,9 +463,6 @@ namespace CYSANIX.GSM
         /// </summary>
         private void SerialPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            bool clear_buffer = false;
-            DataManager.SetLastMessageInterval();
-
             //получение набора байтов
             SerialPort serial = (SerialPort)sender;
             int i = serial.BytesToRead;
@@ -478,6 +475,16 @@ namespace CYSANIX.GSM
             {
 
             }
+            Receive(buffer);
+        }
+
+        /// <summary>
+        /// Обработка байтов, полученных от модема
+        /// </summary>
+        internal void Receive(byte[] buffer)
+        {
+            bool clear_buffer = false;
+            DataManager.SetLastMessageInterval();
             CallSerialData(DataThreadType.DataRead, buffer);
 
             //Проверка на завершенность коменды

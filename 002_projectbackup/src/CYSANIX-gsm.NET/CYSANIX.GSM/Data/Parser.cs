@@ -9,7 +9,7 @@ namespace CYSANIX.GSM.Data
 		public static bool CkeckEndMessage(byte[] byte_arr)
         {
 			string value = Encoding.ASCII.GetString(byte_arr).ToUpperInvariant();
-			if (value.Contains(Environment.NewLine + "error".ToUpperInvariant()))
+			if (value.Contains("\r\n" + "error".ToUpperInvariant()))
 			{
 				return true;
 			}
@@ -39,7 +39,7 @@ namespace CYSANIX.GSM.Data
 			{
 				return MessageRequestType.Settext;
 			}
-			if (value.Contains(Environment.NewLine + "OK" + Environment.NewLine))
+			if (value.Contains("\r\n" + "OK" + "\r\n"))
 			{
 				return MessageRequestType.Ok;
 			}
@@ -54,11 +54,11 @@ namespace CYSANIX.GSM.Data
 		public static string GetClearText(byte[] value)
 		{
 			string st = Encoding.ASCII.GetString(value);
-			if (st.Substring(0, 2).Equals(Environment.NewLine))
+			if (st.Substring(0, 2).Equals("\r\n"))
 			{
 				st = st.Substring(2);
 			}
-			return st.Replace(Environment.NewLine + "OK" + Environment.NewLine, string.Empty);
+			return st.Replace("\r\n" + "OK" + "\r\n", string.Empty);
 		}
 
 		public static string GetClearCommand(byte[] value)
@@ -69,7 +69,7 @@ namespace CYSANIX.GSM.Data
 
 		public static string GetClearCommand(string txt)
 		{
-			txt = txt.Replace(Environment.NewLine + "OK" + Environment.NewLine, string.Empty).Replace(Environment.NewLine, string.Empty);
+			txt = txt.Replace("\r\n" + "OK" + "\r\n", string.Empty).Replace("\r\n", string.Empty);
 
 			int index = txt.IndexOf(": ");
 			if(index != -1)

@@ -164,7 +164,7 @@ namespace CYSANIX.GSM.Messages
             var message_list = Parser.GetMessagePacket(value);
             foreach (var message_item in message_list)
             {
-                string buffer2 = message_item.Replace(Environment.NewLine + "OK" + Environment.NewLine, string.Empty).Trim();
+                string buffer2 = message_item.Replace("\r\n" + "OK" + "\r\n", string.Empty).Trim();
                 MessageIn tmp = MessageIn.build(buffer2);
                 if (tmp != null)
                 {

@@ -18,7 +18,7 @@ namespace AlarmButtonMonitorClient
             /// <summary>
             /// Index Column Structure
             /// </summary>
-            public static DatabaseColumn Index { get; set; } = new DatabaseColumn("_Index", ColumnType.INT, true);
+            public static DatabaseColumn Index { get; set; } = new DatabaseColumn("_Index", ColumnType.INTEGER, true);
 
             /// <summary>
             /// TimeAlarm Column Structure
@@ -56,7 +56,7 @@ namespace AlarmButtonMonitorClient
             /// <summary>
             /// Index Column Structure
             /// </summary>
-            public static DatabaseColumn Index { get; set; } = new DatabaseColumn("_Index", ColumnType.INT, true);
+            public static DatabaseColumn Index { get; set; } = new DatabaseColumn("_Index", ColumnType.INTEGER, true);
 
             /// <summary>
             /// TimeReport Column Structure

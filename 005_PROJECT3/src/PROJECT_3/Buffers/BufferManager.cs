@@ -113,7 +113,7 @@ namespace EVBEBEX.Buffers.Surgard
             foreach (var evnt in list)
             {
                 //未发送成功；或者未超过滞留时间
-                if (evnt.IsSendSuccess == false ||
+                if (evnt.IsSendSuccess == false &&
                     DateTimeExtensions.DifferenceSeconds(evnt.TimeAdd) < LifeTime.TotalSeconds)
                 {
                     //次数越限、继续搜索

@@ -191,6 +191,22 @@ namespace EVBEBEX.Buffers.Database
             {
                 base.TableName = TName;
             }
+
+            static TableEventBuffer()
+            {
+                TName = "EventBuffer";
+                Index = new DatabaseColumn("id", ColumnType.INTEGER, isPrimaryKey: true);
+                ThreadIndex = new DatabaseColumn("ThreadIndex", ColumnType.INTEGER);
+                EventIndex = new DatabaseColumn("EventIndex", ColumnType.INTEGER);
+                Line = new DatabaseColumn("Line", ColumnType.TEXT);
+                Receiver = new DatabaseColumn("Receiver", ColumnType.TEXT);
+                Number = new DatabaseColumn("Number", ColumnType.TEXT);
+                Code = new DatabaseColumn("Code", ColumnType.TEXT);
+                Section = new DatabaseColumn("Section", ColumnType.TEXT);
+                Zone = new DatabaseColumn("Zone", ColumnType.TEXT);
+                SendSuccess = new DatabaseColumn("SendSuccess", ColumnType.TEXT);
+                TimeAdd = new DatabaseColumn("TimeAdd", ColumnType.TEXT);
+            }
         }
     }
 }

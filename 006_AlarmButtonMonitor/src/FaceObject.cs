@@ -59,6 +59,11 @@ namespace AlarmButtonMonitor
         Sms
     }
 
+    public enum Client2ServerQueryType
+    {
+        NN
+    }
+
     public enum MonitorPacketType
     {
         None,
@@ -97,6 +102,69 @@ namespace AlarmButtonMonitor.GsmModem.State
         void PushConnected();
         void PushDisconnected();
     }
+
+    // Состояние модема: события только при смене состояния
+    public class ModemStateContext : IModemStateContext
+    {
+        private IModemState _state;
+
+        public event EventHandler OnConnected;
+        public event EventHandler OnDisconnected;
+
+        public ModemStateContext()
+        {
+            Refresh();
+        }
+
+        public void SetState(IModemState state) => _state = state;
+        public void Refresh() => SetState(new ModemState(this, null));
+        public void Connected() => _state.Connected();
+        public void Disconnected() => _state.Disconnected();
+        public void PushConnected() => OnConnected?.Invoke(this, EventArgs.Empty);
+        public void PushDisconnected() => OnDisconnected?.Invoke(this, EventArgs.Empty);
+
+        private class ModemState : IModemState
+        {
+            private readonly ModemStateContext _context;
+            private readonly bool? _connected;
+
+            public ModemState(ModemStateContext context, bool? connected)
+            {
+                _context = context;
+                _connected = connected;
+            }
+
+            public void Connected()
+            {
+                if (_connected == true) return;
+                _context.SetState(new ModemState(_context, true));
+                _context.PushConnected();
+            }
+
+            public void Disconnected()
+            {
+                if (_connected == false) return;
+                _context.SetState(new ModemState(_context, false));
+                _context.PushDisconnected();
+            }
+        }
+    }
+}
+
+namespace AlarmButtonMonitor.Buttons
+{
+    public class ItemAlarmPhone
+    {
+    }
+}
+
+namespace AlarmButtonMonitor.Maps
+{
+    public static class Description
+    {
+        public const string SURGARD_ALARM_DEFAULT = "E120";
+        public const string SURGARD_RECOVERY_DEFAULT = "R120";
+    }
 }
 
 namespace AlarmButtonMonitor.Utils
@@ -119,7 +187,7 @@ namespace AlarmButtonMonitor.Utils
             TinyFactory.FactoryCollectionExt.AddSingleton<AlarmButtonMonitor.Events.AlarmManager>(collection);
             TinyFactory.FactoryCollectionExt.AddSingleton<AlarmButtonMonitor.Events.ReportStatusManager>(collection);
             TinyFactory.FactoryCollectionExt.AddSingleton<AlarmButtonMonitor.GsmModem.ModemController>(collection);
-            TinyFactory.FactoryCollectionExt.AddSingleton<EVBEBEX.Buffers.Surgard.BufferManager>(collection, new EVBEBEX.Buffers.Surgard.BufferManager(PathCheck.PathData, "Surgard.bsqlite"));
+            TinyFactory.FactoryCollectionExt.AddSingleton<EVBEBEX.Buffers.Surgard.BufferManager>(collection, new EVBEBEX.Buffers.Surgard.BufferManager(PathHelper.PathData, "Surgard.bsqlite"));
             TinyFactory.FactoryCollectionExt.AddFirstLoader<AlarmButtonMonitor.Services.SoundMaker>(collection, true);
             TinyFactory.FactoryCollectionExt.AddFirstLoader<AlarmButtonMonitor.Services.LongPollHandler>(collection, true);
             TinyFactory.FactoryCollectionExt.AddFirstLoader<AlarmButtonMonitor.Services.ReportStatusHandler>(collection, true);

@@ -219,7 +219,7 @@ namespace AlarmButtonMonitor
             MButtons.EditPointTime(p);
             reportStatusManager.AddReport(button.Phone1, false);
 
-            MEvents.Add((e.ModemEvent == ModemEventType.recieved_call) ? ItemEvent.PointCall(button.Phone1, button.Name) : ItemEvent.PointSms(button.Phone1, button.Name));
+            MEvents.Add((e.ModemEvent == ModemEventType.Call) ? ItemEvent.PointCall(button.Phone1, button.Name) : ItemEvent.PointSms(button.Phone1, button.Name));
         }
 
         void ModemController_OnReceiveAlarm(object sender, ModemController.ModemEventArgs e)
@@ -236,7 +236,7 @@ namespace AlarmButtonMonitor
 
             MAlarms.Add(alarm);
 
-            MEvents.Add((e.ModemEvent == ModemEventType.recieved_call) ? ItemEvent.AlarmCall(button.Phone1, button.Name) : ItemEvent.AlarmSms(button.Phone1, button.Name));
+            MEvents.Add((e.ModemEvent == ModemEventType.Call) ? ItemEvent.AlarmCall(button.Phone1, button.Name) : ItemEvent.AlarmSms(button.Phone1, button.Name));
         }
 
         public void SetCompany()

@@ -1,5 +1,7 @@
 using AlarmButtonMonitor.Setting;
+using AlarmButtonMonitor.Utils;
 using CYSANIX.ComputerProperties.Software;
+using GMap.NET.MapProviders;
 using System;
 using System.Diagnostics;
 using System.Globalization;
@@ -21,6 +23,8 @@ namespace AlarmButtonMonitor
             MigrateOldSettings();
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            GMapProvider.WebProxy = System.Net.WebRequest.GetSystemWebProxy();
+            GMapProvider.WebProxy.Credentials = System.Net.CredentialCache.DefaultCredentials;
             bakDA9lC1Wj1Jpt10YC.oWtTj4lYE0Y1AYXclGa.accngbvzsI1ft();
 
             if (!AppConfig.Instance().IssetCompany() && !AppConfig.Instance().NotAnswerReg)
@@ -96,8 +100,8 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void CreateDataFolders()
         {
-            PathCheck.IssetPath(PathCheck.PathData, true);
-            PathCheck.IssetPath(PathCheck.PathBackup, true);
+            PathHelper.IssetPath(PathHelper.PathData, true);
+            PathHelper.IssetPath(PathHelper.PathBackup, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

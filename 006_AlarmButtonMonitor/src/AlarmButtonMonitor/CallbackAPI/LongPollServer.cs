@@ -1,7 +1,6 @@
 using AlarmButtonMonitor.Buttons;
 using AlarmButtonMonitor.Database;
 using AlarmButtonMonitor.Events;
-using CYSANIX.GoogleMap;
 using CYSANIX.Sockets;
 using CYSANIX.Sockets.Arguments;
 using CYSANIX.Sockets.Tcp;
@@ -442,7 +441,7 @@ namespace AlarmButtonMonitor.CallbackAPI
             }
 
             // Клиент не авторизован и это не авторизация ?
-            if (!itemClient.Auth && packet.type != PacketType.AuthRequest)
+            if (!itemClient.Auth && packet.type != PacketType.Auth)
             {
                 Send(itemClient.SocketID, Builder.Error("Подключение не найдено. Пересоздайте подключение."));
 
@@ -457,7 +456,7 @@ namespace AlarmButtonMonitor.CallbackAPI
                 switch (type)
                 {
                     // Авторизация
-                    case PacketType.AuthRequest:
+                    case PacketType.Auth:
                         {
                             string pwd = packet.data.ToString();
 

@@ -9,6 +9,13 @@ namespace AlarmButtonMonitor.Database
     public partial class DatabaseEvents : MainDatabase
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public DatabaseEvents(string path, string name, SynchronousType sync, JournalMode journal, bool vacuum)
+            : base(path, name, sync, journal, vacuum)
+        {
+            InitDatabase(new List<DatabaseStructure>() { new TableEvents() });
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<ItemEvent> GetTable()
         {
             List<ItemEvent> result = new List<ItemEvent>();

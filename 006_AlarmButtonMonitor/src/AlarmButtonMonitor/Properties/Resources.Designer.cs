@@ -61,6 +61,15 @@ namespace AlarmButtonMonitor.Properties
 			}
 		}
 
+		internal static Bitmap AlarmIcon
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return (Bitmap)Resources.ResourceManager.GetObject("AlarmIcon", Resources.resourceCulture);
+			}
+		}
+
 		internal static Bitmap Image1
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]

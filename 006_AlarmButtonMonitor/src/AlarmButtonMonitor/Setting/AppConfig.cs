@@ -23,7 +23,7 @@ namespace AlarmButtonMonitor.Setting
         }
         
         // Адрес сервера регистрации
-        private string cloudserver;
+        private string cloudserver = string.Empty;
         public string CloudServer
         {
             get => cloudserver;

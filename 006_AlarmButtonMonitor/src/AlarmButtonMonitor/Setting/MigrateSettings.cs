@@ -90,7 +90,7 @@ namespace AlarmButtonMonitor.Setting
         [MethodImpl(MethodImplOptions.NoInlining)]
         public MigrateSettings()
         {
-            _iniFile = PathCheck.PathData + "AbmSettings.xml";
+            _iniFile = Path.Combine(Utils.PathHelper.PathData, "AbmSettings.xml");
         }
     }
 }

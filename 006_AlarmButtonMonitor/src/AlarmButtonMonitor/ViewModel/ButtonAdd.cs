@@ -13,6 +13,13 @@ namespace AlarmButtonMonitor.ViewModel
 
 		private MonitorClient.ButtonResultHandler buttonResultHandler;
 
+		public ButtonAdd(FormButtonAdd frm) : base(frm)
+		{
+			this.form = frm;
+			this.buttonResultHandler = this.Client_ButtonEditeResult;
+			this.Monitor.Client.ButtonEditeResult += this.buttonResultHandler;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnButtonEditeResult(object sender, ButtonEditeResult e)
 		{

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using AlarmButtonMonitor.Buttons;
-using AlarmButtonMonitor.ViewModel.ModelExtensions;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;
@@ -23,6 +22,13 @@ namespace AlarmButtonMonitor.ViewModel
         public int SortColumn { get => _sortColumn; set => _sortColumn = value; }
 
         private int Index = 0;
+
+        public ButtonSelect(FormButtonSelect frm, int index) : base(frm)
+        {
+            frmMain_ = frm;
+            _btnsManager = Monitor.MButtons;
+            Index = index;
+        }
 
         public void ListLoadObjects()
         {

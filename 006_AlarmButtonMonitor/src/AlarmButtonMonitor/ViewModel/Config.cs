@@ -16,6 +16,19 @@ namespace AlarmButtonMonitor.ViewModel
 
         AppConfig appConfig;
 
+        public Config(FormConfig frm) : base(frm)
+        {
+            engineInterface = frm;
+            appConfig = AppConfig.Instance();
+
+            timer = new System.Timers.Timer(1000);
+            timer.Elapsed += Monitor_TimeUpdated;
+            timer.Start();
+            frm.FormClosed += (s, e) => timer.Stop();
+
+            InitData();
+        }
+
         public void InitData()
         {
             engineInterface.txtCompanyUid.Text = appConfig.CompanyUid > 0 ? appConfig.CompanyUid.ToString() : "";
@@ -76,18 +89,18 @@ namespace AlarmButtonMonitor.ViewModel
 
                 switch (s.RegistrationStatus)
                 {
-                    case RegistrationType.NotRegistered:
+                    case RegistrationType.No:
                     case RegistrationType.Unknown:
                         engineInterface.lbModemGsmStatus.Text = "Nije registriran";
                         break;
-                    case RegistrationType.Searching:
+                    case RegistrationType.Search:
                         engineInterface.lbModemGsmStatus.Text = "Traženje mreže";
                         break;
-                    case RegistrationType.HomeNetwork:
-                    case RegistrationType.Roamed:
+                    case RegistrationType.Home:
+                    case RegistrationType.Roaming:
                         engineInterface.lbModemGsmStatus.Text = "Registriran";
                         break;
-                    case RegistrationType.Denied:
+                    case RegistrationType.Rejected:
                         engineInterface.lbModemGsmStatus.Text = "Odbijen";
                         break;
                 }
@@ -119,19 +132,19 @@ namespace AlarmButtonMonitor.ViewModel
 
                 switch (m.RegistrationStatus)
                 {
-                    case RegistrationType.NotRegistered:
+                    case RegistrationType.No:
                     case RegistrationType.Unknown:
                         engineInterface.lbModemGsmStatus2.Text = "Nije registriran";
                         break;
-                    case RegistrationType.Searching:
+                    case RegistrationType.Search:
 
                         engineInterface.lbModemGsmStatus2.Text = "Traženje mreže";
                         break;
-                    case RegistrationType.HomeNetwork:
-                    case RegistrationType.Roamed:
+                    case RegistrationType.Home:
+                    case RegistrationType.Roaming:
                         engineInterface.lbModemGsmStatus2.Text = "Registriran";
                         break;
-                    case RegistrationType.Denied:
+                    case RegistrationType.Rejected:
                         engineInterface.lbModemGsmStatus2.Text = "Odbijen";
                         break;
                 }

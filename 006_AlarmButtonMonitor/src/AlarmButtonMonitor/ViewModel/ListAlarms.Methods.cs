@@ -15,6 +15,13 @@ namespace AlarmButtonMonitor.ViewModel
         private AlarmManager alarms { get; set; }
         private ButtonsManager buttons { get; set; }
 
+        public ListAlarms(FormMain frm) : base(frm)
+        {
+            alarms = Monitor.MAlarms;
+            buttons = Monitor.MButtons;
+            alarms.AlarmNew += NewItem;
+        }
+
         /// <summary>
         /// Agregar un nuevo item
         /// </summary>

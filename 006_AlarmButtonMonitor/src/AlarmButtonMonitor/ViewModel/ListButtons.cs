@@ -1,5 +1,4 @@
 using AlarmButtonMonitor.Buttons;
-using AlarmButtonMonitor.App.View.Forms;
 using AlarmButtonMonitor.Setting;
 using System;
 using System.Collections.Generic;
@@ -33,6 +32,16 @@ namespace AlarmButtonMonitor.ViewModel
         {
             get { return vsort; }
             set { vsort = value; }
+        }
+
+        public ListButtons(FormMain frm) : base(frm)
+        {
+            BMButtons = Monitor.MButtons;
+            BMButtons.ButtonAdd += OnButtonAdd;
+            BMButtons.ButtonEdite += OnButtonEdite;
+            BMButtons.ButtonDelete += OnButtonDelete;
+
+            ListLoadObjects();
         }
 
 

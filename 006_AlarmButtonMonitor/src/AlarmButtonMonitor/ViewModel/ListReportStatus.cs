@@ -22,6 +22,13 @@ namespace AlarmButtonMonitor.ViewModel
 
         private System.Threading.CancellationTokenSource ListTask { get; set; }
 
+        public ListReportStatus(FormMain frm) : base(frm)
+        {
+            CManger = Monitor.reportStatusManager;
+            BManager = Monitor.MButtons;
+            CManger.OnReport += ReportTrigger;
+        }
+
         private void ReportTrigger(ReportStatus e)
         {
             ThreadSafeInvoke(delegate

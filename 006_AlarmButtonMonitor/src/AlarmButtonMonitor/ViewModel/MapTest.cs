@@ -15,6 +15,12 @@ namespace AlarmButtonMonitor.ViewModel
     {
         private GMapControl map;
 
+        public MapTest(FormMain frm) : base(frm)
+        {
+            map = formMain.gmap;
+            map.OnPositionChanged += gMap_OnPositionChanged;
+            Monitor.Locations.LocationAdd += ItemLocationAdded;
+        }
 
 
         void gMap_OnPositionChanged(PointLatLng point)

@@ -22,6 +22,12 @@ namespace AlarmButtonMonitor.ViewModel
 
         private int minutes_interval = -1;
 
+        public PointTimeModel(View frm) : base(frm)
+        {
+            this.form = frm;
+            this.buttonasManager = this.Monitor.MButtons;
+        }
+
         /// <summary>
         /// Loads the data to be displayed
         /// </summary>

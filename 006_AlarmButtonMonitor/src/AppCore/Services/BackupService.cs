@@ -55,7 +55,7 @@ namespace AlarmButtonMonitor.Services
         /// </summary>
         private void DeleteOldBackup()
         {
-            foreach (var file in new DirectoryInfo(PathCheck.PathBackup).GetFiles())
+            foreach (var file in new DirectoryInfo(Utils.PathHelper.PathBackup).GetFiles())
             {
                 try
                 {
@@ -84,7 +84,7 @@ namespace AlarmButtonMonitor.Services
             try
             {
                 var writer = new XmlSerializer(typeof(BackupContainer));
-                var file = new StreamWriter(PathCheck.PathBackup + $@"\{time}" + ".backup");
+                var file = new StreamWriter(Utils.PathHelper.PathBackup + $@"/{time}" + ".backup");
 
                 writer.Serialize(file, inf);
                 file.Close();

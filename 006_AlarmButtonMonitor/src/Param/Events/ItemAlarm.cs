@@ -37,6 +37,8 @@ namespace AlarmButtonMonitor.Events
 
         #endregion
 
+        partial void InitializeEvent();
+
         public ItemAlarm()
         {
             Index = -1;

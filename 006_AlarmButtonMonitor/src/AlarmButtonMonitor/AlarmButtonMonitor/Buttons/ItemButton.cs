@@ -1,5 +1,4 @@
 using AlarmButtonMonitor.Buttons.Database;
-using AlarmButtonMonitor.Managers;
 using AlarmButtonMonitor.Protocols;
 using CYSANIX.Sockets;
 using EVBEBEX.AlarmButtonMonitorApi;

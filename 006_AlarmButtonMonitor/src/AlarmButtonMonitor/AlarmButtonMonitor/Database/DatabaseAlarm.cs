@@ -12,6 +12,13 @@ namespace AlarmButtonMonitor.Database
     public class DatabaseAlarm : MainDatabase
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public DatabaseAlarm(string path, string name, SynchronousType sync, JournalMode journal, bool vacuum)
+            : base(path, name, sync, journal, vacuum)
+        {
+            InitDatabase(new List<DatabaseStructure>() { new TableAlarm() });
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Collections.Generic.List<ItemAlarm> GetTable()
         {
             var return_l = new System.Collections.Generic.List<ItemAlarm>();

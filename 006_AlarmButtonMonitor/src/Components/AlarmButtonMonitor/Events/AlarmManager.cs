@@ -15,7 +15,7 @@ namespace AlarmButtonMonitor.Events
         {
             Alarms = new List<ItemAlarm>();
 
-            DatabaseAlarm = new AlarmButtonMonitor.Database.DatabaseAlarm(PathCheck.PathData, CYSANIX.ComputerProperties.Medod.localNameComputer(), CYSANIX.SqliteWrapper.SynchronousType.OFF, CYSANIX.SqliteWrapper.JournalMode.WAL, true);
+            DatabaseAlarm = new AlarmButtonMonitor.Database.DatabaseAlarm(Utils.PathHelper.PathData, CYSANIX.ComputerProperties.Medod.localNameComputer(), CYSANIX.SqliteWrapper.SynchronousType.OFF, CYSANIX.SqliteWrapper.JournalMode.WAL, true);
 
             System.Threading.Tasks.Parallel.Invoke(() =>
             {

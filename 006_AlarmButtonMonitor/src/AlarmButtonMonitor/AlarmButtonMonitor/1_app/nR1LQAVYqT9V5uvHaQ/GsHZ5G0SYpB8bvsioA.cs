@@ -10,6 +10,11 @@ namespace nR1LQAVYqT9V5uvHaQ
     {
 	private System.Object form;
 
+	internal PhoneAddModel(AlarmButtonMonitor.FormPhoneAdd frm) : base(frm)
+	{
+	    form = frm;
+	}
+
 	[MethodImplAttribute(
 	    MethodImplOptions.NoInlining)]public void AddPhoneButton()
 	{

@@ -21,6 +21,19 @@ namespace AlarmButtonMonitor.ViewModel
 		public bool CancleScroll { get; set; }
 		private  EventsManager MEvents { get; set; }
 
+		public ListEvents(FormMain frm) : base(frm)
+		{
+			MEvents = Monitor.MEvents;
+			MEvents.EventNew += MEvents_EventNewInvoke;
+			Monitor.MAlarms.AlarmNew += MAlarms_AlarmNewInvoke;
+			Monitor.Client.StatusData += Client_ClientStatusInvoke;
+			Monitor.SurgardClient.ClientStatus += SurgardClient_ClientStatusInvoke;
+			Monitor.ServerApi.ServerStatus += ServerApi_ServerStatusInvoke;
+			Monitor.ModemController.OnChangeState += ModemController_StatusModemInvoke;
+
+			LoadEvents();
+		}
+
 		private void ModemController_StatusModem(object sender, ModemController.ModemStateEventArg m)
 		{
 			string n;
@@ -186,7 +199,7 @@ namespace AlarmButtonMonitor.ViewModel
 			KnowEventsType _CType;
 
 			_Time = e.Time;
-			_DateTime = _Time.ToString().Split('.');
+			_DateTime = _Time.ToString().Split(' ');
 			_E = new ListViewItem(new string[] { e.Index.ToString(), _DateTime[0], _DateTime[1], e.Description, e.ObjectName });
 
 			switch (_CType = e.Type) {

@@ -16,6 +16,13 @@ namespace AlarmButtonMonitor.ViewModel
 
         private ButtonsManager buttonsManager;
 
+        public ButtonEdit(FormButtonEdit frm, int index) : base(frm)
+        {
+            this.ui_form = frm;
+            this.ItemIndex = index;
+            this.buttonsManager = this.Monitor.MButtons;
+        }
+
         public void Data_LoadButton()
         {
             var item = (ItemButton)this.buttonsManager.GetButton(ItemIndex);

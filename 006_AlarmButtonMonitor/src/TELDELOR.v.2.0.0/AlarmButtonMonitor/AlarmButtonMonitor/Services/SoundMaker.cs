@@ -17,7 +17,7 @@ namespace AlarmButtonMonitor.Services
 
         public SoundMaker(EventsManager manager)
         {
-            _player = new SoundPlayer(Resources.loud);
+            _player = new SoundPlayer(Resources.Sound);
             _manager = manager;
 
             manager.EventNew += Manager_EventNew;

@@ -68,7 +68,7 @@ namespace AlarmButtonMonitor.GsmModem
                         var info = this._Alarm.Information;
                         switch (info.RegistrationStatus)
                         {
-                            case CYSANIX.GSM.RegistrationType.Registered:
+                            case CYSANIX.GSM.RegistrationType.Home:
                             case CYSANIX.GSM.RegistrationType.Roaming:
                                 _stateAlarm.Connected();
                                 break;
@@ -83,7 +83,7 @@ namespace AlarmButtonMonitor.GsmModem
                         var info = this._Point.Information;
                         switch (info.RegistrationStatus)
                         {
-                            case CYSANIX.GSM.RegistrationType.Registered:
+                            case CYSANIX.GSM.RegistrationType.Home:
                             case CYSANIX.GSM.RegistrationType.Roaming:
                                 _stateGprs.Connected();
                                 break;

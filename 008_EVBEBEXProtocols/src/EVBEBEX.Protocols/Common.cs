@@ -58,7 +58,8 @@ namespace EVBEBEX.Protocols
     {
         Connection,
         Connect,
-        Disconnect
+        Disconnect,
+        ConnectError
     }
 
     /// <summary>
@@ -69,6 +70,18 @@ namespace EVBEBEX.Protocols
         Listen,
         Error,
         Stop
+    }
+
+    /// <summary>
+    /// Вид записи CerberIP (короткая запись - проверка связи)
+    /// </summary>
+    public enum MessageKind
+    {
+        None,
+        Short,
+        Heartbeat = Short,
+        Main,
+        Answer
     }
 
     /// <summary>

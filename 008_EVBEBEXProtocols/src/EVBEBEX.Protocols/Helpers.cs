@@ -15,7 +15,7 @@ namespace EVBEBEX.Protocols
         /// <param name="value"></param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string NullDelete(string value)
+        public static string NullDelete(this string value)
         {
             string result = value.TrimStart('0');
             if (string.IsNullOrWhiteSpace(result))
@@ -54,7 +54,7 @@ namespace EVBEBEX.Protocols
         /// <param name="value"></param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static Tuple<bool, string> NumIsHex(string value)
+        public static Tuple<bool, string> NumIsHex(this string value)
         {
             long result;
             if (long.TryParse(value, NumberStyles.HexNumber, null, out result))

@@ -15,6 +15,10 @@ namespace EVBEBEX.Protocols.CerberIP
     /// </summary>
     public class TcpServer : Protocols.BaseClasses.MainTcpServer, ICommandArm, ICommandOut
     {
+        public TcpServer() { }
+
+        public TcpServer(int port) : base(port) { }
+
         /// <summary>
         ///     Commands Arm Support
         /// </summary>
@@ -111,7 +115,7 @@ namespace EVBEBEX.Protocols.CerberIP
 
                         case MessageKind.Answer:
                             {
-                                ItemAnswerPacket a = PacketParser.ParseAnswerPacket(s, NumberIsHEX);
+                                ItemAnswerPacket a = PacketParser.TryConvertToAnswer(s, NumberIsHEX);
 
                                 if (a == null)
                                     break;
@@ -133,7 +137,7 @@ namespace EVBEBEX.Protocols.CerberIP
             }
             catch (Exception ex)
             {
-                CallErrorMessage(new DataErrorArgs(ex.StackTrace, $"{E9MlMMt249PcbrXbe0o.Message4667}{ex.Message}"));
+                CallErrorMessage(new DataErrorArgs(ex.StackTrace, $"{ResourceStrings.Message4667}{ex.Message}"));
             }
         }
 

@@ -9,6 +9,10 @@ namespace EVBEBEX.Protocols.Surgard
 {
     public sealed class TcpServer : MainTcpServer
     {
+        public TcpServer() { }
+
+        public TcpServer(int port) : base(port) { }
+
         protected internal override void SocketServer_ReceiveMessage(object sender, ReceiveServerArgs e)
         {
             base.SocketServer_ReceiveMessage(sender, e);

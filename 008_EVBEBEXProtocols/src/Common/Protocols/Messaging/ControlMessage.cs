@@ -84,7 +84,7 @@ namespace Messaging
 
         internal static string LookupText(int id)
         {
-            return (string)ResourceStrings.p3Ctb3lD21(id);
+            return ResourceStrings.GetString(id);
         }
     }
 }

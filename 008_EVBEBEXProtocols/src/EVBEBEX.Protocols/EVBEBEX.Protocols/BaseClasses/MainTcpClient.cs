@@ -378,7 +378,7 @@ namespace EVBEBEX.Protocols.BaseClasses
 
         internal static string GetResourceString(int id)
         {
-            return (string)ADJowebm1exypduZri1.ResourceStrings.p3Ctb3lD21(id);
+            return ResourceStrings.GetString(id);
         }
     }
 }

@@ -309,7 +309,7 @@ namespace EVBEBEX.Protocols.BaseClasses
             ServerErrorType type = e.Type;
             CallErrorMessage(new DataErrorArgs(type.ToString() + " : " + e.Message));
 
-            if (type == ServerErrorType.StopableListen || type == ServerErrorType.RetryEndpointCreate)
+            if (type == ServerErrorType.FailListen || type == ServerErrorType.ServerNotListen)
             {
                 ServerStatusHandler serverStatus = ServerStatus;
                 if (serverStatus != null)
@@ -323,7 +323,7 @@ namespace EVBEBEX.Protocols.BaseClasses
         {
             if (e != 0)
             {
-                if (e != CYSANIX.Sockets.ServerStatus.StopListening)
+                if (e != CYSANIX.Sockets.ServerStatus.ServerStop)
                 {
                     return;
                 }

@@ -84,7 +84,7 @@ namespace EVBEBEX.Protocols.Dcs
             }
             catch (Exception e)
             {
-                CallErrorMessage(new Arguments.DataErrorArgs(e.StackTrace, ResourceStrings.p3Ctb3lD21(1168) + e.Message));
+                CallErrorMessage(new Arguments.DataErrorArgs(e.StackTrace, ResourceStrings.GetString(1168) + e.Message));
             }
         }
 
@@ -227,7 +227,7 @@ namespace PacketParsing {
 			{
 				PacketRecord record = (PacketRecord)recordObject;
 
-				return (new ItemMainPacket(record.GetReading(), record.GetFlag(), record.GetIdentifier(), record.GetChannel(), ResourceStrings.p3Ctb3lD21(0), ResourceStrings.p3Ctb3lD21(0)));
+				return (new ItemMainPacket(record.GetReading(), record.GetFlag(), record.GetIdentifier(), record.GetChannel(), ResourceStrings.GetString(0), ResourceStrings.GetString(0)));
 
 			}
 

@@ -125,7 +125,7 @@ namespace PacketParsing2
 
         internal static string LookupString(int id)
         {
-            return (string)ResourceStrings.p3Ctb3lD21(id);
+            return ResourceStrings.GetString(id);
         }
     }
 }

@@ -1,0 +1,7 @@
+namespace Messaging
+{
+    internal partial class ControlMessage
+    {
+        partial void OnCreated(ControlMessage e);
+    }
+}

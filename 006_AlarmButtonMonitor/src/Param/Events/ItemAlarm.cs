@@ -1,4 +1,3 @@
-using EVBEBEX.Buffers.CFG;
 using System;
 
 namespace AlarmButtonMonitor.Events

@@ -21,7 +21,7 @@ namespace AlarmButtonMonitor
         /// <summary>
         /// Регулярное выражение для быстрого редактирования.
         /// </summary>
-        private Regex regPswd = new Regex("[^0-9]");                   // Для быстрого редактирования сообщений тревоги.
+        private Regex regPswd = new Regex("[0-9]");                   // Для быстрого редактирования сообщений тревоги.
 
         private IContainer components;
 
@@ -54,14 +54,10 @@ namespace AlarmButtonMonitor
         public Label label4;
         public CheckBox chkSendSurgardRecovery;
         public Label label10;
-        private LinkLabel linkGateway;
-        private GroupBox groupBox3;
         public Label label13;
-        private TextBox textBox1;
         public Label label11;
         public Button btnCopyKeyApi;
         public TextBox txtKeyApi;
-        private Label label1;
         public CheckBox chkAlarmPush;
         public Label label16;
         public CheckBox chkLocationLog;
@@ -70,13 +66,10 @@ namespace AlarmButtonMonitor
         public RadioButton rdMapGoogle;
         public RadioButton rdMapYandex;
         private ImageList imageList1;
-        private Label label2;
         public TextBox txtCodeRecovery;
         public Label label19;
         public Label label20;
         public TextBox txtCodeAlarm;
-        private Label label3;
-        private TabPage tabPage5;
         public GroupBox groupBox6;
         public ComboBox cmbComSpeed2;
         public Label label24;
@@ -139,48 +132,31 @@ namespace AlarmButtonMonitor
         #region Конфигурация
         private void btnCloudSave_Click(object e, EventArgs m)          ///Сохранить конфигурацию.
         {
-            vm.SaveConfig();                                               
+            vm.Set_Cloud();                                               
         }
         private void btnReloadConfig_Click(object e, EventArgs m)        ///Перезагрузка конфигурации.
         {
-            vm.ReloadConfig();                                                            
+            vm.InitData();                                                            
         }
 
         private void chkAutoRun_CheckedChanged(object e, EventArgs m)   ///Включить/Выключить Режим «Автозагрузка»
         {
-            if (chkAutoRun.Checked)
-            {
-                vm.FirstAutoStart();
-            }
+            vm.Set_AutoRun();
         }
 
-        private void chkTopWindow_CheckedChanged(object e, EventArgs m) ///Включить/Выключить Режим «Отображать окно всегда на переднем плане»
+        private void chkAlarm_Sound_CheckedChanged(object e, EventArgs m)     ///Включить/Выключить Режим «Тревожный звуковой сигнал»
         {
-
+            vm.Set_Sound();
         }
 
-        private void chkAlarm_CheckedChanged(object e, EventArgs m)     ///Включить/Выключить Режим «Тревожный звуковой сигнал»
+        private void chkAlarm_Push_CheckedChanged(object e, EventArgs m) ///Включить/Выключить Режим «Push-уведомления о тревоге»
         {
-            if (chkAlarmSound.Checked)
-            {
-                vm.AlarmSound();
-            }
-        }
-
-        private void chkAlarmPush_CheckedChanged(object e, EventArgs m) ///Включить/Выключить Режим «Push-уведомления о тревоге»
-        {
-            if (chkAlarmPush.Checked)
-            {
-                vm.AlarmPush();
-            }
+            vm.Set_Push();
         }
 
         private void chkLocationLog_CheckedChanged(object e, EventArgs m) ///Включить/Выключить Режим «Журнал местоположения»
         {
-            if (chkLocationLog.Checked)
-            {
-                vm.LocationLog();
-            }
+            vm.Set_LocationLog();
         }
         #endregion
 
@@ -212,14 +188,14 @@ namespace AlarmButtonMonitor
 
         private void btnSetupOutServSave_Click(object e, EventArgs m)   ///Сохранить настройки ПЦН.
         {
-            vm.SaveServer();
+            vm.Set_Surgard();
         }
         #endregion
         #endregion
 
         #region Панель Сервис
         #region ПЦН
-        private void linkGateway_LinkClicked(object e, LinkLabelLinkClickedEventArgs m)      //Переход по ссылке.
+        private void lnkServerGateway_LinkClicked(object e, LinkLabelLinkClickedEventArgs m)      //Переход по ссылке.
         {
             try
             {
@@ -231,6 +207,11 @@ namespace AlarmButtonMonitor
             }
         }
         #endregion
+
+        private void btnCopyKeyApi_Click(object e, EventArgs m)                     //Копировать ключ API.
+        {
+            vm.Copy_KeyApi();
+        }
         #endregion
 
         #region Панель Модем
@@ -245,10 +226,10 @@ namespace AlarmButtonMonitor
 
         private void btnModemSave_Click(object e, EventArgs m)                      //Сохранить настройки первого модема.
         {
-            vm.SaveModem();
+            vm.Set_ModemAlarm();
         }
 
-        private void btnComScanPoint_Click(object e, EventArgs m)                   //Обновляет список COM-портов второго модема.
+        private void btnComScan2_Click(object e, EventArgs m)                   //Обновляет список COM-портов второго модема.
         {
             var tmpPorts = CYSANIX.GSM.Terminal.GetSerialPort();                        // Список доступных портов
 
@@ -259,7 +240,7 @@ namespace AlarmButtonMonitor
 
         private void btnModemSave2_Click(object e, EventArgs m)                     //Сохранить настройки второго модема.
         {
-            vm.SaveModem2();
+            vm.Set_ModemPoint();
         }
 
         private void txtCodeAlarm_TextChanged(object e, EventArgs m)                //Фильтрация кода тревоги.
@@ -280,7 +261,7 @@ namespace AlarmButtonMonitor
             txtCodeAlarm.SelectionStart = txtCodeAlarm.Text.Length;
         }
         
-        private void txtCodeRecovery_TextChanged(object e, EventArgs m)             //Фильтрация кода восстановления.
+        private void txtCodeRestore_TextChanged(object e, EventArgs m)             //Фильтрация кода восстановления.
         {
             string sCodes = "";
 
@@ -314,12 +295,12 @@ namespace AlarmButtonMonitor
 
             if (sPhone.Length > 0)
             {
-                if (sPhone.Length == 1 && sPhone.Substring(0, 1) == "LOCAL_PREFIX")
-                    sPhone = "COUNTRY_PREFIX";
+                if (sPhone.Length == 1 && sPhone.Substring(0, 1) == "8")
+                    sPhone = "7";
 
-                if (sPhone.Substring(0, 1) != "COUNTRY_PREFIX")
+                if (sPhone.Substring(0, 1) != "7")
                 {
-                    sPhone = "COUNTRY_PREFIX" + sPhone;
+                    sPhone = "7" + sPhone;
 
                     intCursor++;
                 }
@@ -339,15 +320,15 @@ namespace AlarmButtonMonitor
         {
             if (rdMapYandex.Checked)
             {
-                vm.MapEngineYandex();
+                vm.Set_MapProvider();
             }
         }
 
-        private void rbMapGoogle_CheckedChanged(object e, EventArgs m)              //Выбран «Google»
+        private void rdMapGoogle_CheckedChanged(object e, EventArgs m)              //Выбран «Google»
         {
             if (rdMapGoogle.Checked)
             {
-                vm.MapEngineYandex();
+                vm.Set_MapProvider();
             }
         }
         #endregion
@@ -394,6 +375,14 @@ namespace AlarmButtonMonitor
         }
 
         private void chkSendSurgardModemState_CheckedChanged(object e, EventArgs m)
+        {
+        }
+
+        private void txtHostAlarm_TextChanged(object e, EventArgs m)
+        {
+        }
+
+        private void txtHostPortAlarm_TextChanged(object e, EventArgs m)
         {
         }
         #endregion

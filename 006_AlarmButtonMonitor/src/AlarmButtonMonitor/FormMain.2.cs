@@ -268,9 +268,6 @@ namespace AlarmButtonMonitor
         internal static void DisposeObject(object obj)
             => ((IDisposable)obj).Dispose();
 
-        internal static void DisposeForm(object obj, bool value)
-            => ((FormMain)obj).Dispose(value);
-
         internal static Type GetTypeFromHandle(RuntimeTypeHandle handle)
             => Type.GetTypeFromHandle(handle);
 

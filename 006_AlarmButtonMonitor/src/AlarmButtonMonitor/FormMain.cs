@@ -144,7 +144,7 @@ namespace AlarmButtonMonitor {
 		public FormMain() {
 			pushManager = new PushManager();
 
-			cfg = AppConfig.load(AppConfig_File);
+			cfg = AppConfig.Instance();
 
 			InitializeComponent();
 
@@ -169,7 +169,7 @@ namespace AlarmButtonMonitor {
 		}
 
 		private void ButtonslistContextMenuStrip_Opening(object sender, CancelEventArgs e) {
-			ViewModelButtons.ButtonsContext_Opening();
+			ViewModelButtons.Menu_Open();
 		}
 
 		private void MenuaboutItem_Click(object sender, EventArgs e) {
@@ -180,37 +180,41 @@ namespace AlarmButtonMonitor {
 			new FormConfig().ShowDialog();
 		}
 
+		private void MenubtnaddItem_Click(object sender, EventArgs e) {
+			ViewModelButtons.Menu_AddButton();
+		}
+
 		private void MenubtneditItem_Click(object sender, EventArgs e) {
-			ViewModelButtons.Button_Edit();
+			ViewModelButtons.Menu_Edit();
 		}
 
 		private void MenubtndellItem_Click(object sender, EventArgs e) {
-			ViewModelButtons.Button_Delete();
+			ViewModelButtons.Menu_Delete();
 		}
 		private void MenubtndellItem_Click_1(object sender, EventArgs e) {
-			ViewModelButtons.Button_Copy();
+			ViewModelButtons.Menu_Copy();
 		}
 		private void MenubtnCopyItem_Click(object sender, EventArgs e) {
-			ViewModelButtons.Button_CopyInfo();
+			ViewModelButtons.Menu_CopyToBuffer();
 		}
 		private void MenubtnCopybuffItem_Click(object sender, EventArgs e) {
-			ViewModelButtons.Button_CopyIMEI();
+			ViewModelButtons.Menu_CopyToBuffer();
 		}
 		private void MenubtnCopyobjItem_Click(object sender, EventArgs e) {
-			ViewModelButtons.Button_CopyIMEI();
+			ViewModelButtons.Menu_CopyToBuffer();
 		}
 
 		private void ListEvents_SelectedIndexChanged(object sender, EventArgs e) {
 			if( listEvents.SelectedItems.Count > 0 ) {
-				ViewModelEvents.SetSelected(true);
+				ViewModelEvents.CancleScroll = true;
 			}
 			else {
-				ViewModelEvents.SetSelected(false);
+				ViewModelEvents.CancleScroll = false;
 			}
 		}
 
 		private void ListButtons_MouseDoubleClick(object sender, MouseEventArgs e) {
-			ViewModelButtons.Button_DoubleClick();
+			ViewModelButtons.Menu_Edit();
 		}
 
 		private void TrayIcon_MouseClick(object sender, MouseEventArgs e) {
@@ -267,22 +271,22 @@ namespace AlarmButtonMonitor {
 		private void TabControl1_SelectedIndexChanged(object sender, EventArgs e) {
 			if( tabControl1.SelectedIndex == 1 ) {
 				if( rdOnly.Checked ) {
-					ViewModelAlarms.ReloadData();
+					ViewModelAlarms.LoadList();
 				}
 			}
 			if( tabControl1.SelectedIndex == 2 ) {
 				if( rdReportOnly.Checked ) {
-					ViewModelReports.Refresh();
+					ViewModelReports.LoadList();
 				}
 			}
 		}
 
 		private void RdAll_Checked(object sender, EventArgs e) {
-			ViewModelAlarms.ReloadData();
+			ViewModelAlarms.LoadList();
 		}
 
 		private void RdOnly_Checked(object sender, EventArgs e) {
-			ViewModelAlarms.ReloadData();
+			ViewModelAlarms.LoadList();
 		}
 
 
@@ -301,7 +305,7 @@ namespace AlarmButtonMonitor {
 
 
 		private void ListButtons_ColumnClick( object sender, ColumnClickEventArgs e ) {
-			ViewModelButtons.ColumnList_Click(e);
+			ViewModelButtons.ListObject_Sort(e);
 		}
 	}
 }

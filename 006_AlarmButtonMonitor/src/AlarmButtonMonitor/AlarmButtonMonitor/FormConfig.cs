@@ -13,7 +13,7 @@ namespace AlarmButtonMonitor
             string tmp = String.Empty;
             for (int i = 0; i < txtCodePointFail.Text.Length; i++)
             {
-                if (_AlarmRegex.IsMatch(txtCodePointFail.Text.Substring(i, 1)))
+                if (regPswd.IsMatch(txtCodePointFail.Text.Substring(i, 1)))
                 {
                     tmp += txtCodePointFail.Text.Substring(i, 1);
                 }
@@ -28,10 +28,7 @@ namespace AlarmButtonMonitor
 
         private void chkTopWindow_CheckedChanged(object sender, EventArgs e)
         {
-            if (chkTopWindow.Checked)
-            {
-                _config.SetTopWindow();
-            }
+            vm.Set_TopWindow();
         }
 
         /// <summary>

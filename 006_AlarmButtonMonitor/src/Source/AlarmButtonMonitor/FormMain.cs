@@ -2,22 +2,15 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using AlarmButtonMonitor.Db;
-using AlarmButtonMonitor.Lng;
-using AlarmButtonMonitor.Model;
-using AlarmButtonMonitor.Models;
 using AlarmButtonMonitor.Protocols;
 using AlarmButtonMonitor.Services;
 using AlarmButtonMonitor.Setting;
 using AlarmButtonMonitor.Utils;
 using AlarmButtonMonitor.ViewModel;
-using CYSANIX.DataWorker;
 using CYSANIX.SimplePush;
 using GMap.NET;
 using GMap.NET.MapProviders;
 using EVBEBEX.AlarmButtonMonitorApi;
-using EVBEBEX.AlarmButtonMonitorApi.Request;
-using CYSANIX.ComputerProperties.DriveSpaceFree;
 using GMap.NET.WindowsForms;
 using GMap.NET.WindowsForms.Markers;
 using GMap.NET.WindowsForms.ToolTips;
@@ -31,119 +24,119 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void rS3ThrLbAH(Object e, CancelEventArgs m)
         {
-            bool hasSelection = SFnBK0uaFujWh4m3s9Z(Ld5RbruhGb9aI6bKQ4c(listAlarms)) > 0;
+            bool hasSelection = GetSelectedItemsCount(GetSelectedItems(listAlarms)) > 0;
 
-            Eq84YcmR6PM8sEh8bHQ(VGumBAByRw, hasSelection);
-            Eq84YcmR6PM8sEh8bHQ(hUSmp2JLkc, hasSelection);
+            SetToolStripItemEnabled(toolStripMenuItem2, hasSelection);
+            SetToolStripItemEnabled(toolStripMenuItem3, hasSelection);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void o52TMgWojV(Object e, MouseEventArgs m)
         {
-            UfZ3DcmJdqbKQuKX4HK(rKMmIucno0);
+            AlarmsMenuOpenMap(ViewModelAlarms);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void r4XTPJkjmq(Object e, EventArgs m)
         {
-            UfZ3DcmJdqbKQuKX4HK(rKMmIucno0);
+            AlarmsMenuOpenMap(ViewModelAlarms);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void yUoTSTffWw(Object e, EventArgs m)
         {
-            RqLhHMm3RcVWpF3Tylp(rKMmIucno0);
+            AlarmsMenuCopyLocation(ViewModelAlarms);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void kHXTgYpcwY(Object e, KeyEventArgs m)
         {
-            if (yU4E4DmWAFZovRIdHiL(m) == Keys.Next || yU4E4DmWAFZovRIdHiL(m) == Keys.End)
+            if (GetKeyCode(m) == Keys.Next || GetKeyCode(m) == Keys.End)
             {
-                SxPmQpmOf9PyWT6rDMZ(Ld5RbruhGb9aI6bKQ4c(listEvents));
-                ni6d6Om7EiuHMODCTGD(listEvents, EprIqMm2ThVP9hvYkCe(O8aZb3mjqMQQV73IDyr(listEvents)) - 1);
+                ClearSelectedItems(GetSelectedItems(listEvents));
+                EnsureItemVisible(listEvents, GetListItemsCount(GetListItems(listEvents)) - 1);
 
-                RswCdEulWqxVRkY5GeO(WoUmAsATmE, false);
+                SetEventsCancleScroll(ViewModelEvents, false);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void gw4TZYBNxO(Object e, EventArgs m)
         {
-            if (SFnBK0uaFujWh4m3s9Z(Ld5RbruhGb9aI6bKQ4c(listAlarms)) <= 0)
+            if (GetSelectedItemsCount(GetSelectedItems(listAlarms)) <= 0)
             {
-                wIlUQpmyqDiBKmjaA8p(rKMmIucno0, false);
+                SetAlarmsCancleScroll(ViewModelAlarms, false);
                 return;
             }
             
-            wIlUQpmyqDiBKmjaA8p(rKMmIucno0, true);
+            SetAlarmsCancleScroll(ViewModelAlarms, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void b28TlnQ3vr(Object e, KeyEventArgs m)
         {
-            if (yU4E4DmWAFZovRIdHiL(m) == Keys.Next || yU4E4DmWAFZovRIdHiL(m) == Keys.End)
+            if (GetKeyCode(m) == Keys.Next || GetKeyCode(m) == Keys.End)
             {
-                SxPmQpmOf9PyWT6rDMZ(Ld5RbruhGb9aI6bKQ4c(listAlarms));
-                ni6d6Om7EiuHMODCTGD(listAlarms, EprIqMm2ThVP9hvYkCe(O8aZb3mjqMQQV73IDyr(listAlarms)) - 1);
+                ClearSelectedItems(GetSelectedItems(listAlarms));
+                EnsureItemVisible(listAlarms, GetListItemsCount(GetListItems(listAlarms)) - 1);
 
-                wIlUQpmyqDiBKmjaA8p(rKMmIucno0, false);
+                SetAlarmsCancleScroll(ViewModelAlarms, false);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void KaQTR1MjhF(Object e, EventArgs m)
         {
-            ilTyEHmF7csW2fGjiLG(DialogOpenFile, OLN5sfuCcPFEdShAlVg(4342));
-            wigu7QmZ1ggpjphjer8(DialogOpenFile, "");
-            S8ikv4mHxWyl4VjFQTi(DialogOpenFile, bs6iO0mnn0EL9iRtZWn(PathCheck.PathBackup, OLN5sfuCcPFEdShAlVg(4432)));
+            SetDialogFilter(DialogOpenFile, IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(4342));
+            SetDialogFileName(DialogOpenFile, "");
+            SetDialogInitialDirectory(DialogOpenFile, ConcatStrings(PathHelper.PathBackup, IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(4432)));
 
-            LvmH3imcLJQJkLZVEac(DialogOpenFile, false);
-            TdSt4LmKpIThuFdGgXE(DialogOpenFile, false);
-            wLscJ3mtfMHKTjflu9B(DialogOpenFile, false);
+            SetDialogRestoreDirectory(DialogOpenFile, false);
+            SetDialogAutoUpgradeEnabled(DialogOpenFile, false);
+            SetDialogMultiselect(DialogOpenFile, false);
 
-            if (AAH55MmTGDKARTK8teF(DialogOpenFile) != DialogResult.OK) return;
+            if (ShowCommonDialog(DialogOpenFile) != DialogResult.OK) return;
 
-            yjD6KimsNhLdjUnLUK3(XMKQIjuTnPgpom0QbwK(), dEcVZGm0xfxRwwmFdNB(DialogOpenFile));
+            GetBackup(GetAlarmMonitor(), GetDialogFileName(DialogOpenFile));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void B53TrOgnef(Object e, EventArgs m)
         {
-            wwNYWfmPub38oCnj5m6(PathCheck.PathBackup);
+            StartProcess(PathHelper.PathBackup);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void zKqT3qy4lS(Object e, EventArgs m)
         {
-            HutKM7mNQSOO2y6DUnj(rKMmIucno0);
+            AlarmsMenuCopyUrlMap(ViewModelAlarms);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void e4qTUrkwL2(Object e, EventArgs m)
         {
-            AlarmButtonMonitor.Utils.Factory.Resolve<BackupService>().DbExport();
-            wwNYWfmPub38oCnj5m6(PathCheck.PathBackup);
+            AlarmButtonMonitor.Utils.Factory.Resolve<BackupService>().ExecuteBackup();
+            StartProcess(PathHelper.PathBackup);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void A8uTOTtfjE(Object e, EventArgs m)
         {
-            R5fNwNmdTZrdRX0uJww(W40mTOdaLS);
+            MapTestMarkerBuild(ViewModelMap);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void zLnTH6F0QF(Object e, EventArgs m)
         {
-            yFDAxbmwgHs4Dg9VZbc(W40mTOdaLS);
+            MapTestMarkerChange(ViewModelMap);
 
-            GgFV1suYDS37WHgqq7K(new FormAlarms());
+            ShowFormDialog(new FormAlarms());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void t2TTuMI3Uu(Object e, EventArgs m) // Yandex
         {
-            dKDtIEm8DRr4TxKJwhR(LanguageType.Russian);
+            SetMapLanguage(LanguageType.Russian);
             YandexMapProvider provider = YandexMapProvider.Instance;
 
             tPsTk0wXsv(provider);
@@ -152,7 +145,7 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void eNSTDlOeNO(Object e, EventArgs m) // Google
         {
-            dKDtIEm8DRr4TxKJwhR(LanguageType.Russian);
+            SetMapLanguage(LanguageType.Russian);
             GoogleMapProvider provider = GoogleMapProvider.Instance;
 
             tPsTk0wXsv(provider);
@@ -161,7 +154,7 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void p6mTJcSg6v(Object e, EventArgs m) /// OpenStreetMap
         {
-            dKDtIEm8DRr4TxKJwhR(LanguageType.Russian);
+            SetMapLanguage(LanguageType.Russian);
 
             OpenStreetMapProvider provider = OpenStreetMapProvider.Instance;
 
@@ -192,7 +185,7 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void D6vTQwIb4j(Object e, EventArgs m) // BingMap
         {
-            dKDtIEm8DRr4TxKJwhR(LanguageType.Russian);
+            SetMapLanguage(LanguageType.Russian);
             BingMapProvider provider = BingMapProvider.Instance;
 
             tPsTk0wXsv(provider);
@@ -201,7 +194,7 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void wrlTKHwADm(Object e, EventArgs m) // WikiMap
         {
-            dKDtIEm8DRr4TxKJwhR(LanguageType.Russian);
+            SetMapLanguage(LanguageType.Russian);
             WikiMapiaMapProvider provider = WikiMapiaMapProvider.Instance;
 
             tPsTk0wXsv(provider);
@@ -210,32 +203,32 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void k0lTbor4lJ(Object e, EventArgs m)
         {
-            qE7cnvmbtPJSk0Gf52W(er9TzQnETt);
+            ButtonsMenuAddPhone(ViewModelButtons);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void eHpTLfdSwZ(Object e, EventArgs m)
         {
-            RBpFZqmBlcXbBtnLhqf(er9TzQnETt);
+            ButtonsListLoadObjects(ViewModelButtons);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void bAQTGK4iAf(Object e, EventArgs m)
         {
-            RBpFZqmBlcXbBtnLhqf(er9TzQnETt);
+            ButtonsListLoadObjects(ViewModelButtons);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void J6JTW5jMA3(Object e, EventArgs m)
         {
-           RBpFZqmBlcXbBtnLhqf(er9TzQnETt);
+           ButtonsListLoadObjects(ViewModelButtons);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void EWNTnFGT1A(Object e, EventArgs m)
         {
-            yfwVaamYoYjKJPwqK6A(txtSearchObject, string.Empty);
-            RBpFZqmBlcXbBtnLhqf(er9TzQnETt);
+            SetControlText(txtSearchObject, string.Empty);
+            ButtonsListLoadObjects(ViewModelButtons);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -246,62 +239,62 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void KyYTNf0pZR(Object e, EventArgs m)
         {
-            x4e9CIu9Y4NTU7jmhwA(er9TzQnETt);
+            ButtonsMenuEdit(ViewModelButtons);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void IlmTVjJ92c(Object e, EventArgs m)
         {
-            YwN2YimxxffRYAyWcTb(er9TzQnETt);
+            ButtonsMenuEditPoint(ViewModelButtons);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void aPrT5vf13d(Object e, EventArgs m)
         {
-            if (SFnBK0uaFujWh4m3s9Z(Ld5RbruhGb9aI6bKQ4c(listReports)) > 0)
-                t5vXNtmgc5u33N6vTOY(A6jmmNldeH, true);
+            if (GetSelectedItemsCount(GetSelectedItems(listReports)) > 0)
+                SetReportStatusCancleScroll(ViewModelReports, true);
             else
-                t5vXNtmgc5u33N6vTOY(A6jmmNldeH, false);
+                SetReportStatusCancleScroll(ViewModelReports, false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void B27Tctflu4(Object e, KeyEventArgs m)
         {
-            if (yU4E4DmWAFZovRIdHiL(m) == Keys.Next || yU4E4DmWAFZovRIdHiL(m) == Keys.End)
+            if (GetKeyCode(m) == Keys.Next || GetKeyCode(m) == Keys.End)
             {
-                SxPmQpmOf9PyWT6rDMZ(Ld5RbruhGb9aI6bKQ4c(listReports));
-                ni6d6Om7EiuHMODCTGD(listReports, EprIqMm2ThVP9hvYkCe(O8aZb3mjqMQQV73IDyr(listReports)) - 1);
+                ClearSelectedItems(GetSelectedItems(listReports));
+                EnsureItemVisible(listReports, GetListItemsCount(GetListItems(listReports)) - 1);
 
-                t5vXNtmgc5u33N6vTOY(A6jmmNldeH, false);
+                SetReportStatusCancleScroll(ViewModelReports, false);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void jfJT4M6msc(Object e, EventArgs m)
         {
-            H3MFZ8mQibTM5SXBnrC(A6jmmNldeH);
+            ReportStatusLoadList(ViewModelReports);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void blxT7mJont(Object e, EventArgs m)
         {
-            H3MFZ8mQibTM5SXBnrC(A6jmmNldeH);
+            ReportStatusLoadList(ViewModelReports);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void JpPT2EXQ0G(Object e, EventArgs m)
         {
-            clVUCput6eBH1BOts2T(this, odceFXuKesnfNxcN07g(TS7m1K9trF));
+            SetTopMost(this, GetTopWindow(cfg));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (JMtmeA1Vx6 != null))
+            if (disposing && (components != null))
             {
-                eoiJMvmIkFhpfxXTDSr(JMtmeA1Vx6);
+                DisposeObject(components);
             }
-            rJ6AfSmoUYd9XeZXIOl(this, disposing);
+            base.Dispose(disposing);
         }
         #endregion
     }

@@ -1,4 +1,5 @@
 using AlarmButtonMonitor.Buttons;
+using AlarmButtonMonitor.GUI;
 using AlarmButtonMonitor.Setting;
 using System;
 using System.Collections.Generic;

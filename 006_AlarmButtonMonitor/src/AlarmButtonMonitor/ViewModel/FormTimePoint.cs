@@ -135,11 +135,11 @@ namespace AlarmButtonMonitor.GUI
             this.chkAllTime = new CheckBox() { AutoCheck = false, AutoSize = true, Location = new Point(225, 195), Text = "Круглосуточно" };
             this.chkAllTime.Click += new EventHandler(this.ChkAllTime_Click);
             Caption("Интервал:", 12, 228);
-            this.rbShort = new RadioButton() { AutoCheck = false, AutoSize = true, Location = new Point(80, 226), Text = "30 минут" };
+            this.rbShort = new RadioButton() { AutoCheck = false, Location = new Point(85, 226), Size = new Size(80, 20), Text = "30 минут" };
             this.rbShort.Click += new EventHandler(this.RbShort_Click);
-            this.rbLong = new RadioButton() { AutoCheck = false, AutoSize = true, Location = new Point(165, 226), Text = "1 час" };
+            this.rbLong = new RadioButton() { AutoCheck = false, Location = new Point(178, 226), Size = new Size(80, 20), Text = "1 час" };
             this.rbLong.Click += new EventHandler(this.RbLong_Click);
-            this.rbVeryLong = new RadioButton() { AutoCheck = false, AutoSize = true, Location = new Point(235, 226), Text = "2 часа" };
+            this.rbVeryLong = new RadioButton() { AutoCheck = false, Location = new Point(265, 226), Size = new Size(80, 20), Text = "2 часа" };
             this.rbVeryLong.Click += new EventHandler(this.RbVeryLong_Click);
             this.btnSave = new Button() { Location = new Point(275, 258), Size = new Size(90, 23), Text = "Сохранить" };
             this.btnSave.Click += new EventHandler(this.BtnSave_Click);

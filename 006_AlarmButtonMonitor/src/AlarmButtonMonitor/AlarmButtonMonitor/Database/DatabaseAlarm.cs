@@ -66,8 +66,8 @@ namespace AlarmButtonMonitor.Database
 
             try
             {
-                string query = "select * from " + TableAlarm.TName + " where " +
-                    TableAlarm.Index.ColumnName + "=@" + TableAlarm.Index.ColumnName;
+                string query = "select * from " + TableAlarm.TName + " where \"" +
+                    TableAlarm.Index.ColumnName + "\"=@" + TableAlarm.Index.ColumnName;
 
                 var dict = new Dictionary<string, object>()
                 {
@@ -147,8 +147,8 @@ namespace AlarmButtonMonitor.Database
                 { TableAlarm.Index.ColumnName, index.ToString() }
             };
 
-            string query = "delete from " + TableAlarm.TName + " where " +
-                    TableAlarm.Index.ColumnName + "=@" + TableAlarm.Index.ColumnName;
+            string query = "delete from " + TableAlarm.TName + " where \"" +
+                    TableAlarm.Index.ColumnName + "\"=@" + TableAlarm.Index.ColumnName;
 
             return base.ExecuteNonQuery(query, dict);
         }

@@ -162,8 +162,8 @@ namespace AlarmButtonMonitor.Maps
 {
     public static class Description
     {
-        public const string SURGARD_ALARM_DEFAULT = "E120";
-        public const string SURGARD_RECOVERY_DEFAULT = "R120";
+        public const string SURGARD_ALARM_DEFAULT = "1120";
+        public const string SURGARD_RECOVERY_DEFAULT = "3120";
     }
 }
 

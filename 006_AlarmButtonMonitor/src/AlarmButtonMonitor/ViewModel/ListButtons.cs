@@ -1,5 +1,5 @@
 using AlarmButtonMonitor.Buttons;
-using AlarmButtonMonitor.App.View.Forms;
+using AlarmButtonMonitor.GUI;
 using AlarmButtonMonitor.Setting;
 using System;
 using System.Collections.Generic;
@@ -33,6 +33,16 @@ namespace AlarmButtonMonitor.ViewModel
         {
             get { return vsort; }
             set { vsort = value; }
+        }
+
+        public ListButtons(FormMain frm) : base(frm)
+        {
+            BMButtons = Monitor.MButtons;
+            BMButtons.ButtonAdd += OnButtonAdd;
+            BMButtons.ButtonEdite += OnButtonEdite;
+            BMButtons.ButtonDelete += OnButtonDelete;
+
+            ListLoadObjects();
         }
 
 

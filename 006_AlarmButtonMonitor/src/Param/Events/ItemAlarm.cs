@@ -1,4 +1,3 @@
-using EVBEBEX.Buffers.CFG;
 using System;
 
 namespace AlarmButtonMonitor.Events
@@ -36,6 +35,8 @@ namespace AlarmButtonMonitor.Events
         public GeoLocation Location { get; set; }
 
         #endregion
+
+        partial void InitializeEvent();
 
         public ItemAlarm()
         {

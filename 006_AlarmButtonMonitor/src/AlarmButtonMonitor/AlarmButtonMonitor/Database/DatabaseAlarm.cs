@@ -12,6 +12,13 @@ namespace AlarmButtonMonitor.Database
     public class DatabaseAlarm : MainDatabase
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public DatabaseAlarm(string path, string name, SynchronousType sync, JournalMode journal, bool vacuum)
+            : base(path, name, sync, journal, vacuum)
+        {
+            InitDatabase(new List<DatabaseStructure>() { new TableAlarm() });
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Collections.Generic.List<ItemAlarm> GetTable()
         {
             var return_l = new System.Collections.Generic.List<ItemAlarm>();
@@ -59,8 +66,8 @@ namespace AlarmButtonMonitor.Database
 
             try
             {
-                string query = "select * from " + TableAlarm.TName + " where " +
-                    TableAlarm.Index.ColumnName + "=@" + TableAlarm.Index.ColumnName;
+                string query = "select * from " + TableAlarm.TName + " where \"" +
+                    TableAlarm.Index.ColumnName + "\"=@" + TableAlarm.Index.ColumnName;
 
                 var dict = new Dictionary<string, object>()
                 {
@@ -140,8 +147,8 @@ namespace AlarmButtonMonitor.Database
                 { TableAlarm.Index.ColumnName, index.ToString() }
             };
 
-            string query = "delete from " + TableAlarm.TName + " where " +
-                    TableAlarm.Index.ColumnName + "=@" + TableAlarm.Index.ColumnName;
+            string query = "delete from " + TableAlarm.TName + " where \"" +
+                    TableAlarm.Index.ColumnName + "\"=@" + TableAlarm.Index.ColumnName;
 
             return base.ExecuteNonQuery(query, dict);
         }

@@ -11,7 +11,7 @@ namespace AlarmButtonMonitor
         public FormAlarms()
         {
             ClientSize = new Size(400, 300);
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
             Text = "Тревоги";
         }
     }

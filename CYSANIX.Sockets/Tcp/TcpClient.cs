@@ -24,7 +24,12 @@ namespace CYSANIX.Sockets.Tcp
         /// <summary>
         /// Подключиться; итог приходит событием Connected или ClientErrors
         /// </summary>
-        public async void Connect(string host, int port)
+        public void Connect(string host, int port)
+        {
+            Task.Run(() => Open(host, port));
+        }
+
+        private async Task Open(string host, int port)
         {
             Socket current = new Socket(SocketType.Stream, ProtocolType.Tcp);
             try

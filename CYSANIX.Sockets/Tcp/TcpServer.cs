@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading.Tasks;
 
 namespace CYSANIX.Sockets.Tcp
 {
@@ -53,7 +54,8 @@ namespace CYSANIX.Sockets.Tcp
             listener = current;
             IsListen = true;
             ListenerStatus?.Invoke(this, ServerStatus.ServerStart);
-            Accept(current);
+            // Циклы приёма идут в пуле потоков, без контекста синхронизации вызывающего
+            Task.Run(() => Accept(current));
         }
 
         public void Stop()
@@ -69,7 +71,7 @@ namespace CYSANIX.Sockets.Tcp
             ListenerStatus?.Invoke(this, ServerStatus.ServerStop);
         }
 
-        private async void Accept(TcpListener current)
+        private async Task Accept(TcpListener current)
         {
             try
             {
@@ -94,7 +96,7 @@ namespace CYSANIX.Sockets.Tcp
             }
         }
 
-        private async void Receive(SocketValue client)
+        private async Task Receive(SocketValue client)
         {
             await TcpClient.Read(client.Socket, data => ReceiveMessage?.Invoke(this, new ReceiveServerArgs(client.SocketID, data)));
             Kick(client.SocketID);

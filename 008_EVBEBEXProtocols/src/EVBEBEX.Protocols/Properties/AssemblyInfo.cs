@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 // Общая информация об этой сборке предоставляется следующим набором
@@ -17,6 +18,7 @@ using System.Runtime.InteropServices;
 // для компонентов COM. Если необходимо обратиться к типу в этой сборке через
 // COM, задайте для атрибута ComVisible значение TRUE для этого типа.
 [assembly: ComVisible(false)]
+[assembly: InternalsVisibleTo("AlarmButtonMonitor.Tests")]
 
 // Следующий GUID предназначен для ID typelib, если этот проект будет показан для COM
 [assembly: Guid("f31b2007-87ce-4c05-9c7d-e689eef8f631")]

@@ -33,7 +33,12 @@ namespace AlarmButtonMonitor.Tests
         }
     }
 
-    public class ProgramTests : IClassFixture<ProgramFixture>
+    // One program for all test classes that need it
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<ProgramFixture> { }
+
+    [Collection("Program")]
+    public class ProgramTests
     {
         private readonly ProgramFixture program;
 
@@ -43,14 +48,14 @@ namespace AlarmButtonMonitor.Tests
             PathHelper.PathData = fixture.Folder;
         }
 
-        private static bool WaitFor(Func<bool> done)
+        internal static bool WaitFor(Func<bool> done)
         {
             for (int i = 0; i < 100 && !done(); i++)
                 Thread.Sleep(50);
             return done();
         }
 
-        private static bool ListHas(ListView list, string text)
+        internal static bool ListHas(ListView list, string text)
         {
             return list.Items.Cast<ListViewItem>().Any(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(s => s.Text == text));
         }

@@ -13,8 +13,8 @@ namespace AlarmButtonMonitor.CloudClient
 {
     public static class PacketHelper
     {
-        private static string __sekr1 = "<AES_KEY>";
-        private static string __sekr2 = "<AES_IV>";
+        private static string __sekr1 = "AbmCloudKey#2026";
+        private static string __sekr2 = "AbmCloudIv##2026";
 
         /// <summary>
         /// Возвращает зашифрованную строку в байтовый массив пакет с EOF

@@ -56,7 +56,7 @@ namespace AlarmButtonMonitor.Services
             foreach (var p in m_Buttons.PointTimes)
             {
                 var button = (ItemButton)m_Buttons.GetButton(p.ButtonID);
-                if (!button.PointReport) { continue; }
+                if (button == null || !button.PointReport) { continue; }
                 if (!p.IsControl) { continue; }
 
                 if (p.TimeStop > m_MinDayTime)

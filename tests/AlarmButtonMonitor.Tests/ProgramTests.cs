@@ -12,11 +12,11 @@ using Xunit;
 
 namespace AlarmButtonMonitor.Tests
 {
-    // The program in a temporary data folder: the main window is created, not shown
+    // The program in a temporary data folder: the main window is created, not shown, on a thread of its own running its messages
     public class ProgramFixture
     {
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "abm-" + Guid.NewGuid().ToString("N"));
-        public readonly FormMain Form;
+        public FormMain Form;
 
         public ProgramFixture()
         {
@@ -29,7 +29,16 @@ namespace AlarmButtonMonitor.Tests
             Factory.Resolve<CallbackAPI.LongPollServer>().ServerPort = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
 
-            Form = new FormMain();
+            var created = new ManualResetEvent(false);
+            new Thread(() =>
+            {
+                Form = new FormMain();
+                Form.Handle.ToString();
+                Form.listButtons.Handle.ToString();
+                created.Set();
+                Application.Run();
+            }) { IsBackground = true }.Start();
+            created.WaitOne();
         }
     }
 

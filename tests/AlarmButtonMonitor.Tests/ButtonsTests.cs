@@ -3,9 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using AlarmButtonMonitor.Buttons;
+using AlarmButtonMonitor.Buttons.Database;
 using AlarmButtonMonitor.Events;
+using AlarmButtonMonitor.Services;
 using AlarmButtonMonitor.Setting;
 using AlarmButtonMonitor.Utils;
 using AlarmButtonMonitor.ViewModel;
@@ -160,6 +163,60 @@ namespace AlarmButtonMonitor.Tests
             var copied = new ButtonsRepository().GetPhone("79004445566");
             Assert.Equal("Офис", copied.Name);
             Assert.Equal("Тверь", copied.City);
+        }
+    
+        [Fact]
+        public void ListIsSortedFilteredAndSearched()
+        {
+            Selected("79006667788", "Яблоко");
+            Selected("79007778899", "Арбуз");
+            var form = program.Form;
+            string[] column(int index) => form.listButtons.Items.Cast<ListViewItem>().Select(i => i.SubItems[index].Text).ToArray();
+
+            form.Invoke((Action)(() => buttons.ListObject_Sort(new ColumnClickEventArgs(4))));
+            Assert.Equal(column(4).OrderBy(n => n), column(4));
+            form.Invoke((Action)(() => buttons.ListObject_Sort(new ColumnClickEventArgs(4))));
+            Assert.Equal(column(4).OrderByDescending(n => n), column(4));
+
+            form.Invoke((Action)(() => form.txtSearchObject.Text = "арбуз"));
+            Assert.True(WaitFor(() => column(4).SequenceEqual(new[] { "Арбуз" })));
+
+            form.Invoke((Action)(() => { form.txtSearchObject.Text = ""; form.menushowPhones.Checked = false; }));
+            Assert.True(WaitFor(() => !column(1).Any(n => n.StartsWith("7900"))));
+            form.Invoke((Action)(() => form.menushowPhones.Checked = true));
+        }
+
+        [Fact]
+        public void ScheduleIsSavedAndMissedSlotGivesFail()
+        {
+            var missed = Selected("79008889900", "Склад");
+            missed.PointReport = true;
+            Action<Form> plan = Ui(f =>
+            {
+                foreach (var box in f.Controls.OfType<CheckBox>())
+                    box.Checked = true;
+                ((GUI.FormTimePoint)f).btnSave.PerformClick();
+            });
+
+            Assert.Equal(new[] { "Ponto de conferência salvo!" }, Dialogs(buttons.Menu_EditPoint, plan, Ok, Close));
+            var saved = new ButtonsRepository().GetPointTimeBtnId(missed.Index);
+            Assert.True(saved.IsControl);
+            Assert.Equal("1,2,3,4,5,6,0", saved.Days);
+
+            // the last slot ended a minute ago: one button reported in it, the other did not; a third schedule lost its button
+            var reported = new ItemButton { IsMobileApp = false, Phone1 = "79009990011", PointReport = true };
+            manager.AddPhone(reported);
+            var slot = DateTime.Today.AddMinutes((int)DateTime.Now.TimeOfDay.TotalMinutes - 1);
+            manager.GetPointTime(missed.Index).TimeToCheck = slot;
+            manager.AddPointTime(new PointTime { ButtonID = reported.Index, IsControl = true, Days = saved.Days, TimeToCheck = slot, LastReport = slot });
+            manager.AddPointTime(new PointTime { ButtonID = 99999, IsControl = true, Days = saved.Days, TimeToCheck = slot });
+
+            var check = Factory.Resolve<PointTimeCheck>();
+            ((Task)typeof(PointTimeCheck).GetMethod("FetchQueue", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(check, null)).Wait();
+
+            Assert.True(Listed(ItemEvent.PointFail("79008889900", "Склад")));
+            Assert.Contains(AlarmMonitor.Instance.reportStatusManager.Reports, r => r.Phone == "79008889900" && r.IsFail);
+            Assert.DoesNotContain(AlarmMonitor.Instance.reportStatusManager.Reports, r => r.Phone == "79009990011");
         }
     }
 }

@@ -101,7 +101,7 @@ namespace AlarmButtonMonitor.Tests
 
             config.PhoneLimit++;
             Assert.Equal(new[] { "Этот номер телефона уже зарегистрирован", "Номер телефона должен состоять из 11 цифр" },
-                Dialogs(buttons.Menu_AddPhone, AddPhone("79001112233"), Ok, AddPhone("7900"), Ok, Close));
+                Dialogs(buttons.Menu_AddPhone, AddPhone("79001112233"), Ok, AddPhone("7900111223a"), Ok, Close));
 
             config.PhoneLimit--;
             Assert.Equal(new[] { MsgStrings.msg_txt_phadd_max_limit }, Dialogs(buttons.Menu_AddPhone, Ok));
@@ -217,6 +217,17 @@ namespace AlarmButtonMonitor.Tests
             Assert.True(Listed(ItemEvent.PointFail("79008889900", "Склад")));
             Assert.Contains(AlarmMonitor.Instance.reportStatusManager.Reports, r => r.Phone == "79008889900" && r.IsFail);
             Assert.DoesNotContain(AlarmMonitor.Instance.reportStatusManager.Reports, r => r.Phone == "79009990011");
+        }
+    
+        [Fact]
+        public void InfoIsCopiedToClipboard()
+        {
+            var button = Selected("79001010101", "Клип");
+            string text = null;
+
+            Assert.Equal(new[] { "Данные успешно скопированы" }, Dialogs(buttons.Menu_CopyToBuffer, Ok));
+            program.Form.Invoke((Action)(() => text = Clipboard.GetText()));
+            Assert.Equal(button.GetTextData(), text);
         }
     }
 }

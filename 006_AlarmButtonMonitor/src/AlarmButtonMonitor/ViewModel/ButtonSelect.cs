@@ -94,7 +94,7 @@ namespace AlarmButtonMonitor.ViewModel
 
                 if (row.ButtonID.ToUpperInvariant().Contains(value) || row.Name.ToUpperInvariant().Contains(value) || row.Number.Contains(value) || row.Adds.ToUpperInvariant().Contains(value))
                 {
-                    ListViewItem item = new ListViewItem(new string[] { row.Index.ToString(), row.ButtonID, row.Number, row.Name });
+                    ListViewItem item = new ListViewItem(new string[] { row.Index.ToString(), row.IsMobileApp ? row.ButtonID : row.Phone1, row.Number, row.Name });
 
                     if (row.Enabled == false)
                     {
@@ -157,7 +157,7 @@ namespace AlarmButtonMonitor.ViewModel
                     continue;
                 }
 
-                ListViewItem item = new ListViewItem(new string[] { row.Index.ToString(), row.ButtonID, row.Number, row.Name });
+                ListViewItem item = new ListViewItem(new string[] { row.Index.ToString(), row.IsMobileApp ? row.ButtonID : row.Phone1, row.Number, row.Name });
 
                  if (row.Enabled == false)
                 {

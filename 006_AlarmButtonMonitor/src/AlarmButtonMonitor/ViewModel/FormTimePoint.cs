@@ -99,15 +99,15 @@ namespace AlarmButtonMonitor.GUI
         {
             this.SuspendLayout();
             Caption("Имя:", 12, 12);
-            this.lbName = Caption("", 110, 12);
+            this.lbName = Caption("", 125, 12);
             Caption("Номер объекта:", 12, 32);
-            this.lbNum = Caption("", 110, 32);
+            this.lbNum = Caption("", 125, 32);
             Caption("Телефон:", 12, 52);
-            this.lbPhone = Caption("", 110, 52);
+            this.lbPhone = Caption("", 125, 52);
             Caption("Зона:", 12, 72);
-            this.lbZone = Caption("", 110, 72);
+            this.lbZone = Caption("", 125, 72);
             Caption("Последний отчёт:", 12, 92);
-            this.lbLastTime = Caption("", 110, 92);
+            this.lbLastTime = Caption("", 125, 92);
             this.chkControl = new CheckBox() { AutoSize = true, Location = new Point(15, 116), Text = "Контролировать отчёты" };
             Caption("Дни:", 12, 144);
             string[] days = { "Пн", "Вт", "Ср", "Чт", "Пт", "Сб", "Вс" };

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using CYSANIX.DataAssistant.Filters;
 
 namespace AlarmButtonMonitor
 {
@@ -27,6 +28,15 @@ namespace AlarmButtonMonitor
             VMAdd.AddPhoneButton();
         }
 
+        private void TxtButtonPhone_TextChanged(object sender, EventArgs e)   // только цифры
+        {
+            int intCursor = txtButtonPhone.SelectionStart;
+
+            txtButtonPhone.Text = StringIsNum.FilterInt(txtButtonPhone.Text, ref intCursor, 11, false);
+
+            txtButtonPhone.SelectionStart = intCursor;
+        }
+
         private void InitializeComponent()
         {
             this.label1 = new Label();
@@ -40,6 +50,7 @@ namespace AlarmButtonMonitor
             this.txtButtonPhone.Name = "txtButtonPhone";
             this.txtButtonPhone.Size = new Size(130, 20);
             this.txtButtonPhone.TabIndex = 0;
+            this.txtButtonPhone.TextChanged += new EventHandler(this.TxtButtonPhone_TextChanged);
             this.btnAdd.Location = new Point(270, 10);
             this.btnAdd.Name = "btnAdd";
             this.btnAdd.Size = new Size(90, 23);

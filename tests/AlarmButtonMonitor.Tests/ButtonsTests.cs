@@ -13,6 +13,7 @@ using AlarmButtonMonitor.Setting;
 using AlarmButtonMonitor.Utils;
 using AlarmButtonMonitor.ViewModel;
 using Xunit;
+using static AlarmButtonMonitor.Tests.ProgramTests;
 
 namespace AlarmButtonMonitor.Tests
 {
@@ -31,13 +32,6 @@ namespace AlarmButtonMonitor.Tests
             buttons = (ListButtons)typeof(FormMain).GetField("ViewModelButtons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fixture.Form);
         }
 
-        private static bool WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 100 && !done(); i++)
-                Thread.Sleep(50);
-            return done();
-        }
-
         // Runs a job; each step gets the next window on top, in turn, on another thread. Gives the texts of the message boxes shown.
         private List<string> Dialogs(Action job, params Action<Form>[] steps)
         {
@@ -48,7 +42,8 @@ namespace AlarmButtonMonitor.Tests
                 foreach (var step in steps)
                 {
                     Form form = null;
-                    WaitFor(() => (form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible)) != null && form != last);
+                    if (!WaitFor(() => (form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible)) != null && form != last))
+                        return;
                     var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     if (text != null)
                         texts.Add((string)text.GetValue(form));

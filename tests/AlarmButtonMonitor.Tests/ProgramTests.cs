@@ -57,7 +57,7 @@ namespace AlarmButtonMonitor.Tests
             PathHelper.PathData = fixture.Folder;
         }
 
-        private static bool WaitFor(Func<bool> done)
+        internal static bool WaitFor(Func<bool> done)
         {
             for (int i = 0; i < 100 && !done(); i++)
                 Thread.Sleep(50);

@@ -33,7 +33,11 @@ namespace AlarmButtonMonitor.Tests
         }
     }
 
-    public class ProgramTests : IClassFixture<ProgramFixture>
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<ProgramFixture> { }
+
+    [Collection("Program")]
+    public class ProgramTests
     {
         private readonly ProgramFixture program;
 

@@ -8,6 +8,12 @@ namespace AlarmButtonMonitorClient
 {
     public class DatabaseAlarm : MainDatabase
     {
+        public DatabaseAlarm(string path, string name, SynchronousType sync, JournalMode journal, bool vacuum)
+            : base(path, name, sync, journal, vacuum)
+        {
+            InitDatabase(new List<DatabaseStructure>() { new TableAlarm(), new TableReport() });
+        }
+
         public class TableAlarm : DatabaseStructure
         {
             /// <summary>
@@ -95,7 +101,7 @@ namespace AlarmButtonMonitorClient
             try
             {
                 // Viết câu lệnh truy vấn
-                string querry = " * from " + TableAlarm.TName;
+                string querry = "SELECT * from " + TableAlarm.TName;
                 // Thực hiện lấy dữ liệu ở đây
                 using (var cursor = ExecuteSelect(querry))
                 {
@@ -131,7 +137,7 @@ namespace AlarmButtonMonitorClient
             try
             {
             // Lấy dữ liệu
-                string querry = " * from " + TableAlarm.TName + " where " + TableAlarm.Index.ColumnName + "=@Index";
+                string querry = "SELECT * from " + TableAlarm.TName + " where " + TableAlarm.Index.ColumnName + "=@" + TableAlarm.Index.ColumnName;
                 Dictionary<string, object> parameters = new Dictionary<string, object>();
                 parameters.Add(TableAlarm.Index.ColumnName, index.ToString());
                 using (var cursor = ExecuteSelect(querry, parameters))
@@ -187,7 +193,7 @@ namespace AlarmButtonMonitorClient
             {
                 { TableAlarm.Index.ColumnName, index.ToString() }
             };
-            string querry = "Delete from " + TableAlarm.TName + " where " + TableAlarm.Index.ColumnName + "=@Index";
+            string querry = "Delete from " + TableAlarm.TName + " where " + TableAlarm.Index.ColumnName + "=@" + TableAlarm.Index.ColumnName;
             return ExecuteNonQuery(querry, parameters);
         }
 
@@ -202,7 +208,7 @@ namespace AlarmButtonMonitorClient
             try
             {
                 // Viết câu lệnh truy vấn
-                string querry = " * from " + TableReport.TName;
+                string querry = "SELECT * from " + TableReport.TName;
                 // Thực hiện lấy dữ liệu ở đây
                 using (var cursor = ExecuteSelect(querry))
                 {
@@ -214,7 +220,7 @@ namespace AlarmButtonMonitorClient
                             TimeReport = DateTime.Parse(cursor[TableReport.Time.ColumnName].ToString()),
                             Phone = cursor[TableReport.DeviceID.ColumnName].ToString(),
                             Name = cursor[TableReport.Name.ColumnName].ToString(),
-                            IsFail = (bool)cursor[TableReport.IsFail.ColumnName],
+                            IsFail = cursor[TableReport.IsFail.ColumnName].ToString() == "1",
                         };
                         temp.Add(item);
                     }
@@ -257,7 +263,7 @@ namespace AlarmButtonMonitorClient
             {
                 { TableReport.Index.ColumnName, index.ToString() }
             };
-            string querry = "Delete from " + TableReport.TName + " where " + TableReport.Index.ColumnName + "=@Index";
+            string querry = "Delete from " + TableReport.TName + " where " + TableReport.Index.ColumnName + "=@" + TableReport.Index.ColumnName;
             return ExecuteNonQuery(querry, parameters);
         }
     }

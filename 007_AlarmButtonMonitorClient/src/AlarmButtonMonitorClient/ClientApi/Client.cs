@@ -47,7 +47,7 @@ namespace AlarmButtonMonitorClient.ClientApi
 
         private DateTime date_live = DateTime.Now;
 
-        private const string AUTH_ERROR_MESSAGE = "AUTH_ERROR_MESSAGE";
+        private const string AUTH_ERROR_MESSAGE = "Ошибка авторизации.";
 
 
         private void fireConnectionStatus(ClientStatus status, string msg = "")
@@ -166,7 +166,7 @@ namespace AlarmButtonMonitorClient.ClientApi
 
                 switch (packet.type)
                 {
-                    case PacketType.Message:
+                    case PacketType.Error:
                         {
                             var message = packet.message as string;
 

@@ -220,7 +220,7 @@ namespace AlarmButtonMonitorClient
                             TimeReport = DateTime.Parse(cursor[TableReport.Time.ColumnName].ToString()),
                             Phone = cursor[TableReport.DeviceID.ColumnName].ToString(),
                             Name = cursor[TableReport.Name.ColumnName].ToString(),
-                            IsFail = cursor[TableReport.IsFail.ColumnName].ToString() == "1",
+                            IsFail = (bool)cursor[TableReport.IsFail.ColumnName],
                         };
                         temp.Add(item);
                     }

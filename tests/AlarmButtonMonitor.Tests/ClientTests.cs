@@ -14,7 +14,7 @@ namespace AlarmButtonMonitor.Tests
         public void DatabaseKeepsAlarmsAndReports()
         {
             var db = new DatabaseAlarm(Path.GetTempPath(), Guid.NewGuid() + ".db", SynchronousType.Normal, JournalMode.WAL, true);
-            int index = db.InsertAlarm(new AlarmHistoryItem { DeviceID = "7", Name = "Shop", Location = new GeoLocation("55.75, 37.61") });
+            int index = db.InsertAlarm(new AlarmHistoryItem { DeviceID = "7", Name = "Shop", Location = new AlarmButtonMonitorClient.GeoLocation("55.75, 37.61") });
             db.InsertReport(new ReportHistoryItem { Phone = "79001234567", IsFail = false });
             db.InsertReport(new ReportHistoryItem { Phone = "79001234568" });
             var alarm = db.GetSingleAlarm(index);

@@ -29,6 +29,7 @@ namespace AlarmButtonMonitor.Tests
         private readonly string Key = new AppConfig { CompanyUid = 5, SoftwareKey = (SecureString)"KEY" }.GetKeyApi();
         private readonly int Port;
         private readonly LongPollServer Server;
+        private static readonly string DataFolder = Path.Combine(Path.GetTempPath(), "abmc-" + Guid.NewGuid().ToString("N")) + "/";
 
         public ClientTests()
         {
@@ -69,6 +70,26 @@ namespace AlarmButtonMonitor.Tests
             for (int i = 0; i < 200 && !done(); i++)
                 Thread.Sleep(50);
             return done();
+        }
+
+        // On a thread of its own: xunit would wait for a connection begun on the test's context to end
+        private static void OffContext(ThreadStart action)
+        {
+            var thread = new Thread(action);
+            thread.Start();
+            thread.Join();
+        }
+
+        // The client's port is fixed (12500): pointed at this test's server
+        private void UsePort(object client) => typeof(Client).GetField("PORT", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(client, Port);
+
+        // The client app's singleton, its data folder a temporary one, its API client on this test's server
+        private MainMonitorClient Monitor()
+        {
+            SettingManager.PathData = DataFolder;
+            var monitor = MainMonitorClient.Instance;
+            UsePort(typeof(MainMonitorClient).GetProperty("_Client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(monitor));
+            return monitor;
         }
 
         private void SendAlarmAndReport()
@@ -119,7 +140,7 @@ namespace AlarmButtonMonitor.Tests
         public void ClientLogsInAndRaisesAlarmAndReport()
         {
             var client = new Client();
-            typeof(Client).GetField("PORT", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(client, Port);
+            UsePort(client);
             bool auth = false;
             DataAlarmArgs alarm = null;
             DataReportArgs report = null;
@@ -127,7 +148,7 @@ namespace AlarmButtonMonitor.Tests
             client.ReceiveAlarm += (s, e) => alarm = e;
             client.ReceiveReport += (s, e) => report = e;
             client.SetSetting("127.0.0.1", Key);
-            client.Start();
+            OffContext(client.Start);
 
             Assert.True(WaitFor(() => auth));
             SendAlarmAndReport();
@@ -138,17 +159,52 @@ namespace AlarmButtonMonitor.Tests
         }
 
         [Fact]
-        public void DatabaseKeepsAlarmsAndReports()
+        public void HistoryKeepsAlarmsAndReportsOfTheLast24Hours()
         {
-            var db = new AlarmButtonMonitorClient.DatabaseAlarm(Path.GetTempPath(), Guid.NewGuid() + ".db", SynchronousType.Normal, JournalMode.WAL, true);
-            int index = db.InsertAlarm(new AlarmHistoryItem { DeviceID = "7", Name = "Shop", Location = new AlarmButtonMonitorClient.GeoLocation("55.75, 37.61") });
-            db.InsertReport(new ReportHistoryItem { Phone = "79001234567", IsFail = false });
-            db.InsertReport(new ReportHistoryItem { Phone = "79001234568" });
-            var alarm = db.GetSingleAlarm(index);
-            Assert.Equal("37.61", alarm.Location.Longitude);
-            Assert.Equal(new[] { false, true }, db.GetTableReport().Select(o => o.IsFail));
+            var monitor = Monitor();
+            var db = new AlarmButtonMonitorClient.DatabaseAlarm(DataFolder, "AlarmHistory.db", SynchronousType.Normal, JournalMode.WAL, false);
+            int index = db.InsertAlarm(new AlarmHistoryItem { DeviceID = "7", Location = new AlarmButtonMonitorClient.GeoLocation("55.75, 37.61") });
+            db.InsertAlarm(new AlarmHistoryItem { DeviceID = "8", TimeAlarm = DateTime.Now.AddHours(-25) });
+            db.InsertReport(new ReportHistoryItem { Phone = "79001234568", IsFail = false });
+
+            Assert.Equal("37.61", monitor.GetHistoryAlarm().Single(a => a.DeviceID == "7").Location.Longitude);
+            Assert.DoesNotContain(monitor.GetHistoryAlarm(), a => a.DeviceID == "8");
+            Assert.False(monitor.GetHistoryReport().Single(r => r.Phone == "79001234568").IsFail);
             Assert.True(db.DeleteAlarm(index));
-            Assert.Empty(db.GetTableAlarm());
+            Assert.Null(db.GetSingleAlarm(index));
+        }
+
+        [Fact]
+        public void SavedSettingsAreKeptAndClientRestartsOnNewHost()
+        {
+            var monitor = Monitor();
+            ClientStatus? status = null;
+            monitor.ConnectionStatus += (s, e) => status = e.ConnectionStatus;
+            Assert.True(WaitFor(() => status != null));
+
+            OffContext(() => monitor.SaveSetting("127.0.0.1", Key));
+            Assert.Contains("ServerHost=127.0.0.1", File.ReadAllText(DataFolder + "Setting.ini"));
+            Assert.Equal(Key, monitor.setting.Key);
+            Assert.True(WaitFor(() => status == ClientStatus.Auth));
+        }
+
+        [Fact]
+        public void MonitorClientStoresAndRaisesWhatArrives()
+        {
+            var monitor = Monitor();
+            bool auth = false;
+            AlarmHistoryItem alarm = null;
+            ReportHistoryItem report = null;
+            monitor.ConnectionStatus += (s, e) => auth |= e.ConnectionStatus == ClientStatus.Auth;
+            monitor.ReceiveAlarm += (s, e) => alarm = e;
+            monitor.ReceiveReport += (s, e) => report = e;
+            OffContext(() => monitor.SaveSetting("127.0.0.1", Key));
+
+            Assert.True(WaitFor(() => auth));
+            SendAlarmAndReport();
+            Assert.True(WaitFor(() => alarm != null && report != null));
+            Assert.Contains(monitor.GetHistoryAlarm(), a => a.DeviceID == "0A1B2C3D4E" && a.Location.Latitude == "55.75");
+            Assert.Contains(monitor.GetHistoryReport(), r => r.Phone == "79001234567" && !r.IsFail);
         }
     }
 }

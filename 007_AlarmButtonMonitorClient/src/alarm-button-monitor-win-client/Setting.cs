@@ -8,6 +8,16 @@ namespace AlarmButtonMonitorClient
     {
         private static SettingManager instance;
 
+        /// <summary>
+        /// Папка данных клиента: файл настроек и база истории
+        /// </summary>
+        public static string PathData;
+
+        private SettingManager() : base(PathData, "Setting")
+        {
+            CheckPath();
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void CheckPath()
         {

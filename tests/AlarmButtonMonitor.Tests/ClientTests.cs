@@ -159,6 +159,20 @@ namespace AlarmButtonMonitor.Tests
         }
 
         [Fact]
+        public void ClientIsToldOfRefusedLogin()
+        {
+            var client = new Client();
+            UsePort(client);
+            bool refused = false;
+            client.ConnectionStatus += (s, e) => refused |= e.ConnectionStatus == ClientStatus.ErrorAuth;
+            client.SetSetting("127.0.0.1", "wrong");
+            OffContext(client.Start);
+
+            Assert.True(WaitFor(() => refused));
+            client.Stop();
+        }
+
+        [Fact]
         public void HistoryKeepsAlarmsAndReportsOfTheLast24Hours()
         {
             var monitor = Monitor();

@@ -356,6 +356,7 @@ namespace AlarmButtonMonitor
         #region Сообщения от компонентов
         private void FormConfig_Load(object e, EventArgs m)
         {
+            vm.InitData();
         }
 
         private void tabControl1_SelectedIndexChanged(object e, EventArgs m)

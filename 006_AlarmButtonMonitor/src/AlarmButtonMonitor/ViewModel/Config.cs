@@ -25,8 +25,6 @@ namespace AlarmButtonMonitor.ViewModel
             timer.Elapsed += Monitor_TimeUpdated;
             timer.Start();
             frm.FormClosed += (s, e) => timer.Stop();
-
-            InitData();
         }
 
         public void InitData()
@@ -54,12 +52,11 @@ namespace AlarmButtonMonitor.ViewModel
             engineInterface.txtServerPort.Text = appConfig.ServerPort.ToString();
 
             engineInterface.chkSendSurgardRecovery.Enabled = appConfig.SendSurgard;
-            engineInterface.chkSendSurgardModemState.Enabled = appConfig.SendModemState;
+            engineInterface.chkSendSurgardModemState.Enabled = appConfig.SendSurgard;
             engineInterface.txtServerHost.Enabled = appConfig.SendSurgard;
             engineInterface.txtServerPort.Enabled = appConfig.SendSurgard;
 
             engineInterface.chkAutoRun.Checked = appConfig.AutoloadCheck();
-            engineInterface.chkAlarmSound.Checked = appConfig.AutoloadCheck();
             engineInterface.chkTopWindow.Checked = appConfig.TopWindow;
             engineInterface.chkAlarmSound.Checked = appConfig.SoundAlarm;
             engineInterface.chkAlarmPush.Checked = appConfig.AlarmPush;
@@ -180,12 +177,12 @@ namespace AlarmButtonMonitor.ViewModel
 
             msg_BOX_INF("Info", "Konfiguracija spremljena");
 
-            engineInterface.txtKeyApi.Text = appConfig.GetKeyApi();
-
             int integerPart;
             var isIntegerPart = int.TryParse(engineInterface.txtCompanyUid.Text, out integerPart);
             appConfig.CompanyUid = isIntegerPart ? integerPart : -1;
             appConfig.SoftwareKey = (SecureString)engineInterface.txtSoftwareKey.Text;
+
+            engineInterface.txtKeyApi.Text = appConfig.GetKeyApi();
 
             appConfig.WriteAwait();
 
@@ -318,7 +315,7 @@ namespace AlarmButtonMonitor.ViewModel
 
                 if (string.IsNullOrWhiteSpace(engineInterface.txtServerHost.Text) ||
                     string.IsNullOrWhiteSpace(engineInterface.txtServerPort.Text) ||
-                    !StringIsNum.ValidateInterval(engineInterface.txtServerPort.Text, 1, 65354))
+                    !StringIsNum.ValidateInterval(engineInterface.txtServerPort.Text, 1, 65535))
                 {
                     msg_BOX_ERROR(nameof(Config), "Loš unos servera");
                     return;

@@ -150,6 +150,7 @@ namespace AlarmButtonMonitor
             }
 
             Config.CopyFrom(backup.Setting);
+            Config.WriteAwait();
 
             SetCompany();
             SetSurgard();

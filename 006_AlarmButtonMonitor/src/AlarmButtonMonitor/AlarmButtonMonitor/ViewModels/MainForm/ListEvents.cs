@@ -58,7 +58,7 @@ namespace AlarmButtonMonitor.ViewModel
 					if ((Button = Monitor.MButtons.GetButton(e.DeviceID)) != null) {
 						Action addons = () => {
 							System.Diagnostics.Process.Start(
-								 "https://maps.google.com/maps?q=" + e.Location.Longitude + "," + e.Location.Latitude + "&z=16"
+								 "https://maps.google.com/maps?q=" + e.Location.Latitude + "," + e.Location.Longitude + "&z=16"
 							);
 						};
 						Text = String.IsNullOrWhiteSpace(Button.Name) ? "Кнопка без имени" : Button.Name;

@@ -20,6 +20,8 @@ namespace AlarmButtonMonitor.Tests
 
         public ProgramFixture()
         {
+            // the autorun key the settings dialog reads (Mono keeps the registry under ~/.mono, at first without it)
+            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").Close();
             PathHelper.PathData = Folder;
             PathHelper.PathBackup = Folder + "/backup";
             Directory.CreateDirectory(PathHelper.PathBackup);
@@ -33,7 +35,12 @@ namespace AlarmButtonMonitor.Tests
         }
     }
 
-    public class ProgramTests : IClassFixture<ProgramFixture>
+    // One program for every test class that runs it
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<ProgramFixture> { }
+
+    [Collection("Program")]
+    public class ProgramTests
     {
         private readonly ProgramFixture program;
 

@@ -1,0 +1,114 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using AlarmButtonMonitor.Buttons;
+using AlarmButtonMonitor.Services;
+using AlarmButtonMonitor.Setting;
+using AlarmButtonMonitor.Utils;
+using Xunit;
+
+namespace AlarmButtonMonitor.Tests
+{
+    [Collection("Program")]
+    public class ConfigTests
+    {
+        public ConfigTests(ProgramFixture fixture)
+        {
+            PathHelper.PathData = fixture.Folder;
+        }
+
+        // The settings dialog shown, its message boxes answered as they come
+        private static FormConfig ShowConfig()
+        {
+            var form = new FormConfig();
+            var answer = new System.Windows.Forms.Timer { Interval = 100 };
+            answer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal && f != form).ToList().ForEach(f => f.Close());
+            answer.Start();
+            form.FormClosed += (s, e) => answer.Dispose();
+            form.Show();
+            return form;
+        }
+
+        [Fact]
+        public void SettingsAreSavedAndServicesRestartedWithThem()
+        {
+            var form = ShowConfig();
+            form.txtCompanyUid.Text = "77";
+            form.txtSoftwareKey.Text = "KEY77";
+            form.btnCloudSave.PerformClick();
+            form.tabControl1.SelectedIndex = 2;
+            form.txtServerHost.Text = "localhost";
+            form.txtServerPort.Text = "1070";
+            form.btnSetupOutServSave.PerformClick();
+            form.tabControl1.SelectedIndex = 1;
+            form.cmbComPortsPoint.Text = "COM4";
+            form.cmbComSpeed2.Text = "115200";
+            form.btnModemSave2.PerformClick();
+            form.tabControl1.SelectedIndex = 3;
+            form.chkAlarmSound.Checked = form.chkAlarmPush.Checked = form.chkTopWindow.Checked = true;
+            form.btnCopyKeyApi.PerformClick();
+            string key = form.txtKeyApi.Text;
+            form.Close();
+
+            var saved = new AppConfig();
+            saved.Initialize(null);
+            Assert.Equal(new object[] { 77, "KEY77", "localhost", 1070, "COM4", 115200, true, true, true },
+                new object[] { saved.CompanyUid, (string)saved.SoftwareKey, saved.ServerHost, saved.ServerPort, saved.ComPort2, saved.ComSpeed2, saved.SoundAlarm, saved.AlarmPush, saved.TopWindow });
+            Assert.Equal(saved.GetKeyApi(), key);
+            Assert.Equal(key, Clipboard.GetText());
+            var monitor = AlarmMonitor.Instance;
+            for (int i = 0; i < 100 && (monitor.ServerApi.AuthKey != key || monitor.SurgardClient.ServerPort != 1070); i++)
+                Thread.Sleep(50);
+            Assert.Equal(key, monitor.ServerApi.AuthKey);
+            Assert.Equal(1070, monitor.SurgardClient.ServerPort);
+        }
+
+        [Fact]
+        public void BackupIsRestoredIntoEmptyDataFolder()
+        {
+            var buttons = AlarmMonitor.Instance.MButtons;
+            Assert.True(buttons.AddButton(new ItemButton { IsMobileApp = false, Phone1 = "79001112233", Name = "Склад", PointReport = true }));
+            var point = buttons.GetPointTime(buttons.GetPhone("79001112233").Index);
+            point.IsControl = true;
+            point.Days = "1,3,5";
+            point.TimeStart = 480;
+            buttons.EditPointTime(point);
+            AppConfig.Instance().ServerHost = "pcn.local";
+
+            Utils.Factory.Resolve<BackupService>().ExecuteBackup();
+
+            var restore = AppDomain.CreateDomain("restore", null, AppDomain.CurrentDomain.SetupInformation);
+            restore.SetData("file", Directory.GetFiles(PathHelper.PathBackup, "*.backup").Single());
+            restore.DoCallBack(RestoreInNewProgram);
+            PathHelper.PathData = (string)restore.GetData("folder");
+
+            var restored = new ButtonsManager(new ButtonsRepository());
+            var button = restored.GetPhone("79001112233");
+            Assert.Equal("Склад", button.Name);
+            var restoredPoint = restored.PointTimes.Single(p => p.ButtonID == button.Index);
+            Assert.Equal(new object[] { true, "1,3,5", 480 }, new object[] { restoredPoint.IsControl, restoredPoint.Days, restoredPoint.TimeStart });
+            var settings = new AppConfig();
+            settings.Initialize(null);
+            Assert.Equal("pcn.local", settings.ServerHost);
+        }
+
+        // Another program in its own empty data folder restores the backup
+        private static void RestoreInNewProgram()
+        {
+            var program = new ProgramFixture();
+            AlarmMonitor.Instance.GetBackup((string)AppDomain.CurrentDomain.GetData("file"));
+            AppDomain.CurrentDomain.SetData("folder", program.Folder);
+        }
+
+        [Fact]
+        public void CodeBoxKeepsOnlyFourDigits()
+        {
+            var form = ShowConfig();
+            form.txtCodeAlarm.Text = "1a2-b34 5";
+            Assert.Equal("1234", form.txtCodeAlarm.Text);
+            form.Close();
+        }
+    }
+}

@@ -63,14 +63,15 @@ namespace AlarmButtonMonitor.Tests
                 Thread.Sleep(50);
             Assert.Equal(key, monitor.ServerApi.AuthKey);
             Assert.Equal(1070, monitor.SurgardClient.ServerPort);
+            AppConfig.Instance().AlarmPush = AppConfig.Instance().SoundAlarm = AppConfig.Instance().TopWindow = false; // no pop-ups in the other tests
         }
 
         [Fact]
         public void BackupIsRestoredIntoEmptyDataFolder()
         {
             var buttons = AlarmMonitor.Instance.MButtons;
-            Assert.True(buttons.AddButton(new ItemButton { IsMobileApp = false, Phone1 = "79001112233", Name = "Склад", PointReport = true }));
-            var point = buttons.GetPointTime(buttons.GetPhone("79001112233").Index);
+            Assert.True(buttons.AddButton(new ItemButton { IsMobileApp = false, Phone1 = "79110001122", Name = "Склад", PointReport = true }));
+            var point = buttons.GetPointTime(buttons.GetPhone("79110001122").Index);
             point.IsControl = true;
             point.Days = "1,3,5";
             point.TimeStart = 480;
@@ -85,7 +86,7 @@ namespace AlarmButtonMonitor.Tests
             PathHelper.PathData = (string)restore.GetData("folder");
 
             var restored = new ButtonsManager(new ButtonsRepository());
-            var button = restored.GetPhone("79001112233");
+            var button = restored.GetPhone("79110001122");
             Assert.Equal("Склад", button.Name);
             var restoredPoint = restored.PointTimes.Single(p => p.ButtonID == button.Index);
             Assert.Equal(new object[] { true, "1,3,5", 480 }, new object[] { restoredPoint.IsControl, restoredPoint.Days, restoredPoint.TimeStart });

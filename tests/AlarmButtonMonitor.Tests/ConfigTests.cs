@@ -1,13 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using AlarmButtonMonitor.Buttons;
 using AlarmButtonMonitor.Services;
 using AlarmButtonMonitor.Setting;
 using AlarmButtonMonitor.Utils;
 using Xunit;
+using static AlarmButtonMonitor.Tests.ProgramTests;
 
 namespace AlarmButtonMonitor.Tests
 {
@@ -59,10 +59,7 @@ namespace AlarmButtonMonitor.Tests
             Assert.Equal(saved.GetKeyApi(), key);
             Assert.Equal(key, Clipboard.GetText());
             var monitor = AlarmMonitor.Instance;
-            for (int i = 0; i < 100 && (monitor.ServerApi.AuthKey != key || monitor.SurgardClient.ServerPort != 1070); i++)
-                Thread.Sleep(50);
-            Assert.Equal(key, monitor.ServerApi.AuthKey);
-            Assert.Equal(1070, monitor.SurgardClient.ServerPort);
+            Assert.True(WaitFor(() => monitor.ServerApi.AuthKey == key && monitor.SurgardClient.ServerPort == 1070));
             AppConfig.Instance().AlarmPush = AppConfig.Instance().SoundAlarm = AppConfig.Instance().TopWindow = false; // no pop-ups in the other tests
         }
 

@@ -34,6 +34,9 @@ namespace AlarmButtonMonitor.Tests
         [Fact]
         public void SettingsAreSavedAndServicesRestartedWithThem()
         {
+            // the program's own start of its services has run
+            var monitor = AlarmMonitor.Instance;
+            Assert.True(WaitFor(() => monitor.Client.StatusStart));
             var form = ShowConfig();
             form.txtCompanyUid.Text = "77";
             form.txtSoftwareKey.Text = "KEY77";
@@ -58,7 +61,6 @@ namespace AlarmButtonMonitor.Tests
                 new object[] { saved.CompanyUid, (string)saved.SoftwareKey, saved.ServerHost, saved.ServerPort, saved.ComPort2, saved.ComSpeed2, saved.SoundAlarm, saved.AlarmPush, saved.TopWindow });
             Assert.Equal(saved.GetKeyApi(), key);
             Assert.Equal(key, Clipboard.GetText());
-            var monitor = AlarmMonitor.Instance;
             Assert.True(WaitFor(() => monitor.ServerApi.AuthKey == key && monitor.SurgardClient.ServerPort == 1070));
             AppConfig.Instance().AlarmPush = AppConfig.Instance().SoundAlarm = AppConfig.Instance().TopWindow = false; // no pop-ups in the other tests
         }
@@ -80,15 +82,18 @@ namespace AlarmButtonMonitor.Tests
             var restore = AppDomain.CreateDomain("restore", null, AppDomain.CurrentDomain.SetupInformation);
             restore.SetData("file", Directory.GetFiles(PathHelper.PathBackup, "*.backup").Single());
             restore.DoCallBack(RestoreInNewProgram);
+            string folder = PathHelper.PathData;
             PathHelper.PathData = (string)restore.GetData("folder");
-
+            AppDomain.Unload(restore);
             var restored = new ButtonsManager(new ButtonsRepository());
+            var settings = new AppConfig();
+            settings.Initialize(null);
+            PathHelper.PathData = folder;
+
             var button = restored.GetPhone("79110001122");
             Assert.Equal("Склад", button.Name);
             var restoredPoint = restored.PointTimes.Single(p => p.ButtonID == button.Index);
             Assert.Equal(new object[] { true, "1,3,5", 480 }, new object[] { restoredPoint.IsControl, restoredPoint.Days, restoredPoint.TimeStart });
-            var settings = new AppConfig();
-            settings.Initialize(null);
             Assert.Equal("pcn.local", settings.ServerHost);
         }
 

@@ -20,6 +20,8 @@ namespace AlarmButtonMonitor.Tests
 
         public ProgramFixture()
         {
+            // the autorun key the settings dialog reads (Mono keeps the registry under ~/.mono, at first without it)
+            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").Close();
             PathHelper.PathData = Folder;
             PathHelper.PathBackup = Folder + "/backup";
             Directory.CreateDirectory(PathHelper.PathBackup);

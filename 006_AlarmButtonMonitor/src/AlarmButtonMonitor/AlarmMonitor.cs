@@ -427,7 +427,7 @@ namespace AlarmButtonMonitor
 
         void Timer_surgard_send_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            BufferData data = (BufferData)SurgardSendBuffer.GetToSend();
+            BufferData data = SurgardClient.IsClientConnected ? (BufferData)SurgardSendBuffer.GetToSend() : null;
 
             if (data == null || SurgardClient.IsClientConnected == false)
                 return;

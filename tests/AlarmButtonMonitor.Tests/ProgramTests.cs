@@ -33,7 +33,12 @@ namespace AlarmButtonMonitor.Tests
         }
     }
 
-    public class ProgramTests : IClassFixture<ProgramFixture>
+    // One program for every test class that runs it
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<ProgramFixture> { }
+
+    [Collection("Program")]
+    public class ProgramTests
     {
         private readonly ProgramFixture program;
 

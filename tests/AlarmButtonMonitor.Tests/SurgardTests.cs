@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Threading;
+using AlarmButtonMonitor.Buttons;
+using AlarmButtonMonitor.Events;
+using AlarmButtonMonitor.Setting;
+using AlarmButtonMonitor.Utils;
+using EVBEBEX.Buffers.Surgard;
+using EVBEBEX.Protocols;
+using Xunit;
+
+namespace AlarmButtonMonitor.Tests
+{
+    // Alarms forwarded through the buffer and the Surgard client to 008's receiver on 127.0.0.1
+    [Collection("Program")]
+    public class SurgardTests : IDisposable
+    {
+        private readonly ProgramFixture program;
+        private readonly EVBEBEX.Protocols.Surgard.TcpServer receiver;
+        private readonly ConcurrentQueue<ItemMainPacket> received = new ConcurrentQueue<ItemMainPacket>();
+        private readonly AppConfig config = AppConfig.Instance();
+
+        public SurgardTests(ProgramFixture fixture)
+        {
+            program = fixture;
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            receiver = new EVBEBEX.Protocols.Surgard.TcpServer(((System.Net.IPEndPoint)listener.LocalEndpoint).Port);
+            listener.Stop();
+            receiver.ReceiveData += (s, p) => received.Enqueue(p);
+
+            config.SendSurgard = true;
+            config.ServerHost = "127.0.0.1";
+            config.ServerPort = receiver.ServerPort;
+            config.SurgardCodeAlarm = "1120";
+            config.SurgardCodeRecovery = "3120";
+        }
+
+        public void Dispose() => receiver.Stop();
+
+        private static bool WaitFor(Func<bool> done, int seconds)
+        {
+            for (int i = 0; i < seconds * 20 && !done(); i++)
+                Thread.Sleep(50);
+            return done();
+        }
+
+        private static void Alarm(string id, string number)
+        {
+            AlarmMonitor.Instance.SetSurgard();
+            AlarmMonitor.Instance.MButtons.AddButton(new ItemButton { ButtonID = id, Number = number, Zone = "007", SendEvents = true });
+            AlarmMonitor.Instance.MAlarms.Add(new ItemAlarm(id, ""));
+        }
+
+        [Fact]
+        public void AlarmReachesReceiverFollowedByRecovery()
+        {
+            // the sockets' async loops must not run on the test's context: xunit would wait for them
+            SynchronizationContext.SetSynchronizationContext(null);
+            config.SendRecoveryEvent = true;
+            receiver.Start();
+            Alarm("1A2B3C4D5E", "1234");
+
+            Assert.True(WaitFor(() => received.Count >= 2, 5));
+            Assert.Equal(new[] { "1234 1120 7", "1234 3120 7" }, received.Select(p => p.Number + " " + p.Code + " " + p.Zone));
+            Assert.Equal("Подключено", program.Form.lbSurgardStatus.Text);
+        }
+
+        [Fact]
+        public void AlarmWaitsInBufferWhileReceiverIsDown()
+        {
+            SynchronizationContext.SetSynchronizationContext(null);
+            config.SendRecoveryEvent = false;
+            Alarm("2A2B3C4D5E", "5678");
+            Thread.Sleep(1000);
+
+            Assert.Equal("5678", new BufferManager(PathHelper.PathData, "Surgard.bsqlite").GetToSend()?.Number);
+            Assert.NotEqual("Подключено", program.Form.lbSurgardStatus.Text);
+            receiver.Start();
+            Assert.True(WaitFor(() => received.Any(p => p.Number == "5678" && p.Code == "1120"), 10));
+        }
+    }
+}

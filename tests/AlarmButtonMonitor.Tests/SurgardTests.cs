@@ -46,10 +46,17 @@ namespace AlarmButtonMonitor.Tests
             return done();
         }
 
-        private static void Alarm(string id, string number)
+        private static void Start(ItemButton button)
         {
             AlarmMonitor.Instance.SetSurgard();
-            AlarmMonitor.Instance.MButtons.AddButton(new ItemButton { ButtonID = id, Number = number, Zone = "007", SendEvents = true });
+            button.Zone = "007";
+            button.SendEvents = true;
+            AlarmMonitor.Instance.MButtons.AddButton(button);
+        }
+
+        private static void Alarm(string id, string number)
+        {
+            Start(new ItemButton { ButtonID = id, Number = number });
             AlarmMonitor.Instance.MAlarms.Add(new ItemAlarm(id, ""));
         }
 
@@ -79,6 +86,19 @@ namespace AlarmButtonMonitor.Tests
             Assert.NotEqual("Подключено", program.Form.lbSurgardStatus.Text);
             receiver.Start();
             Assert.True(WaitFor(() => received.Any(p => p.Number == "5678" && p.Code == "1120"), 10));
+        }
+
+        [Fact]
+        public void FailReportReachesReceiverWithItsCode()
+        {
+            SynchronizationContext.SetSynchronizationContext(null);
+            config.SurgardCodePointFail = "1302";
+            receiver.Start();
+            Start(new ItemButton { IsMobileApp = false, Phone1 = "79005550101", Number = "4321" });
+
+            AlarmMonitor.Instance.reportStatusManager.AddReport("79005550101");
+
+            Assert.True(WaitFor(() => received.Any(p => p.Number == "4321" && p.Code == "1302" && p.Zone == "7"), 5));
         }
     }
 }

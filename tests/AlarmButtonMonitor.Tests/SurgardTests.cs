@@ -63,8 +63,6 @@ namespace AlarmButtonMonitor.Tests
         [Fact]
         public void AlarmReachesReceiverFollowedByRecovery()
         {
-            // the sockets' async loops must not run on the test's context: xunit would wait for them
-            SynchronizationContext.SetSynchronizationContext(null);
             config.SendRecoveryEvent = true;
             receiver.Start();
             Alarm("1A2B3C4D5E", "1234");
@@ -77,7 +75,6 @@ namespace AlarmButtonMonitor.Tests
         [Fact]
         public void AlarmWaitsInBufferWhileReceiverIsDown()
         {
-            SynchronizationContext.SetSynchronizationContext(null);
             config.SendRecoveryEvent = false;
             Alarm("2A2B3C4D5E", "5678");
             Thread.Sleep(1000);
@@ -91,7 +88,6 @@ namespace AlarmButtonMonitor.Tests
         [Fact]
         public void FailReportReachesReceiverWithItsCode()
         {
-            SynchronizationContext.SetSynchronizationContext(null);
             config.SurgardCodePointFail = "1302";
             receiver.Start();
             Start(new ItemButton { IsMobileApp = false, Phone1 = "79005550101", Number = "4321" });

@@ -12,11 +12,11 @@ using Xunit;
 
 namespace AlarmButtonMonitor.Tests
 {
-    // The program in a temporary data folder: the main window is created, not shown
+    // The program in a temporary data folder: the main window is created, not shown, on a thread of its own running its messages
     public class ProgramFixture
     {
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "abm-" + Guid.NewGuid().ToString("N"));
-        public readonly FormMain Form;
+        public FormMain Form;
 
         public ProgramFixture()
         {
@@ -29,7 +29,16 @@ namespace AlarmButtonMonitor.Tests
             Factory.Resolve<CallbackAPI.LongPollServer>().ServerPort = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
 
-            Form = new FormMain();
+            var created = new ManualResetEvent(false);
+            new Thread(() =>
+            {
+                Form = new FormMain();
+                Form.Handle.ToString();
+                Form.listButtons.Handle.ToString();
+                created.Set();
+                Application.Run();
+            }) { IsBackground = true }.Start();
+            created.WaitOne();
         }
     }
 
@@ -48,14 +57,14 @@ namespace AlarmButtonMonitor.Tests
             PathHelper.PathData = fixture.Folder;
         }
 
-        private static bool WaitFor(Func<bool> done)
+        internal static bool WaitFor(Func<bool> done)
         {
             for (int i = 0; i < 100 && !done(); i++)
                 Thread.Sleep(50);
             return done();
         }
 
-        private static bool ListHas(ListView list, string text)
+        internal static bool ListHas(ListView list, string text)
         {
             return list.Items.Cast<ListViewItem>().Any(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(s => s.Text == text));
         }

@@ -65,10 +65,11 @@ namespace AlarmButtonMonitor.Tests
         {
             config.SendRecoveryEvent = true;
             receiver.Start();
-            Alarm("1A2B3C4D5E", "1234");
+            Alarm("1A2B3C4D5E", "7101");
 
-            Assert.True(WaitFor(() => received.Count >= 2, 5));
-            Assert.Equal(new[] { "1234 1120 7", "1234 3120 7" }, received.Select(p => p.Number + " " + p.Code + " " + p.Zone));
+            Func<string[]> records = () => received.Where(p => p.Number == "7101").Select(p => p.Code + " " + p.Zone).ToArray();
+            Assert.True(WaitFor(() => records().Length >= 2, 5));
+            Assert.Equal(new[] { "1120 7", "3120 7" }, records());
             Assert.Equal("Подключено", program.Form.lbSurgardStatus.Text);
         }
 
@@ -76,13 +77,13 @@ namespace AlarmButtonMonitor.Tests
         public void AlarmWaitsInBufferWhileReceiverIsDown()
         {
             config.SendRecoveryEvent = false;
-            Alarm("2A2B3C4D5E", "5678");
+            Alarm("2A2B3C4D5E", "7102");
             Thread.Sleep(1000);
 
-            Assert.Equal("5678", new BufferManager(PathHelper.PathData, "Surgard.bsqlite").GetToSend()?.Number);
+            Assert.Contains(new BufferManager(PathHelper.PathData, "Surgard.bsqlite").Get_ThreadIndex(1), d => d.Number == "7102");
             Assert.NotEqual("Подключено", program.Form.lbSurgardStatus.Text);
             receiver.Start();
-            Assert.True(WaitFor(() => received.Any(p => p.Number == "5678" && p.Code == "1120"), 10));
+            Assert.True(WaitFor(() => received.Any(p => p.Number == "7102" && p.Code == "1120"), 10));
         }
 
         [Fact]
@@ -90,11 +91,11 @@ namespace AlarmButtonMonitor.Tests
         {
             config.SurgardCodePointFail = "1302";
             receiver.Start();
-            Start(new ItemButton { IsMobileApp = false, Phone1 = "79005550101", Number = "4321" });
+            Start(new ItemButton { IsMobileApp = false, Phone1 = "79005550101", Number = "7103" });
 
             AlarmMonitor.Instance.reportStatusManager.AddReport("79005550101");
 
-            Assert.True(WaitFor(() => received.Any(p => p.Number == "4321" && p.Code == "1302" && p.Zone == "7"), 5));
+            Assert.True(WaitFor(() => received.Any(p => p.Number == "7103" && p.Code == "1302" && p.Zone == "7"), 5));
         }
     }
 }

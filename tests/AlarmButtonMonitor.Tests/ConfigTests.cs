@@ -37,6 +37,7 @@ namespace AlarmButtonMonitor.Tests
             // the program's own start of its services has run
             var monitor = AlarmMonitor.Instance;
             Assert.True(WaitFor(() => monitor.Client.StatusStart));
+            AppConfig.Instance().SendSurgard = false; // its codes are not filled in here
             var form = ShowConfig();
             form.txtCompanyUid.Text = "77";
             form.txtSoftwareKey.Text = "KEY77";

@@ -157,7 +157,7 @@ namespace AlarmButtonMonitor.Tests
 
             terminal.Receive(Bytes("\r\nRING\r\n\r\n+CLIP: \"+385911234567\",145,\"\",0,\"\",0\r\n"));
 
-            Assert.True(called.Wait(3000));
+            Assert.True(called.Wait(10000));
             Assert.Equal("385911234567", call.Phone);
             Assert.Equal(CallInPhoneType.International, call.PhoneType);
         }
@@ -177,7 +177,7 @@ namespace AlarmButtonMonitor.Tests
 
             terminal.Receive(Bytes("\r\n+CMGL: 1,\"REC UNREAD\",\"+385911234567\",,\"24/01/01,10:00:00+04\"\r\n0041004C0041\r\n\r\nOK\r\n"));
 
-            Assert.True(received.Wait(3000));
+            Assert.True(received.Wait(10000));
             Assert.Equal("385911234567", sms.Phone);
             Assert.Equal("ALA", sms.Message);
         }

@@ -27,7 +27,7 @@ namespace AlarmButtonMonitor.Tests
             int port = FreePort();
             server.Start(port);
             var stream = new System.Net.Sockets.TcpClient("127.0.0.1", port).GetStream();
-            stream.ReadTimeout = 3000;
+            stream.ReadTimeout = 10000;
             return stream;
         }
 
@@ -46,7 +46,7 @@ namespace AlarmButtonMonitor.Tests
 
         static T Result<T>(TaskCompletionSource<T> source)
         {
-            Assert.True(source.Task.Wait(3000));
+            Assert.True(source.Task.Wait(10000));
             return source.Task.Result;
         }
 

@@ -29,12 +29,14 @@ namespace AlarmButtonMonitor.Tests
 
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
+            monitor.Client.Stop(); // its reconnect timer starts afresh with Start
             monitor.Client.ClientInit(new byte[0], 1, "KEY", 1);
             monitor.Client.Start("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
-            // authorised as after the cloud's Auth answer: the licence check itself is not passed
-            monitor.Client.Status_auth = true;
             cloud = listener.AcceptSocket();
             listener.Stop();
+            Assert.True(WaitFor(() => monitor.Client.Status_job));
+            // authorised as after the cloud's Auth answer: the licence check itself is not passed
+            monitor.Client.Status_auth = true;
             cloud.ReceiveTimeout = 5000;
             Send(MonitorPacketType.Ping, null);
         }
@@ -42,6 +44,7 @@ namespace AlarmButtonMonitor.Tests
         public void Dispose()
         {
             cloud.Close();
+            WaitFor(() => !monitor.Client.Status_job);
         }
 
         private void Send(MonitorPacketType type, object data, string message = "")

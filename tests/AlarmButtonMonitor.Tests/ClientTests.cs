@@ -20,6 +20,7 @@ using EVBEBEX.AlarmButtonMonitorApi.Packets;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static AlarmButtonMonitor.Tests.ProgramTests;
 
 namespace AlarmButtonMonitor.Tests
 {
@@ -33,10 +34,7 @@ namespace AlarmButtonMonitor.Tests
 
         public ClientTests()
         {
-            var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            Port = ProtocolsTests.FreePort();
             Server = new LongPollServer { ServerPort = Port, AuthKey = Key };
             Server.Start();
         }
@@ -63,13 +61,6 @@ namespace AlarmButtonMonitor.Tests
 
             // null once the server has closed the connection
             public MainPacket Read() => reader.Read() ? JToken.ReadFrom(reader).ToObject<MainPacket>() : null;
-        }
-
-        private static bool WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 200 && !done(); i++)
-                Thread.Sleep(50);
-            return done();
         }
 
         // On a thread of its own: xunit would wait for a connection begun on the test's context to end
@@ -150,9 +141,9 @@ namespace AlarmButtonMonitor.Tests
             client.SetSetting("127.0.0.1", Key);
             OffContext(client.Start);
 
-            Assert.True(WaitFor(() => auth));
+            Assert.True(WaitFor(() => auth, 10));
             SendAlarmAndReport();
-            Assert.True(WaitFor(() => alarm != null && report != null));
+            Assert.True(WaitFor(() => alarm != null && report != null, 10));
             Assert.Equal("37.61", new AlarmButtonMonitorClient.GeoLocation(alarm.Location).Longitude);
             Assert.Equal("79001234567", report.Phone);
             client.Stop();
@@ -168,7 +159,7 @@ namespace AlarmButtonMonitor.Tests
             client.SetSetting("127.0.0.1", "wrong");
             OffContext(client.Start);
 
-            Assert.True(WaitFor(() => refused));
+            Assert.True(WaitFor(() => refused, 10));
             client.Stop();
         }
 
@@ -194,12 +185,12 @@ namespace AlarmButtonMonitor.Tests
             var monitor = Monitor();
             ClientStatus? status = null;
             monitor.ConnectionStatus += (s, e) => status = e.ConnectionStatus;
-            Assert.True(WaitFor(() => status != null));
+            Assert.True(WaitFor(() => status != null, 10));
 
             OffContext(() => monitor.SaveSetting("127.0.0.1", Key));
             Assert.Contains("ServerHost=127.0.0.1", File.ReadAllText(DataFolder + "Setting.ini"));
             Assert.Equal(Key, monitor.setting.Key);
-            Assert.True(WaitFor(() => status == ClientStatus.Auth));
+            Assert.True(WaitFor(() => status == ClientStatus.Auth, 10));
         }
 
         [Fact]
@@ -214,9 +205,9 @@ namespace AlarmButtonMonitor.Tests
             monitor.ReceiveReport += (s, e) => report = e;
             OffContext(() => monitor.SaveSetting("127.0.0.1", Key));
 
-            Assert.True(WaitFor(() => auth));
+            Assert.True(WaitFor(() => auth, 10));
             SendAlarmAndReport();
-            Assert.True(WaitFor(() => alarm != null && report != null));
+            Assert.True(WaitFor(() => alarm != null && report != null, 10));
             Assert.Contains(monitor.GetHistoryAlarm(), a => a.DeviceID == "0A1B2C3D4E" && a.Location.Latitude == "55.75");
             Assert.Contains(monitor.GetHistoryReport(), r => r.Phone == "79001234567" && !r.IsFail);
         }

@@ -8,6 +8,7 @@ using AlarmButtonMonitor.GsmModem;
 using CYSANIX.GSM;
 using CYSANIX.GSM.Data;
 using Xunit;
+using static AlarmButtonMonitor.Tests.ProgramTests;
 
 namespace AlarmButtonMonitor.Tests
 {
@@ -27,13 +28,6 @@ namespace AlarmButtonMonitor.Tests
         private const BindingFlags Flags = BindingFlags.NonPublic | BindingFlags.Instance;
 
         private object Field(string name) => typeof(ModemController).GetField(name, Flags).GetValue(monitor.ModemController);
-
-        private static bool WaitFor(Func<bool> done, int seconds = 5)
-        {
-            for (int i = 0; i < seconds * 20 && !done(); i++)
-                Thread.Sleep(50);
-            return done();
-        }
 
         private bool HasEvent(string description, string name) => monitor.MEvents.Events.ToArray().Any(e => e.Description == description && e.ObjectName == name);
 

@@ -26,10 +26,7 @@ namespace AlarmButtonMonitor.Tests
             PathHelper.PathBackup = Folder + "/backup";
             Directory.CreateDirectory(PathHelper.PathBackup);
 
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            Factory.Resolve<CallbackAPI.LongPollServer>().ServerPort = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            Factory.Resolve<CallbackAPI.LongPollServer>().ServerPort = ProtocolsTests.FreePort();
 
             var created = new ManualResetEvent(false);
             new Thread(() =>
@@ -59,9 +56,9 @@ namespace AlarmButtonMonitor.Tests
             PathHelper.PathData = fixture.Folder;
         }
 
-        internal static bool WaitFor(Func<bool> done)
+        internal static bool WaitFor(Func<bool> done, int seconds = 5)
         {
-            for (int i = 0; i < 100 && !done(); i++)
+            for (int i = 0; i < seconds * 20 && !done(); i++)
                 Thread.Sleep(50);
             return done();
         }

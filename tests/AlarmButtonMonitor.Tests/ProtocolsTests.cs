@@ -12,7 +12,7 @@ namespace AlarmButtonMonitor.Tests
 {
     public class ProtocolsTests
     {
-        static int FreePort()
+        internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

@@ -9,6 +9,7 @@ using AlarmButtonMonitor.Utils;
 using EVBEBEX.Buffers.Surgard;
 using EVBEBEX.Protocols;
 using Xunit;
+using static AlarmButtonMonitor.Tests.ProgramTests;
 
 namespace AlarmButtonMonitor.Tests
 {
@@ -24,10 +25,7 @@ namespace AlarmButtonMonitor.Tests
         public SurgardTests(ProgramFixture fixture)
         {
             program = fixture;
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            receiver = new EVBEBEX.Protocols.Surgard.TcpServer(((System.Net.IPEndPoint)listener.LocalEndpoint).Port);
-            listener.Stop();
+            receiver = new EVBEBEX.Protocols.Surgard.TcpServer(ProtocolsTests.FreePort());
             receiver.ReceiveData += (s, p) => received.Enqueue(p);
 
             config.SendSurgard = true;
@@ -38,13 +36,6 @@ namespace AlarmButtonMonitor.Tests
         }
 
         public void Dispose() => receiver.Stop();
-
-        private static bool WaitFor(Func<bool> done, int seconds)
-        {
-            for (int i = 0; i < seconds * 20 && !done(); i++)
-                Thread.Sleep(50);
-            return done();
-        }
 
         private static void Start(ItemButton button)
         {

@@ -90,11 +90,5 @@ namespace GMap.NET.WindowsForms.ToolTips
     // A marker's tool tip; the program names this namespace only
     public class GMapToolTip
     {
-        public GMapToolTip(GMapMarker marker)
-        {
-            Marker = marker;
-        }
-
-        public GMapMarker Marker { get; }
     }
 }

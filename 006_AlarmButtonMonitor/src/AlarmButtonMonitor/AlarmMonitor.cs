@@ -428,9 +428,13 @@ namespace AlarmButtonMonitor
 
         void Timer_surgard_send_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            BufferData data = SurgardClient.IsClientConnected ? (BufferData)SurgardSendBuffer.GetToSend() : null;
+            // Попытки отправки расходуются только при подключении
+            if (SurgardClient.IsClientConnected == false)
+                return;
 
-            if (data == null || SurgardClient.IsClientConnected == false)
+            BufferData data = (BufferData)SurgardSendBuffer.GetToSend();
+
+            if (data == null)
                 return;
 
             ItemMainPacket packet = new ItemMainPacket(data.Number, data.Code, data.Section, data.Zone);

@@ -1,7 +1,7 @@
 // Stands in for the maker's cloud server that the program's cloud client (MonitorClient) connects to.
-// It speaks the program's own format with the program's packet classes, keeps the connected monitors,
-// answers Ping, logs what a monitor sends, and sends them what is typed on its input.
-// It refuses every Auth: the company's licence stays in force.
+// It speaks the program's own format with the program's packet classes: it accepts a monitor's connection,
+// answers Ping, logs what a monitor sends and refuses every Auth, so the company's licence stays in force
+// and a refused monitor is served nothing.
 using System;
 using AlarmButtonMonitor;
 using AlarmButtonMonitor.CloudClient;
@@ -16,7 +16,6 @@ namespace CloudServer
     class Program
     {
         static readonly TcpServer server = new TcpServer();
-        static int alarmIndex;
 
         static void Main(string[] args)
         {
@@ -25,29 +24,8 @@ namespace CloudServer
             server.ClientDisconnect += (s, e) => Console.WriteLine($"monitor {e.ClientID} disconnected");
             server.ReceiveMessage += Receive;
             server.Start(port);
-            Console.WriteLine($"cloud on port {port}. Commands: alarm ID [LAT, LON] | add ID [NAME] | update ID PHONE [PHONE2] | delete ID | location ID LAT, LON | result AddSuccess|AddError|NotExist|AnotherCompany|UsedMaxLimit");
-
-            string line;
-            while ((line = Console.ReadLine()) != null)
-            {
-                string[] words = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
-                if (words.Length < 2)
-                    continue;
-                string id = words[1], rest = words.Length > 2 ? words[2] : string.Empty;
-                switch (words[0])
-                {
-                    case "alarm": SendAll(MonitorPacketType.Alarm, new DataAlarm { index = ++alarmIndex, button_id = id, geo_location = rest }); break;
-                    case "add": SendAll(MonitorPacketType.ButtonAdd, new DataButton { button_id = id, name = rest }); break;
-                    // the cloud's answer to ButtonSend: the button's phones
-                    case "update":
-                        string[] phones = (rest + " ").Split(' ');
-                        SendAll(MonitorPacketType.ButtonSend, new DataButton { button_id = id, phone = phones[0], phone2 = phones[1] });
-                        break;
-                    case "delete": SendAll(MonitorPacketType.ButtonDelete, new DataButton { button_id = id }); break;
-                    case "location": SendAll(MonitorPacketType.LocationUpdate, new DataLocation { button_id = id, geo_location = rest }); break;
-                    case "result": SendAll(MonitorPacketType.ButtonAddResult, null, id); break;
-                }
-            }
+            Console.WriteLine($"cloud on port {port}; Enter stops it");
+            Console.ReadLine();
             server.Stop();
         }
 
@@ -67,13 +45,6 @@ namespace CloudServer
                 if (packet.query == nameof(MonitorPacketType.Auth))
                     Send(e.ClientID, MonitorPacketType.Auth, false, packet.data, "licence refused");
             }
-        }
-
-        static void SendAll(MonitorPacketType type, object data, string message = "")
-        {
-            foreach (var client in server.ConnectionList)
-                Send(client.SocketID, type, true, data, message);
-            Console.WriteLine($"{type} sent to {server.ClientCount} monitor(s)");
         }
 
         static void Send(IntPtr client, MonitorPacketType type, bool success, object data, string message = "")

@@ -112,16 +112,18 @@ namespace AlarmButtonMonitor.Tests
                 edit.chkBtnSending.Checked = true;
                 edit.txtObjNum.Text = number;
                 edit.txtObjName.Text = "Склад";
+                edit.txtPhone1.Text = "79002223355";
                 edit.btnSave.PerformClick();
             });
 
             Assert.Equal(new[] { "Error en el numero de cuenta.", MsgStrings.msg_txt_btnedit_ok },
                 Dialogs(buttons.Menu_Edit, save("12a"), Ok, save("1234"), Ok, Close));
 
-            var saved = new ButtonsRepository().GetPhone("79002223344");
+            var saved = new ButtonsRepository().GetPhone("79002223355");
             Assert.Equal("1234", saved.Number);
             Assert.Equal("Склад", saved.Name);
-            Assert.True(Listed(ItemEvent.PhoneEdit("79002223344", "Склад")));
+            Assert.True(Listed(ItemEvent.PhoneEdit("79002223355", "Склад")));
+            Assert.True(WaitFor(() => ListHas(program.Form.listButtons, "79002223355")));
         }
 
         [Fact]
@@ -179,6 +181,31 @@ namespace AlarmButtonMonitor.Tests
             form.Invoke((Action)(() => { form.txtSearchObject.Text = ""; form.menushowPhones.Checked = false; }));
             Assert.True(WaitFor(() => !column(1).Any(n => n.StartsWith("7900"))));
             form.Invoke((Action)(() => form.menushowPhones.Checked = true));
+        }
+
+        [Fact]
+        public void SearchesAndResetInARowEndWithTheLastOnesRows()
+        {
+            Selected("79001212121", "Вишня");
+            Selected("79001313131", "Слива");
+            var form = program.Form;
+            var reset = (Button)typeof(FormMain).GetField("button3", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            string[] names() => (string[])form.Invoke((Func<string[]>)(() => form.listButtons.Items.Cast<ListViewItem>().Select(i => i.SubItems[4].Text).ToArray()));
+
+            for (int round = 0; round < 20; round++)
+            {
+                foreach (string text in new[] { "в", "ви", "вишня", "с", "сл" })
+                {
+                    form.Invoke((Action)(() => form.txtSearchObject.Text = text));
+                    Thread.Sleep(round % 7);
+                }
+                form.Invoke((Action)(() => reset.PerformClick()));
+                form.Invoke((Action)(() => form.txtSearchObject.Text = "слива"));
+                Assert.True(WaitFor(() => names().SequenceEqual(new[] { "Слива" })));
+            }
+            Thread.Sleep(500);
+            Assert.Equal(new[] { "Слива" }, names());
+            form.Invoke((Action)(() => reset.PerformClick()));
         }
 
         [Fact]

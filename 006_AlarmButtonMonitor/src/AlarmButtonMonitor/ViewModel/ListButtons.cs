@@ -86,12 +86,7 @@ namespace AlarmButtonMonitor.ViewModel
         /// </summary>
         public void ListLoadObjects()
         {
-            // Прерываем предыдущую загрузку, кроме текущего потока
-            if (GetLoadObject_thread() != null && GetLoadObject_thread() != Thread.CurrentThread)
-            {
-                GetLoadObject_thread().Abort();
-            }
-
+            // Предыдущая загрузка не прерывается: её строки не попадут в список после этой
             SetLoadObject_thread(new Thread(ReoladlistButtons_thread));
             GetLoadObject_thread().Start();
         }
@@ -102,12 +97,6 @@ namespace AlarmButtonMonitor.ViewModel
         /// <param name="value">Имя или часть имени</param>
         public void ListSearchObjects(String value)
         {
-            if (GetLoadObject_thread() != null)
-            {
-                //Прерываем предыдущий поток
-                GetLoadObject_thread().Abort();
-            }
-
             SetLoadObject_thread(new Thread(() => Search_thread(value.ToLower())));
             GetLoadObject_thread().Start();
         }
@@ -144,6 +133,7 @@ namespace AlarmButtonMonitor.ViewModel
         {
             // Список для отображения [Визуальный список]
             List<ListViewItem> listViewItems = new List<ListViewItem>();
+            Thread current = Thread.CurrentThread;
 
             //Если список пуст или не указан элемент для поиска загружаем все
             if (BMButtons.Buttons.Count <= 0 || e.Length <= 0)
@@ -197,9 +187,10 @@ namespace AlarmButtonMonitor.ViewModel
                 }
             }
 
-            // Отображаем данные
+            // Отображаем данные, если загрузку не сменила более новая
             MainModel.SynchronizedInvoke(formMain.listButtons, () =>
             {
+                if (GetLoadObject_thread() != current) return;
                 formMain.listButtons.BeginUpdate();
                 ////Очищаем список перед использованием
                 formMain.listButtons.Items.Clear();
@@ -240,6 +231,7 @@ namespace AlarmButtonMonitor.ViewModel
         {
             // Список для отображения [Визуальный список]
             List<ListViewItem> listViewItems = new List<ListViewItem>();
+            Thread current = Thread.CurrentThread;
 
             ItemButton[] buttons = BMButtons.Buttons.ToArray();
 
@@ -274,7 +266,8 @@ namespace AlarmButtonMonitor.ViewModel
 
             MainModel.SynchronizedInvoke(formMain.listButtons, () =>
             {
-                // Отображаем данные
+                // Отображаем данные, если загрузку не сменила более новая
+                if (GetLoadObject_thread() != current) return;
                 formMain.listButtons.BeginUpdate();
 
                 ////Очищаем список перед использованием
@@ -546,6 +539,7 @@ namespace AlarmButtonMonitor.ViewModel
                         }
 
                         //  Отображаем обновленные данные
+                        formMain.listButtons.Items[item_index.Index].SubItems[1].Text = item.IsMobileApp ? item.ButtonID : item.Phone1;
                         formMain.listButtons.Items[item_index.Index].SubItems[2].Text = item.Number;
                         formMain.listButtons.Items[item_index.Index].SubItems[3].Text = item.GetCurrentZone();
                         formMain.listButtons.Items[item_index.Index].SubItems[4].Text = item.Name;

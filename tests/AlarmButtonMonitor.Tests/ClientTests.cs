@@ -194,6 +194,21 @@ namespace AlarmButtonMonitor.Tests
         }
 
         [Fact]
+        public void SettingsAreSavedInTheDefaultFolder()
+        {
+            string config = Path.Combine(Path.GetTempPath(), "abmx-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+            var client = AppDomain.CreateDomain("client", null, AppDomain.CurrentDomain.SetupInformation);
+            client.DoCallBack(SaveHostInDefaultFolder);
+            AppDomain.Unload(client);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+
+            Assert.Contains("ServerHost=127.0.0.1", File.ReadAllText(Path.Combine(config, "AlarmButtonMonitorClient", "Setting.ini")));
+        }
+
+        private static void SaveHostInDefaultFolder() => SettingManager.Instance.ServerHost = "127.0.0.1";
+
+        [Fact]
         public void MonitorClientStoresAndRaisesWhatArrives()
         {
             var monitor = Monitor();

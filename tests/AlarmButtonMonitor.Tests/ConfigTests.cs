@@ -107,6 +107,26 @@ namespace AlarmButtonMonitor.Tests
         }
 
         [Fact]
+        public void AutorunIsSetAndClearedOnAMachineWithoutTheRunKey()
+        {
+            var machine = AppDomain.CreateDomain("machine", null, AppDomain.CurrentDomain.SetupInformation);
+            machine.DoCallBack(AutorunWithoutRunKey);
+            Assert.Equal(new[] { true, false }, (bool[])machine.GetData("autorun"));
+            AppDomain.Unload(machine);
+        }
+
+        // Mono's registry has no Run key until something creates it
+        private static void AutorunWithoutRunKey()
+        {
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Windows\CurrentVersion\Run", false);
+            var config = new AppConfig();
+            config.AutoloadSet(true);
+            bool set = config.AutoloadCheck();
+            config.AutoloadSet(false);
+            AppDomain.CurrentDomain.SetData("autorun", new[] { set, config.AutoloadCheck() });
+        }
+
+        [Fact]
         public void CodeBoxKeepsOnlyFourDigits()
         {
             var form = ShowConfig();

@@ -194,5 +194,18 @@ namespace AlarmButtonMonitor.Tests
             Assert.Equal(1, terminal.GetSmsQueueCount());
             Assert.Equal(MessageRequestType.Ok, CYSANIX.GSM.Data.Parser.GetMessageRequestType(Bytes("\r\nOK\r\n")));
         }
+
+        [Fact]
+        public void LongMessagePartsShareOneConcatenationReference()
+        {
+            var terminal = new Terminal("COM9", 9600);
+            terminal.SendMessage("385911234567", new string('A', 150));
+
+            var parts = terminal.MessageManager.ListMessage.Select(p => p.GetPacket()).ToArray();
+            string reference = parts[0].Substring(parts[0].IndexOf("050003") + 6, 2);
+            Assert.Equal(3, parts.Length);
+            for (int i = 0; i < parts.Length; i++)
+                Assert.Contains("050003" + reference + "03" + (i + 1).ToString("X2"), parts[i]);
+        }
     }
 }

@@ -17,9 +17,11 @@ namespace AlarmButtonMonitor.Tests
     public class ModemTests
     {
         private readonly AlarmMonitor monitor = AlarmMonitor.Instance;
+        private readonly FormMain form;
 
         public ModemTests(ProgramFixture fixture)
         {
+            form = fixture.Form;
             // the monitor subscribes to the modems and applies their settings 3 s after start
             Assert.True(WaitFor(() => Field("OnReceivePoint") != null, 10));
             Thread.Sleep(200);
@@ -43,11 +45,21 @@ namespace AlarmButtonMonitor.Tests
         [Fact]
         public void CallOnModem1RaisesOneAlarmAndUnknownPhoneEvent()
         {
-            AddPhone("79001230001", false);
+            var button = AddPhone("79001230001", false);
+            // the alarms tab shows the selected button's alarms only
+            Assert.True(WaitFor(() => ListHas(form.listButtons, "79001230001")));
+            form.Invoke((Action)(() =>
+            {
+                form.listButtons.Items.Cast<System.Windows.Forms.ListViewItem>().First(i => i.Text == button.Index.ToString()).Selected = true;
+                form.rdOnly.Checked = true;
+            }));
             string ring = "\r\nRING\r\n\r\n+CLIP: \"+{0}\",145,\"\",0,\"\",0\r\n";
 
             Receive("_Alarm", string.Format(ring, "79001230001"));
             Assert.True(WaitFor(() => monitor.MAlarms.GetList("79001230001").Count == 1 && HasEvent("Звонок на СМС-ПУЛЬТ", "Склад (79001230001)")));
+            bool listed = WaitFor(() => ListHas(form.listAlarms, "Склад (79001230001)"));
+            form.Invoke((Action)(() => form.rdAll.Checked = true));
+            Assert.True(listed);
 
             Receive("_Alarm", string.Format(ring, "79001230001"));
             Receive("_Alarm", string.Format(ring, "79009999999"));

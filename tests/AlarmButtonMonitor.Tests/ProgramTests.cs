@@ -1,10 +1,14 @@
 using System;
+using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using AlarmButtonMonitor.Buttons;
+using AlarmButtonMonitor.Events;
 using AlarmButtonMonitor.Setting;
 using AlarmButtonMonitor.Utils;
 using CYSANIX.ComputerProperties.Software;
@@ -15,13 +19,14 @@ namespace AlarmButtonMonitor.Tests
     // The program in a temporary data folder: the main window is created, not shown, on a thread of its own running its messages
     public class ProgramFixture
     {
-        public readonly string Folder = Path.Combine(Path.GetTempPath(), "abm-" + Guid.NewGuid().ToString("N"));
+        public readonly string Folder;
         public FormMain Form;
 
-        public ProgramFixture()
+        public ProgramFixture() : this(Path.Combine(Path.GetTempPath(), "abm-" + Guid.NewGuid().ToString("N"))) { }
+
+        internal ProgramFixture(string folder)
         {
-            // the autorun key the settings dialog reads (Mono keeps the registry under ~/.mono, at first without it)
-            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").Close();
+            Folder = folder;
             PathHelper.PathData = Folder;
             PathHelper.PathBackup = Folder + "/backup";
             Directory.CreateDirectory(PathHelper.PathBackup);
@@ -83,6 +88,76 @@ namespace AlarmButtonMonitor.Tests
             Assert.Equal("KEY", (string)config.SoftwareKey);
             Assert.Equal(1070, config.ServerPort);
             Assert.False(File.Exists(old));
+        }
+
+        [Fact]
+        public void CultureHoldsForEveryThread()
+        {
+            var start = AppDomain.CreateDomain("start", null, AppDomain.CurrentDomain.SetupInformation);
+            start.DoCallBack(SetCultureAndReadItOnAPoolThread);
+            Assert.Equal("ru-RU", start.GetData("culture"));
+            AppDomain.Unload(start);
+        }
+
+        private static void SetCultureAndReadItOnAPoolThread()
+        {
+            var main = new Thread(() => typeof(FormMain).Assembly.GetType("AlarmButtonMonitor.Program")
+                .GetMethod("SetCulture", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null));
+            main.Start();
+            main.Join();
+            AppDomain.CurrentDomain.SetData("culture", Task.Run(() => CultureInfo.CurrentCulture.Name).Result);
+        }
+
+        [Fact]
+        public void RestartAsAdministratorRunsTheProgramWithItsArguments()
+        {
+            // a user who is not root, a sudo that prints what it is asked to run
+            string folder = Path.Combine(Path.GetTempPath(), "abms-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            File.WriteAllText(Path.Combine(folder, "sudo"), "#!/bin/sh\necho \"$@\"\n");
+            Process.Start("chmod", "-R a+rwx " + folder).WaitForExit();
+            var start = new ProcessStartInfo("setpriv", $"--reuid=65534 --regid=65534 --clear-groups mono {folder}/AlarmButtonMonitor.exe -tray")
+                { UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["PATH"] = folder + ":" + start.EnvironmentVariables["PATH"];
+            start.EnvironmentVariables["HOME"] = folder;
+
+            string output = Process.Start(start).StandardOutput.ReadToEnd();
+
+            Assert.EndsWith($"{folder}/AlarmButtonMonitor.exe -tray", output.Trim());
+        }
+
+        [Fact]
+        public void PushIsShownOnTheMainWindowsThread()
+        {
+            var form = program.Form;
+            ThreadPool.QueueUserWorkItem(_ => form.pushManager.ShowPush(CYSANIX.SimplePush.ItemPush.Build(null).SetTitle("Тревожное сообщение").SetContent("Касса")));
+
+            Form push = null;
+            Assert.True(WaitFor(() => (push = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Тревожное сообщение")) != null));
+            Assert.False((bool)form.Invoke((Func<bool>)(() => push.InvokeRequired)));
+            push.Invoke((Action)push.Close);
+        }
+
+        [Fact]
+        public void StoredAlarmsAndReportsAreListedAtStart()
+        {
+            AlarmMonitor.Instance.MAlarms.Add(new ItemAlarm { DeviceID = "0F0F0F0F0F" });
+            AlarmMonitor.Instance.reportStatusManager.AddReport("79001999999", false);
+
+            var restart = AppDomain.CreateDomain("restart", null, AppDomain.CurrentDomain.SetupInformation);
+            restart.SetData("folder", program.Folder);
+            restart.DoCallBack(StartAgainInSameFolder);
+            Assert.True((bool)restart.GetData("listed"));
+            AppDomain.Unload(restart);
+        }
+
+        // Another program started on the same data folder
+        private static void StartAgainInSameFolder()
+        {
+            var form = new ProgramFixture((string)AppDomain.CurrentDomain.GetData("folder")).Form;
+            AppDomain.CurrentDomain.SetData("listed", WaitFor(() => ListHas(form.listAlarms, "? 0F0F0F0F0F") && form.listReports.Items.Cast<ListViewItem>().Any(i => i.SubItems[3].Text.EndsWith("79001999999"))));
         }
 
         [Fact]

@@ -183,7 +183,9 @@ namespace AlarmButtonMonitor.Tests
             var listener = new ListenerP6Feed();
             var got = new TaskCompletionSource<ItemMainPacket>();
             listener.ReceiveData += (s, p) => got.TrySetResult(p);
-            listener.Feed(new byte[] { 0xAA, 0, 0, 0, 0x12, 0x34, 0x50, 0x10, 0x01, 0x02, 0, 0xAA });
+            // the frame comes in two reads
+            listener.Feed(new byte[] { 0xAA, 0, 0, 0, 0x12, 0x34 });
+            listener.Feed(new byte[] { 0x50, 0x10, 0x01, 0x02, 0, 0xAA });
             ItemMainPacket packet = Result(got);
             Assert.Equal(new[] { "12345", "1", "1", "2" }, new[] { packet.Number, packet.Code, packet.Receiver, packet.Line });
             Assert.Empty(listener.ByteBuff);

@@ -76,6 +76,8 @@ namespace AlarmButtonMonitor
             CultureInfo culture = new CultureInfo(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14976));
             Thread.CurrentThread.CurrentCulture = culture;
             Thread.CurrentThread.CurrentUICulture = culture;
+            CultureInfo.DefaultThreadCurrentCulture = culture;
+            CultureInfo.DefaultThreadCurrentUICulture = culture;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -85,6 +87,9 @@ namespace AlarmButtonMonitor
             {
                 string fileName = Process.GetCurrentProcess().MainModule.FileName;
                 string arguments = args.Length != 0 ? string.Join(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(4336), args) : "";
+                // Под Mono процесс - это среда выполнения: программа передаётся ей первым аргументом
+                if (Type.GetType("Mono.Runtime") != null)
+                    arguments = "\"" + System.Reflection.Assembly.GetEntryAssembly().Location + "\" " + arguments;
                 RunningProcesses.RunAsAdmin(fileName, arguments);
                 Environment.Exit(0);
             }

@@ -47,7 +47,7 @@ namespace AlarmButtonMonitorClient
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static SettingManager()
         {
-            PathData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData).TrimEnd(@"\".ToCharArray()) + @"\AlarmButtonMonitorClient\";
+            PathData = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "AlarmButtonMonitorClient") + System.IO.Path.DirectorySeparatorChar;
             instance = null;
         }
 

@@ -13,7 +13,7 @@ namespace AlarmButtonMonitor.Setting
     {
         private static AppConfig instance;
         private static readonly object padlock = new object();
-        private RegistryKey RegKeyAutostart = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);
+        private RegistryKey RegKeyAutostart = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
         
         private bool notanswerreg;
         public bool NotAnswerReg

@@ -20,6 +20,8 @@ namespace AlarmButtonMonitor.ViewModel
             alarms = Monitor.MAlarms;
             buttons = Monitor.MButtons;
             alarms.AlarmNew += NewItem;
+
+            LoadList();
         }
 
         /// <summary>
@@ -35,11 +37,11 @@ namespace AlarmButtonMonitor.ViewModel
                 if (index <= 0) return;
 
                 button = buttons.GetButton(index);
-                if (button != null && !e.DeviceID.Equals(button.ButtonID)) return;
+                if (button != null && !e.DeviceID.Equals(button.IsMobileApp ? button.ButtonID : button.Phone1)) return;
             }
 
-            var ButtonDetail = buttons.GetButton(e.DeviceID);
-            string Object = ButtonDetail != null ? string.Format(ButtonDetail.Name + " ({0})", ButtonDetail.ButtonID) : "? " + e.DeviceID;
+            var ButtonDetail = buttons.GetButton(e.DeviceID) ?? buttons.GetPhone(e.DeviceID);
+            string Object = ButtonDetail != null ? string.Format(ButtonDetail.Name + " ({0})", e.DeviceID) : "? " + e.DeviceID;
 
             var line = new ListViewItem(new string[] { e.Index.ToString(), e.Time.ToString(), "-", Object, e.Location.ToString() });
             formMain.listAlarms.BeginUpdate();
@@ -73,7 +75,8 @@ namespace AlarmButtonMonitor.ViewModel
         {
             //Button
             ItemButton button = null;
-            if (formMain.rdOnly.Checked)
+            bool only = formMain.rdOnly.Checked;
+            if (only)
             {
                 if (ButtonIndex > 0)
                 {
@@ -101,15 +104,15 @@ namespace AlarmButtonMonitor.ViewModel
                 var item = itemAlarms[i];
 
                 //Verificar si las alarmas corresponden con el botón
-                if (formMain.rdOnly.Checked)
+                if (only)
                 {
                     if (button == null) break;
                     if (!item.DeviceID.Equals(button.IsMobileApp ? button.ButtonID : button.Phone1)) continue;
                 }
 
                 //Get Record detail button
-                var ButtonDetail = buttons.GetButton(item.DeviceID);
-                string Object = ButtonDetail != null ? string.Format(ButtonDetail.Name + " ({0})", ButtonDetail.ButtonID) : "? " + item.DeviceID;
+                var ButtonDetail = buttons.GetButton(item.DeviceID) ?? buttons.GetPhone(item.DeviceID);
+                string Object = ButtonDetail != null ? string.Format(ButtonDetail.Name + " ({0})", item.DeviceID) : "? " + item.DeviceID;
 
                 //Gen item
                 var line = new ListViewItem(new string[] { item.Index.ToString(), item.Time.ToString(), "-", Object, item.Location.ToString() });

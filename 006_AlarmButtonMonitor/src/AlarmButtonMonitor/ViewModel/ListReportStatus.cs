@@ -27,6 +27,7 @@ namespace AlarmButtonMonitor.ViewModel
             CManger = Monitor.reportStatusManager;
             BManager = Monitor.MButtons;
             CManger.OnReport += ReportTrigger;
+            LoadList();
         }
 
         private void ReportTrigger(ReportStatus e)
@@ -89,8 +90,9 @@ namespace AlarmButtonMonitor.ViewModel
         {
             ItemButton button = null;
             List<ListViewItem> itemsr = new List<ListViewItem>();
+            bool only = formMain.rdReportOnly.Checked;
             //全部列出
-            if (formMain.rdReportOnly.Checked == false)
+            if (only == false)
             {
                 CheckBox(false);
             }
@@ -108,7 +110,7 @@ namespace AlarmButtonMonitor.ViewModel
             for (var j = 0; j < reports.Length; j++)
             {
                 var a = reports[j];
-                if (formMain.rdReportOnly.Checked == true)
+                if (only == true)
                 {
                     if (button == null)
                     {

@@ -78,9 +78,10 @@ namespace CYSANIX.GSM.Messages
         /// </summary>
         /// <param name="count">кол-во пакетов в общем длинном сообщении</param>
         /// <param name="ind">Рядность пакетов</param>
-        public void SetMultiConfig(int count, int ind)
+        /// <param name="refid">Общий для всех пакетов идентификатор длинного сообщения</param>
+        public void SetMultiConfig(int count, int ind, string refid)
         {
-            MULTI_REFID = new Random().Next(0, 255).ToString("X2");
+            MULTI_REFID = refid;
             MULTI_COUNT = count.ToString("X2");
             MULTI_IND = ind.ToString("X2");
         }

@@ -99,10 +99,11 @@ namespace CYSANIX.GSM.Messages
         {
             List<ItemSmsOut> tmp = new List<ItemSmsOut>();
             List<string> msg_par = GetMessageSplit();
+            string refid = new Random().Next(0, 255).ToString("X2");
             for (int i = 0; i < msg_par.Count; i++)
             {
                 ItemSmsOut item = new ItemSmsOut(MessagePacketType.Multi, this.GetSMSRefID(), Phone, msg_par[i], MessageID);
-                item.SetMultiConfig(msg_par.Count, i + 1);
+                item.SetMultiConfig(msg_par.Count, i + 1, refid);
                 tmp.Add(item);
             }
             return tmp;

@@ -14,8 +14,8 @@ namespace EVBEBEX.Protocols.Dcs
     public class ListenerP6 : BaseComPort
     {
         private System.IO.Ports.Handshake _Handshake;
-        private int _BufferInput;
-        private int _BufferOutput;
+        private int _BufferInput = 1024;
+        private int _BufferOutput = 1024;
         private bool _DtrEnable;
 
 

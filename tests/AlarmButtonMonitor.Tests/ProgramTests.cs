@@ -39,6 +39,8 @@ namespace AlarmButtonMonitor.Tests
                 Form = new FormMain();
                 Form.Handle.ToString();
                 Form.listButtons.Handle.ToString();
+                Form.listAlarms.Handle.ToString();
+                Form.listReports.Handle.ToString();
                 created.Set();
                 Application.Run();
             }) { IsBackground = true }.Start();

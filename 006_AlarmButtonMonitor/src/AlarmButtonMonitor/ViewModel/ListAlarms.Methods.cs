@@ -21,7 +21,8 @@ namespace AlarmButtonMonitor.ViewModel
             buttons = Monitor.MButtons;
             alarms.AlarmNew += NewItem;
 
-            LoadList();
+            //Primera carga en el hilo de la ventana, que aún no tiene su handle
+            LoadList(-1);
         }
 
         /// <summary>

@@ -27,7 +27,8 @@ namespace AlarmButtonMonitor.ViewModel
             CManger = Monitor.reportStatusManager;
             BManager = Monitor.MButtons;
             CManger.OnReport += ReportTrigger;
-            LoadList();
+            //首次載入在視窗的執行緒
+            LoadReport();
         }
 
         private void ReportTrigger(ReportStatus e)

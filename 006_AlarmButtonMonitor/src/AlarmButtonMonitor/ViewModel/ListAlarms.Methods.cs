@@ -41,8 +41,7 @@ namespace AlarmButtonMonitor.ViewModel
                 if (button != null && !e.DeviceID.Equals(button.IsMobileApp ? button.ButtonID : button.Phone1)) return;
             }
 
-            var ButtonDetail = buttons.GetButton(e.DeviceID) ?? buttons.GetPhone(e.DeviceID);
-            string Object = ButtonDetail != null ? string.Format(ButtonDetail.Name + " ({0})", e.DeviceID) : "? " + e.DeviceID;
+            string Object = ObjectName(e.DeviceID);
 
             var line = new ListViewItem(new string[] { e.Index.ToString(), e.Time.ToString(), "-", Object, e.Location.ToString() });
             formMain.listAlarms.BeginUpdate();
@@ -52,6 +51,17 @@ namespace AlarmButtonMonitor.ViewModel
                 formMain.listAlarms.EnsureVisible(formMain.listAlarms.Items.Count - 1);
             }
             formMain.listAlarms.EndUpdate();
+        }
+
+        /// <summary>
+        /// Nombre del botón de la alarma: botón de la app o teléfono
+        /// </summary>
+        /// <param name="DeviceID"></param>
+        /// <returns></returns>
+        private string ObjectName(string DeviceID)
+        {
+            var ButtonDetail = buttons.GetButton(DeviceID) ?? buttons.GetPhone(DeviceID);
+            return ButtonDetail != null ? string.Format(ButtonDetail.Name + " ({0})", DeviceID) : "? " + DeviceID;
         }
 
         /// <summary>
@@ -112,8 +122,7 @@ namespace AlarmButtonMonitor.ViewModel
                 }
 
                 //Get Record detail button
-                var ButtonDetail = buttons.GetButton(item.DeviceID) ?? buttons.GetPhone(item.DeviceID);
-                string Object = ButtonDetail != null ? string.Format(ButtonDetail.Name + " ({0})", item.DeviceID) : "? " + item.DeviceID;
+                string Object = ObjectName(item.DeviceID);
 
                 //Gen item
                 var line = new ListViewItem(new string[] { item.Index.ToString(), item.Time.ToString(), "-", Object, item.Location.ToString() });

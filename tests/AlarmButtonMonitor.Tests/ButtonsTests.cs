@@ -62,10 +62,7 @@ namespace AlarmButtonMonitor.Tests
         {
             var button = new ItemButton { IsMobileApp = false, Phone1 = phone, Name = name };
             Assert.True(manager.AddPhone(button));
-            var list = program.Form.listButtons;
-            ListViewItem item = null;
-            Assert.True(WaitFor(() => (item = list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == button.Index.ToString())) != null));
-            list.Invoke((Action)(() => item.Selected = true));
+            Select(program.Form.listButtons, button);
             return button;
         }
 

@@ -198,9 +198,7 @@ namespace AlarmButtonMonitor.Tests
         {
             string config = Path.Combine(Path.GetTempPath(), "abmx-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
-            var client = AppDomain.CreateDomain("client", null, AppDomain.CurrentDomain.SetupInformation);
-            client.DoCallBack(SaveHostInDefaultFolder);
-            AppDomain.Unload(client);
+            InNewDomain(SaveHostInDefaultFolder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
 
             Assert.Contains("ServerHost=127.0.0.1", File.ReadAllText(Path.Combine(config, "AlarmButtonMonitorClient", "Setting.ini")));

@@ -80,12 +80,9 @@ namespace AlarmButtonMonitor.Tests
 
             Utils.Factory.Resolve<BackupService>().ExecuteBackup();
 
-            var restore = AppDomain.CreateDomain("restore", null, AppDomain.CurrentDomain.SetupInformation);
-            restore.SetData("file", Directory.GetFiles(PathHelper.PathBackup, "*.backup").Single());
-            restore.DoCallBack(RestoreInNewProgram);
+            string restoredFolder = (string)InNewDomain(RestoreInNewProgram, Directory.GetFiles(PathHelper.PathBackup, "*.backup").Single());
             string folder = PathHelper.PathData;
-            PathHelper.PathData = (string)restore.GetData("folder");
-            AppDomain.Unload(restore);
+            PathHelper.PathData = restoredFolder;
             var restored = new ButtonsManager(new ButtonsRepository());
             var settings = new AppConfig();
             settings.Initialize(null);
@@ -102,17 +99,14 @@ namespace AlarmButtonMonitor.Tests
         private static void RestoreInNewProgram()
         {
             var program = new ProgramFixture();
-            AlarmMonitor.Instance.GetBackup((string)AppDomain.CurrentDomain.GetData("file"));
-            AppDomain.CurrentDomain.SetData("folder", program.Folder);
+            AlarmMonitor.Instance.GetBackup((string)AppDomain.CurrentDomain.GetData("data"));
+            AppDomain.CurrentDomain.SetData("result", program.Folder);
         }
 
         [Fact]
         public void AutorunIsSetAndClearedOnAMachineWithoutTheRunKey()
         {
-            var machine = AppDomain.CreateDomain("machine", null, AppDomain.CurrentDomain.SetupInformation);
-            machine.DoCallBack(AutorunWithoutRunKey);
-            Assert.Equal(new[] { true, false }, (bool[])machine.GetData("autorun"));
-            AppDomain.Unload(machine);
+            Assert.Equal(new[] { true, false }, (bool[])InNewDomain(AutorunWithoutRunKey));
         }
 
         // Mono's registry has no Run key until something creates it
@@ -123,7 +117,7 @@ namespace AlarmButtonMonitor.Tests
             config.AutoloadSet(true);
             bool set = config.AutoloadCheck();
             config.AutoloadSet(false);
-            AppDomain.CurrentDomain.SetData("autorun", new[] { set, config.AutoloadCheck() });
+            AppDomain.CurrentDomain.SetData("result", new[] { set, config.AutoloadCheck() });
         }
 
         [Fact]

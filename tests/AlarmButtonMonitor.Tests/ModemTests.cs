@@ -47,12 +47,8 @@ namespace AlarmButtonMonitor.Tests
         {
             var button = AddPhone("79001230001", false);
             // the alarms tab shows the selected button's alarms only
-            Assert.True(WaitFor(() => ListHas(form.listButtons, "79001230001")));
-            form.Invoke((Action)(() =>
-            {
-                form.listButtons.Items.Cast<System.Windows.Forms.ListViewItem>().First(i => i.Text == button.Index.ToString()).Selected = true;
-                form.rdOnly.Checked = true;
-            }));
+            Select(form.listButtons, button);
+            form.Invoke((Action)(() => form.rdOnly.Checked = true));
             string ring = "\r\nRING\r\n\r\n+CLIP: \"+{0}\",145,\"\",0,\"\",0\r\n";
 
             Receive("_Alarm", string.Format(ring, "79001230001"));

@@ -70,6 +70,25 @@ namespace AlarmButtonMonitor.Tests
             return done();
         }
 
+        // Runs the callback in an AppDomain of its own, as another start of the program; "data" goes in, "result" comes back
+        internal static object InNewDomain(CrossAppDomainDelegate callback, object data = null)
+        {
+            var domain = AppDomain.CreateDomain("program", null, AppDomain.CurrentDomain.SetupInformation);
+            domain.SetData("data", data);
+            domain.DoCallBack(callback);
+            object result = domain.GetData("result");
+            AppDomain.Unload(domain);
+            return result;
+        }
+
+        // Selects the button's row in the main window's list, once it is listed
+        internal static void Select(ListView list, ItemButton button)
+        {
+            ListViewItem item = null;
+            Assert.True(WaitFor(() => (item = list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == button.Index.ToString())) != null));
+            list.Invoke((Action)(() => item.Selected = true));
+        }
+
         internal static bool ListHas(ListView list, string text)
         {
             return list.Items.Cast<ListViewItem>().Any(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(s => s.Text == text));
@@ -95,10 +114,7 @@ namespace AlarmButtonMonitor.Tests
         [Fact]
         public void CultureHoldsForEveryThread()
         {
-            var start = AppDomain.CreateDomain("start", null, AppDomain.CurrentDomain.SetupInformation);
-            start.DoCallBack(SetCultureAndReadItOnAPoolThread);
-            Assert.Equal("ru-RU", start.GetData("culture"));
-            AppDomain.Unload(start);
+            Assert.Equal("ru-RU", InNewDomain(SetCultureAndReadItOnAPoolThread));
         }
 
         private static void SetCultureAndReadItOnAPoolThread()
@@ -107,7 +123,7 @@ namespace AlarmButtonMonitor.Tests
                 .GetMethod("SetCulture", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null));
             main.Start();
             main.Join();
-            AppDomain.CurrentDomain.SetData("culture", Task.Run(() => CultureInfo.CurrentCulture.Name).Result);
+            AppDomain.CurrentDomain.SetData("result", Task.Run(() => CultureInfo.CurrentCulture.Name).Result);
         }
 
         [Fact]
@@ -148,18 +164,14 @@ namespace AlarmButtonMonitor.Tests
             AlarmMonitor.Instance.MAlarms.Add(new ItemAlarm { DeviceID = "0F0F0F0F0F" });
             AlarmMonitor.Instance.reportStatusManager.AddReport("79001999999", false);
 
-            var restart = AppDomain.CreateDomain("restart", null, AppDomain.CurrentDomain.SetupInformation);
-            restart.SetData("folder", program.Folder);
-            restart.DoCallBack(StartAgainInSameFolder);
-            Assert.True((bool)restart.GetData("listed"));
-            AppDomain.Unload(restart);
+            Assert.True((bool)InNewDomain(StartAgainInSameFolder, program.Folder));
         }
 
         // Another program started on the same data folder
         private static void StartAgainInSameFolder()
         {
-            var form = new ProgramFixture((string)AppDomain.CurrentDomain.GetData("folder")).Form;
-            AppDomain.CurrentDomain.SetData("listed", WaitFor(() => ListHas(form.listAlarms, "? 0F0F0F0F0F") && form.listReports.Items.Cast<ListViewItem>().Any(i => i.SubItems[3].Text.EndsWith("79001999999"))));
+            var form = new ProgramFixture((string)AppDomain.CurrentDomain.GetData("data")).Form;
+            AppDomain.CurrentDomain.SetData("result", WaitFor(() => ListHas(form.listAlarms, "? 0F0F0F0F0F") && form.listReports.Items.Cast<ListViewItem>().Any(i => i.SubItems[3].Text.EndsWith("79001999999"))));
         }
 
         [Fact]

@@ -39,6 +39,7 @@ namespace AlarmButtonMonitor.Tests
             ini.SetInt("Port", 12500);
             ini.SetDouble("Lat", 45.5);
             ini.SetBool("Sound", true);
+            ini.SetString("Note", new string('x', 300));
 
             ini = new Ini(Dir, encrypt);
             Assert.Equal("127.0.0.1", ini.GetString("ServerHost"));
@@ -46,6 +47,7 @@ namespace AlarmButtonMonitor.Tests
             Assert.Equal(45.5, ini.GetDouble("Lat", 0));
             Assert.True(ini.GetBool("Sound", false));
             Assert.Equal("none", ini.GetString("Key", "none"));
+            Assert.Equal(new string('x', 300), ini.GetString("Note"));
             Assert.Equal(!encrypt, File.ReadAllText(Path.Combine(Dir, "settings.ini")).Contains("=127.0.0.1"));
         }
 
@@ -76,6 +78,11 @@ namespace AlarmButtonMonitor.Tests
             xml.WriteSetting("client", new Values { Host = "127.0.0.1", Port = 12500 });
             Assert.True(xml.ReadSetting<Values>("client", ref result));
             Assert.Equal(12500, ((Values)result).Port);
+
+            // a broken file is refused and left free to be written again
+            File.WriteAllText(Path.Combine(Dir, "xml") + "\\client.xml", "<Values><Port>");
+            Assert.False(xml.ReadSetting<Values>("client", ref result));
+            xml.WriteSetting("client", new Values { Port = 12501 });
         }
     }
 }

@@ -164,7 +164,8 @@ namespace CYSANIX.Settings
 		{
 			StringBuilder res = new StringBuilder(255);
 
-			GetPrivateProfileString(section, key, "", res, 255, $"{Path}\\{File}.ini");
+			while (GetPrivateProfileString(section, key, "", res, res.Capacity, $"{Path}\\{File}.ini") >= res.Capacity - 1)
+				res.Capacity *= 2;
 
 			return IsEncrypted ? 
 				ParamsEncrypt.Decrypt(res.ToString(), key) 

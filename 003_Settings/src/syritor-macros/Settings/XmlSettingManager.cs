@@ -58,11 +58,12 @@ namespace CYSANIX.Settings
 				if (File.Exists($"{Path}\\{file_name}.xml"))
 				{
 					XmlSerializer serializer = new XmlSerializer(typeof(T));
-					TextReader textReader = new StreamReader($"{Path}\\{file_name}.xml");
+					using (TextReader textReader = new StreamReader($"{Path}\\{file_name}.xml"))
+					{
+						result = serializer.Deserialize(textReader);
 
-					result = serializer.Deserialize(textReader);
-
-					textReader.Close();
+						textReader.Close();
+					}
 
 					return true;
 				}

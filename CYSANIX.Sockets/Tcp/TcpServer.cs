@@ -89,6 +89,7 @@ namespace CYSANIX.Sockets.Tcp
                 // Остановлен через Stop
                 if (listener != current)
                     return;
+                current.Stop();
                 listener = null;
                 IsListen = false;
                 ServerErrors?.Invoke(this, new ErrorServerArgs(ServerErrorType.ServerNotListen, ex.Message));

@@ -116,6 +116,7 @@ namespace AlarmButtonMonitor.Tests
             Assert.Equal(AnswerType.CommandDisarm, answer.Type);
             Assert.Equal("1234", answer.Number);
             Assert.True(answer.Result);
+            Assert.Equal(new Messaging.ControlMessage("EV01100001234E1300100377").GetCode(), new Messaging.ControlMessage("AN00001234DA01002E").GetCode());
         }
 
         [Fact]
@@ -148,11 +149,27 @@ namespace AlarmButtonMonitor.Tests
             var server = new EVBEBEX.Protocols.Kondor.TcpServer();
             var read = new TaskCompletionSource<byte[]>();
             server.DataStream += (s, e) => { if (e.Type == DataStreamType.Read) read.TrySetResult(e.Data); };
+            server.HeartbeatInterval = 1;
             var stream = Connect(server);
             stream.Write(new byte[] { 0x23, 0, 1 }, 0, 3);
             Assert.Equal(new byte[] { 0x23, 0, 1 }, Result(read));
             server.SendHeartbeat(new byte[1]);
             Assert.Equal("#", Read(stream, 1));
+            Assert.Equal("#", Read(stream, 1)); // the heartbeat timer's, each second
+        }
+
+        [Fact]
+        public void ServerWhoseConnectHandlerFailedFreesItsPort()
+        {
+            var server = new CYSANIX.Sockets.Tcp.TcpServer();
+            server.ClientConnect += (s, e) => throw new System.InvalidOperationException();
+            int port = FreePort();
+            server.Start(port);
+            new System.Net.Sockets.TcpClient("127.0.0.1", port);
+            Assert.True(ProgramTests.WaitFor(() => !server.IsListen));
+            server.Start(port);
+            Assert.True(server.IsListen);
+            server.Stop();
         }
 
         [Fact]

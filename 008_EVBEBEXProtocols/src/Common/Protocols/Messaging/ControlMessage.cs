@@ -25,7 +25,7 @@ namespace Messaging
             if (messageKind != MessageKind.Main && messageKind != MessageKind.Answer)
                 return;
 
-            string value = HelpersMain.NullDelete(raw.Substring(5, 8));
+            string value = HelpersMain.NullDelete(raw.Substring(messageKind == MessageKind.Answer ? 2 : 5, 8));
             var hexCheck = HelpersMain.NumIsHex(value);
             SetCode(hexCheck.Item1 ? hexCheck.Item2 : value);
         }

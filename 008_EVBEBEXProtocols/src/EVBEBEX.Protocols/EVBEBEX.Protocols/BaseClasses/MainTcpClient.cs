@@ -269,6 +269,7 @@ namespace EVBEBEX.Protocols.BaseClasses
                 ClientStart = true;
 
                 WatchTimer.Enabled = true;
+                _heartbeatTimer.Interval = HeartbeatInterval * 1000;
                 _heartbeatTimer.Enabled = true;
 
                 CallClientStatus(Protocols.ClientStatus.Connection);
@@ -297,6 +298,7 @@ namespace EVBEBEX.Protocols.BaseClasses
                 ClientStart = true;
 
                 WatchTimer.Enabled = true;
+                _heartbeatTimer.Interval = HeartbeatInterval * 1000;
                 _heartbeatTimer.Enabled = true;
 
                 CallClientStatus(Protocols.ClientStatus.Connection);

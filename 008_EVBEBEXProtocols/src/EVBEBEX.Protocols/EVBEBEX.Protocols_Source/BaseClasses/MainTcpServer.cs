@@ -368,6 +368,7 @@ namespace EVBEBEX.Protocols.BaseClasses
                 ReceivePacket = 0;
                 ServerStart = true;
                 WatchTimer.Enabled = true;
+                heartbeatTimer.Interval = HeartbeatInterval * 1000;
                 heartbeatTimer.Enabled = true;
                 SocketServer.Start(ServerPort);
             }
@@ -391,6 +392,7 @@ namespace EVBEBEX.Protocols.BaseClasses
                 GetPacketQueue().Clear2();
                 ServerStart = true;
                 WatchTimer.Enabled = true;
+                heartbeatTimer.Interval = HeartbeatInterval * 1000;
                 heartbeatTimer.Enabled = true;
                 SocketServer.Start(ServerPort);
             }

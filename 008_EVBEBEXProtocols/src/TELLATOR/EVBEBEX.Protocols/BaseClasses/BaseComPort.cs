@@ -445,6 +445,7 @@ namespace EVBEBEX.Protocols.BaseClasses
 
                 ComListening = true;
                 WatchTimer.Enabled = true;
+                HeartbeatTimer.Interval = HeartbeatInterval * 1000;
                 HeartbeatTimer.Enabled = true;
                 ByteBuffClear();
 
@@ -519,6 +520,7 @@ namespace EVBEBEX.Protocols.BaseClasses
 
                 ComListening = true;
                 WatchTimer.Enabled = true;
+                HeartbeatTimer.Interval = HeartbeatInterval * 1000;
                 HeartbeatTimer.Enabled = true;
                 ByteBuffClear();
                 try

@@ -223,6 +223,7 @@ namespace AlarmButtonMonitor.Tests
             Assert.True(WaitFor(() => alarm != null && report != null, 10));
             Assert.Contains(monitor.GetHistoryAlarm(), a => a.DeviceID == "0A1B2C3D4E" && a.Location.Latitude == "55.75");
             Assert.Contains(monitor.GetHistoryReport(), r => r.Phone == "79001234567" && !r.IsFail);
+            Assert.NotNull(AlarmHistoryItem.Build(new DataAlarmArgs { DeviceID = "79001234567", Location = null }));
         }
     }
 }

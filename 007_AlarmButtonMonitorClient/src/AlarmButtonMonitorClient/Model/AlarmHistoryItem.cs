@@ -29,7 +29,7 @@ namespace AlarmButtonMonitorClient.Model
                 createdItem.IsApp = data.IsApp;
                 createdItem.DeviceID = data.DeviceID;
                 createdItem.Name = data.Name;
-                createdItem.Location = new GeoLocation(data.Location);
+                createdItem.Location = new GeoLocation(data.Location ?? string.Empty);
 
                 item = createdItem;
             }

@@ -36,7 +36,7 @@ namespace SimpleMemCache
         {
             lock (locker)
             {
-                return cache.Where(o => timeServices.ChechAlive(o.Time, LifeTime)).Select(o => o.Data);
+                return cache.Where(o => timeServices.ChechAlive(o.Time, LifeTime)).Select(o => o.Data).ToList();
             }
         }
 

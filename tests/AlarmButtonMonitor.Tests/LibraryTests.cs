@@ -81,7 +81,9 @@ namespace AlarmButtonMonitor.Tests
             Assert.True(cache.TakeAll(o => o.StartsWith("alarm"), out var alarms));
             Assert.Equal(new[] { "alarm 1", "alarm 3" }, alarms);
             Assert.True(cache.TakeFirst(o => o.EndsWith("2"), out var report) && report == "report 2");
+            var all = cache.GetCollection();
             Assert.True(cache.Remove(o => o.StartsWith("alarm")));
+            Assert.Equal(3, all.Count());
             Assert.Single(cache.GetCollection());
         }
     }

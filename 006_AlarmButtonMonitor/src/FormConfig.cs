@@ -295,8 +295,8 @@ namespace AlarmButtonMonitor
 
             if (sPhone.Length > 0)
             {
-                if (sPhone.Length == 1 && sPhone.Substring(0, 1) == "8")
-                    sPhone = "7";
+                if ((sPhone.Length == 1 || sPhone.Length == 11) && sPhone.Substring(0, 1) == "8")
+                    sPhone = "7" + sPhone.Substring(1);
 
                 if (sPhone.Substring(0, 1) != "7")
                 {

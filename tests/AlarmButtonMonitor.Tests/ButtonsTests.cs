@@ -136,6 +136,36 @@ namespace AlarmButtonMonitor.Tests
         }
 
         [Fact]
+        public void EditAndDeleteReachOnlyTheirOwnRow()
+        {
+            Assert.Equal(new[] { "Первая", "79030000010", "79030000010" }, (string[])InNewDomain(EditAndDeleteTheFirstOfTen));
+        }
+
+        // Another program on an empty data folder: buttons 1 to 10, row 10 listed before row 1
+        private static void EditAndDeleteTheFirstOfTen()
+        {
+            var form = new ProgramFixture().Form;
+            var list = form.listButtons;
+            var manager = AlarmMonitor.Instance.MButtons;
+            for (int i = 1; i <= 10; i++)
+                manager.AddPhone(new ItemButton { IsMobileApp = false, Phone1 = "790300000" + i.ToString("D2") });
+            ListViewItem row(string index) => list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == index);
+            WaitFor(() => row("10") != null);
+            var view = (ListButtons)typeof(FormMain).GetField("ViewModelButtons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            while (list.Sorting != SortOrder.Descending)
+                list.Invoke((Action)(() => view.ListObject_Sort(new ColumnClickEventArgs(0))));
+
+            var first = manager.GetButton(1);
+            first.Name = "Первая";
+            manager.UpdateButton(first);
+            WaitFor(() => row("1").SubItems[4].Text == "Первая");
+            string edited = row("1").SubItems[4].Text, other = row("10").SubItems[1].Text;
+            manager.DeleteButton(1);
+            WaitFor(() => row("1") == null);
+            AppDomain.CurrentDomain.SetData("result", new[] { edited, other, row("10")?.SubItems[1].Text });
+        }
+
+        [Fact]
         public void DataIsCopiedToAnotherButton()
         {
             var target = Selected("79004445566");

@@ -78,6 +78,14 @@ namespace AlarmButtonMonitor.Tests
             buttons.EditPointTime(point);
             AppConfig.Instance().ServerHost = "pcn.local";
 
+            // a backup that can't be written is not taken for one
+            string backups = PathHelper.PathBackup;
+            DateTime stamp = AppConfig.Instance().BackupTimeStamp;
+            PathHelper.PathBackup = Path.Combine(backups, "missing");
+            Utils.Factory.Resolve<BackupService>().ExecuteBackup();
+            PathHelper.PathBackup = backups;
+            Assert.Equal(stamp, AppConfig.Instance().BackupTimeStamp);
+
             Utils.Factory.Resolve<BackupService>().ExecuteBackup();
 
             string restoredFolder = (string)InNewDomain(RestoreInNewProgram, Directory.GetFiles(PathHelper.PathBackup, "*.backup").Single());
@@ -121,11 +129,13 @@ namespace AlarmButtonMonitor.Tests
         }
 
         [Fact]
-        public void CodeBoxKeepsOnlyFourDigits()
+        public void CodeAndPhoneBoxesKeepTheirDigits()
         {
             var form = ShowConfig();
             form.txtCodeAlarm.Text = "1a2-b34 5";
             Assert.Equal("1234", form.txtCodeAlarm.Text);
+            form.txtPhoneAlarm.Text = "8 (900) 123-45-67";
+            Assert.Equal("79001234567", form.txtPhoneAlarm.Text);
             form.Close();
         }
     }

@@ -184,6 +184,17 @@ namespace AlarmButtonMonitor.Tests
         }
 
         [Fact]
+        public void WelcomeWindowTextsStandOutFromItsBackground()
+        {
+            var hello = (Form)program.Form.Invoke((Func<Form>)(() => { var form = new FormHello(); form.Show(); return form; }));
+            var labels = hello.Controls.OfType<Label>().Where(l => !(l is LinkLabel)).ToList();
+            hello.Invoke((Action)hello.Close);
+
+            Assert.Equal(2, labels.Count);
+            Assert.DoesNotContain(labels, l => l.ForeColor == hello.BackColor);
+        }
+
+        [Fact]
         public void StartEventReachesEventsList()
         {
             Assert.True(WaitFor(() => ListHas(program.Form.listEvents, "Запуск программы")));

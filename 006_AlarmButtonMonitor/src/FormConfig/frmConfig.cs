@@ -137,9 +137,9 @@ namespace AlarmButtonMonitor
                             .CheckComPort(v.ToString())
                             .Then(r =>
                             {
+                                this.Text_Port.Text = r;
                                 if (r == v.ToString()) return;
 
-                                this.Text_Port.Text = r;
                                 configViewModel.ModemComPort = r;
                             });
                         break;

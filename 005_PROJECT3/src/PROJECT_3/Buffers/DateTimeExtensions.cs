@@ -22,8 +22,10 @@ namespace EVBEBEX.Buffers
         public static DateTime CreatNextProvisional(int month_day, bool end_day = false)
         {
             DateTime time_now = DateTime.Now;
-            DateTime temp = end_day ? new DateTime(time_now.Year, time_now.Month, month_day, 23, 59, 59) : new DateTime(time_now.Year, time_now.Month, month_day);
-            return temp >= time_now ? temp : temp.AddMonths(1);
+            int day = Math.Min(month_day, DateTime.DaysInMonth(time_now.Year, time_now.Month));
+            DateTime temp = end_day ? new DateTime(time_now.Year, time_now.Month, day, 23, 59, 59) : new DateTime(time_now.Year, time_now.Month, day);
+            DateTime next = temp.AddMonths(1);
+            return temp >= time_now ? temp : next.AddDays(Math.Min(month_day, DateTime.DaysInMonth(next.Year, next.Month)) - next.Day);
         }
         //获取秒的差距
         public static int DifferenceSeconds(DateTime time_now, DateTime time_last)

@@ -128,7 +128,7 @@ namespace AlarmButtonMonitor.ViewModel
                 {
                     try
                     {
-                        var item = frmMain_.listButtons.FindItemWithText(selected.ToString(), false, 0);
+                        var item = frmMain_.listButtons.FindItemWithText(selected.ToString(), false, 0, false);
 
                         if (item != null)
                         {
@@ -190,7 +190,7 @@ namespace AlarmButtonMonitor.ViewModel
                 {
                     try
                     {
-                        var item= frmMain_.listButtons.FindItemWithText(selected.ToString(),false,0);
+                        var item= frmMain_.listButtons.FindItemWithText(selected.ToString(),false,0,false);
 
                         if (item!=null)
                         {

@@ -212,7 +212,7 @@ namespace AlarmButtonMonitor.ViewModel
                 {
                     try
                     {
-                        ListViewItem selected = formMain.listButtons.FindItemWithText(index.ToString(), false, 0);
+                        ListViewItem selected = formMain.listButtons.FindItemWithText(index.ToString(), false, 0, false);
                         if (selected != null)
                         {
                             formMain.listButtons.Items[selected.Index].Selected = true;
@@ -288,7 +288,7 @@ namespace AlarmButtonMonitor.ViewModel
                 {
                     try
                     {
-                        ListViewItem selected = formMain.listButtons.FindItemWithText(index.ToString(), false, 0);
+                        ListViewItem selected = formMain.listButtons.FindItemWithText(index.ToString(), false, 0, false);
                         if (selected != null)
                         {
                             formMain.listButtons.Items[selected.Index].Selected = true;
@@ -522,7 +522,7 @@ namespace AlarmButtonMonitor.ViewModel
             {
                 // Оределяем индекс выбранной записи
                 // мы получаем его из той же записи визуального списка
-                ListViewItem item_index = (ListViewItem)formMain.listButtons.FindItemWithText(item.Index.ToString(), false, 0);
+                ListViewItem item_index = (ListViewItem)formMain.listButtons.FindItemWithText(item.Index.ToString(), false, 0, false);
 
                 if (item_index != null)
                 {
@@ -586,7 +586,7 @@ namespace AlarmButtonMonitor.ViewModel
             {
                 // Оределяем индекс выбранной записи
                 // мы получаем его из той же записи визуального списка
-                ListViewItem item_index = (ListViewItem)formMain.listButtons.FindItemWithText(item.Index.ToString(), false, 0);
+                ListViewItem item_index = (ListViewItem)formMain.listButtons.FindItemWithText(item.Index.ToString(), false, 0, false);
 
                 if (item_index != null)
                 {

@@ -43,7 +43,8 @@ namespace AlarmButtonMonitor.Services
 
         public void ExecuteBackup()
         {
-            SetBackup(buttons.Buttons, buttons.PointTimes, settings);
+            if (!SetBackup(buttons.Buttons, buttons.PointTimes, settings))
+                return;
             events.Add(ItemEvent.Backup());
 
             settings.BackupTimeStamp = DateTime.Now; //Отмечаем время
@@ -70,7 +71,7 @@ namespace AlarmButtonMonitor.Services
             }
         }
 
-        public void SetBackup(List<ItemButton> buttons, List<PointTime> points, AppConfig settings)
+        public bool SetBackup(List<ItemButton> buttons, List<PointTime> points, AppConfig settings)
         {
             var time = $"{DateTime.Now.Day}_{DateTime.Now.Month}_{DateTime.Now.Year}";
 
@@ -88,10 +89,11 @@ namespace AlarmButtonMonitor.Services
 
                 writer.Serialize(file, inf);
                 file.Close();
+                return true;
             }
             catch
             {
-
+                return false;
             }
         }
 

@@ -19,8 +19,8 @@ namespace AlarmButtonMonitor
         private void FormHello_Load(object sender, EventArgs e)
         {
             this.BackColor = ColorTranslator.FromHtml("#76c043");
-            lblValmelin.ForeColor = ColorTranslator.FromHtml("#76c043");
-            lblDeveloper.ForeColor = ColorTranslator.FromHtml("#76c043");
+            lblValmelin.ForeColor = Color.White;
+            lblDeveloper.ForeColor = Color.White;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(

@@ -29,8 +29,10 @@ namespace AlarmButtonMonitor.Tests
         {
             program = fixture;
             PathHelper.PathData = fixture.Folder;
-            buttons = (ListButtons)typeof(FormMain).GetField("ViewModelButtons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fixture.Form);
+            buttons = ButtonsView(fixture.Form);
         }
+
+        private static ListButtons ButtonsView(FormMain form) => (ListButtons)typeof(FormMain).GetField("ViewModelButtons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 
         // Runs a job; each step gets the next window on top, in turn, on another thread. Gives the texts of the message boxes shown.
         private List<string> Dialogs(Action job, params Action<Form>[] steps)
@@ -151,7 +153,7 @@ namespace AlarmButtonMonitor.Tests
                 manager.AddPhone(new ItemButton { IsMobileApp = false, Phone1 = "790300000" + i.ToString("D2") });
             ListViewItem row(string index) => list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == index);
             WaitFor(() => row("10") != null);
-            var view = (ListButtons)typeof(FormMain).GetField("ViewModelButtons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            var view = ButtonsView(form);
             while (list.Sorting != SortOrder.Descending)
                 list.Invoke((Action)(() => view.ListObject_Sort(new ColumnClickEventArgs(0))));
 

@@ -61,8 +61,6 @@ namespace CYSANIX.Settings
 					using (TextReader textReader = new StreamReader($"{Path}\\{file_name}.xml"))
 					{
 						result = serializer.Deserialize(textReader);
-
-						textReader.Close();
 					}
 
 					return true;

@@ -2,7 +2,7 @@
    WritePrivateProfileString that CYSANIX.Settings.IniSettingManager declares (CharSet Ansi:
    Mono hands UTF-8 strings). Reads and writes real INI files; '\' is a path separator, as on
    Windows; sections and keys match without regard to case; a NULL value deletes the key, a NULL
-   key the section. Built as libkernel32.so by 003_Settings/CYSANIX.Settings.csproj. */
+   key the section. Built as libkernel32.so by CYSANIX.Settings/CYSANIX.Settings.csproj. */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>

@@ -29,21 +29,20 @@ namespace CYSANIX.Encryption
         /// <returns>Retorna o valor criptografado</returns>
         public byte[] Encrypt(byte[] value)
         {
-            var byteArrayValue = value;
             var key = this.Key;
             if (key == null || key.Length == 0)
             {
-                return byteArrayValue;
+                return value;
             }
 
             var currentByteKeyIndex = 0;
-            for (var i = 0; i < byteArrayValue.Length; i++)
+            for (var i = 0; i < value.Length; i++)
             {
-                byteArrayValue[i] = (byte)(byteArrayValue[i] ^ key[currentByteKeyIndex]);
+                value[i] = (byte)(value[i] ^ key[currentByteKeyIndex]);
                 currentByteKeyIndex = currentByteKeyIndex == (key.Length - 1) ? 0 : (currentByteKeyIndex + 1);
             }
 
-            return byteArrayValue;
+            return value;
         }
 
         /// <summary>

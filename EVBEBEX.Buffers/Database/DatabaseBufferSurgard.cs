@@ -138,8 +138,7 @@ namespace EVBEBEX.Buffers.Database
                 {TableEventBuffer.SendSuccess.ColumnName, value.IsSendSuccess.ToString()},
                 {TableEventBuffer.TimeAdd.ColumnName, value.TimeAdd.ToString()},
             };
-            var id = ExecuteInsert(TableEventBuffer.TName, temp);
-            return id;
+            return ExecuteInsert(TableEventBuffer.TName, temp);
         }
 
         public bool UpdateStatus(int index, bool status)

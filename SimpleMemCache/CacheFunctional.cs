@@ -20,7 +20,7 @@ namespace SimpleMemCache
         {
             foreach (var row in cache.ToArray())
             {
-                if (!timeServices.ChechAlive(row.Time, LifeTime))
+                if (!timeServices.CheckAlive(row.Time, LifeTime))
                     lock (locker)
                     {
                         cache.Remove(row);
@@ -36,7 +36,7 @@ namespace SimpleMemCache
         {
             lock (locker)
             {
-                return cache.Where(o => timeServices.ChechAlive(o.Time, LifeTime)).Select(o => o.Data).ToList();
+                return cache.Where(o => timeServices.CheckAlive(o.Time, LifeTime)).Select(o => o.Data).ToList();
             }
         }
 
@@ -44,7 +44,7 @@ namespace SimpleMemCache
         {
             lock (locker)
             {
-                return cache.Count == 0 || cache.Count(o => timeServices.ChechAlive(o.Time, LifeTime)) == 0;
+                return cache.Count == 0 || cache.Count(o => timeServices.CheckAlive(o.Time, LifeTime)) == 0;
             }
         }
 
@@ -61,7 +61,7 @@ namespace SimpleMemCache
 
                 foreach (var row in cache.Where(o => predicate.Invoke(o.Data)).ToArray())
                 {
-                    if (timeServices.ChechAlive(row.Time, LifeTime))
+                    if (timeServices.CheckAlive(row.Time, LifeTime))
                         result.Add(row.Data);
                     else
                         cache.Remove(row);
@@ -84,7 +84,7 @@ namespace SimpleMemCache
                 var row = cache.FirstOrDefault(o => predicate.Invoke(o.Data));
                 if (row != null)
                 {
-                    if (timeServices.ChechAlive(row.Time, LifeTime))
+                    if (timeServices.CheckAlive(row.Time, LifeTime))
                     {
                         value = row.Data;
                         return true;

@@ -22,7 +22,7 @@ namespace SimpleMemCache
 
             foreach (var row in cache.ToArray())
             {
-                if (timeServices.ChechAlive(row.Value, LifeTime))
+                if (timeServices.CheckAlive(row.Value, LifeTime))
                     result.Add(row.Key);
             }
             return result;
@@ -32,7 +32,7 @@ namespace SimpleMemCache
         {
             lock (locker)
             {
-                return cache.Count == 0 || cache.Count(o => timeServices.ChechAlive(o.Value, LifeTime)) == 0;
+                return cache.Count == 0 || cache.Count(o => timeServices.CheckAlive(o.Value, LifeTime)) == 0;
             }
         }
 
@@ -40,7 +40,7 @@ namespace SimpleMemCache
         {
             foreach (var row in cache.ToArray())
             {
-                if (!timeServices.ChechAlive(row.Value, LifeTime))
+                if (!timeServices.CheckAlive(row.Value, LifeTime))
                     lock (locker)
                     {
                         cache.Remove(row.Key);
@@ -59,7 +59,7 @@ namespace SimpleMemCache
             {
                 if (cache.TryGetValue(key, out DateTime time))
                 {
-                    if (timeServices.ChechAlive(time, LifeTime))
+                    if (timeServices.CheckAlive(time, LifeTime))
                         return true;
                     else
                         cache.Remove(key);

@@ -21,7 +21,7 @@ namespace SimpleMemCache
         {
             foreach (var row in cache.ToArray())
             {
-                if (!timeServices.ChechAlive(row.Value.Time, LifeTime))
+                if (!timeServices.CheckAlive(row.Value.Time, LifeTime))
                     lock (locker)
                     {
                         cache.Remove(row.Key);
@@ -39,7 +39,7 @@ namespace SimpleMemCache
 
             foreach (var row in cache.ToArray())
             {
-                if (timeServices.ChechAlive(row.Value.Time, LifeTime))
+                if (timeServices.CheckAlive(row.Value.Time, LifeTime))
                     result.Add(row.Value.Data);
             }
             return result;
@@ -49,7 +49,7 @@ namespace SimpleMemCache
         {
             lock (locker)
             {
-                return cache.Count == 0 || cache.Count(o => timeServices.ChechAlive(o.Value.Time, LifeTime)) == 0;
+                return cache.Count == 0 || cache.Count(o => timeServices.CheckAlive(o.Value.Time, LifeTime)) == 0;
             }
         }
 
@@ -65,7 +65,7 @@ namespace SimpleMemCache
                 foreach (var row in cache.ToArray())
                     if (predicate.Invoke(row.Value.Data))
                     {
-                        if (timeServices.ChechAlive(row.Value.Time, LifeTime))
+                        if (timeServices.CheckAlive(row.Value.Time, LifeTime))
                         {
                             value = row.Value.Data;
                             return true;
@@ -91,7 +91,7 @@ namespace SimpleMemCache
             {
                 if (cache.TryGetValue(key, out var container))
                 {
-                    if (timeServices.ChechAlive(container.Time, LifeTime))
+                    if (timeServices.CheckAlive(container.Time, LifeTime))
                     {
                         value = container.Data;
                         return true;
@@ -115,7 +115,7 @@ namespace SimpleMemCache
             lock (locker)
             {
                 foreach (var row in cache)
-                    if (Equals(row.Value.Data, value) && timeServices.ChechAlive(row.Value.Time, LifeTime))
+                    if (Equals(row.Value.Data, value) && timeServices.CheckAlive(row.Value.Time, LifeTime))
                         return row.Key;
 
                 return default;

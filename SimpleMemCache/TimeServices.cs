@@ -37,7 +37,7 @@ namespace SimpleMemCache
             return Now;
         }
 
-        public bool ChechAlive(DateTime value, TimeSpan life)
+        public bool CheckAlive(DateTime value, TimeSpan life)
         {
             UpdateTimeNow();
             return (Now - value).TotalMilliseconds < life.TotalMilliseconds;

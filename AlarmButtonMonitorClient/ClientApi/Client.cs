@@ -160,7 +160,7 @@ namespace AlarmButtonMonitorClient.ClientApi
             {
                 if (string.IsNullOrWhiteSpace(e.MessageString)) return;
 
-                var packet = (MainPacket)Parser.FromJson(e.MessageString);
+                var packet = Parser.FromJson(e.MessageString);
 
                 if (packet == null) return;
 
@@ -168,7 +168,7 @@ namespace AlarmButtonMonitorClient.ClientApi
                 {
                     case PacketType.Error:
                         {
-                            var message = packet.message as string;
+                            var message = packet.message;
 
                             if (string.IsNullOrWhiteSpace(message) == false && message == AUTH_ERROR_MESSAGE)
                             {

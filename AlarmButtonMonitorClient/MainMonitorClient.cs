@@ -44,9 +44,9 @@ namespace AlarmButtonMonitorClient
                 JournalMode.WAL, true);
 
             _Client = new Client();
-            _Client.ConnectionStatus += _News_ConnectionStatus;
-            _Client.ReceiveReport += _News_ReceiveReport;
-            _Client.ReceiveAlarm += _News_ReceiveAlarm;
+            _Client.ConnectionStatus += _Client_ConnectionStatus;
+            _Client.ReceiveReport += _Client_ReceiveReport;
+            _Client.ReceiveAlarm += _Client_ReceiveAlarm;
             setupClient();
             soundMaster = new SoundPlayer(Resources.bri1fb);
 
@@ -88,11 +88,11 @@ namespace AlarmButtonMonitorClient
         {
             Task.Factory.StartNew(PlaySoundAsync);
         }
-        private void _News_ConnectionStatus(object sender, ClientStatusArgs e)
+        private void _Client_ConnectionStatus(object sender, ClientStatusArgs e)
         {
             ConnectionStatus?.Invoke(this, e);
         }
-        private void _News_ReceiveReport(object sender, DataReportArgs e)
+        private void _Client_ReceiveReport(object sender, DataReportArgs e)
         {
             ReportHistoryItem item = ReportHistoryItem.Build(e);
             if (item == null) return;
@@ -101,7 +101,7 @@ namespace AlarmButtonMonitorClient
                 PlaySound();
             ReceiveReport?.Invoke(this,item);
         }
-        private void _News_ReceiveAlarm(object sender, DataAlarmArgs e)
+        private void _Client_ReceiveAlarm(object sender, DataAlarmArgs e)
         {
             AlarmHistoryItem item = AlarmHistoryItem.Build(e);
             if (item == null) return;

@@ -235,7 +235,7 @@ namespace AlarmButtonMonitorClient.ViewModel
         #endregion
 
         #region Event
-        private void MainClient_WebSocketStatus(object sender, ClientStatusArgs e)
+        private void MainClient_ConnectionStatus(object sender, ClientStatusArgs e)
         {
 
             ThreadSafeInvoke(() =>

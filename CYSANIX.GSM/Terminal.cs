@@ -123,12 +123,12 @@ namespace CYSANIX.GSM
             serialPort.ReadTimeout = 500;
             serialPort.WriteTimeout = 500;
         }
-        private System.Timers.Timer TimerReconect = new System.Timers.Timer();
+        private System.Timers.Timer TimerReconnect = new System.Timers.Timer();
         private System.Timers.Timer TimerSendCommand = new System.Timers.Timer();
         public void InitTimer()
         {
-            TimerReconect.Interval = TimeSpan.FromSeconds(10).TotalMilliseconds;
-            TimerReconect.Elapsed += TimerReconect_Elapsed;
+            TimerReconnect.Interval = TimeSpan.FromSeconds(10).TotalMilliseconds;
+            TimerReconnect.Elapsed += TimerReconnect_Elapsed;
             TimerSendCommand.Interval = 500;
             TimerSendCommand.Elapsed += TimerSendCommand_Elapsed;
         }
@@ -144,7 +144,7 @@ namespace CYSANIX.GSM
         public bool ComStatus { get; private set; } = false;
         public bool TerminalStatus { get; private set; } = false;
         private ushort CountToReset = 0;
-        private void TimerReconect_Elapsed(object sender, ElapsedEventArgs e)
+        private void TimerReconnect_Elapsed(object sender, ElapsedEventArgs e)
         {
             if (!ComStatus)
             {
@@ -400,7 +400,7 @@ namespace CYSANIX.GSM
             }
             finally
             {
-                TimerReconect.Enabled = true;
+                TimerReconnect.Enabled = true;
             }
         }
         /// <summary>
@@ -410,7 +410,7 @@ namespace CYSANIX.GSM
         public void Stop(bool withmsg = true)
         {
             serialPort.Close();
-            TimerReconect.Enabled = false;
+            TimerReconnect.Enabled = false;
             TimerSendCommand.Enabled = false;
             this.SetStatus(false, false);
             Buffer.Clear();
@@ -489,7 +489,7 @@ namespace CYSANIX.GSM
 
             //Проверка на завершенность коменды
             Buffer.Add(buffer);
-            if (Parser.CkeckEndMessage(Buffer.ByteBuff))
+            if (Parser.CheckEndMessage(Buffer.ByteBuff))
             {
                 clear_buffer = true;
                 if (MessageManager.Sending)

@@ -29,9 +29,9 @@ namespace CYSANIX.GSM.Data
 			Content = obj;
 		}
 
-		public static ItemCommand Creat(string command,bool wait_recive = true)
+		public static ItemCommand Create(string command,bool wait_receive = true)
         {
-			return new ItemCommand(command, wait_recive, CommandType.None);
+			return new ItemCommand(command, wait_receive, CommandType.None);
         }
 
 		public static ItemCommand Attention()

@@ -6,7 +6,7 @@ namespace CYSANIX.GSM.Data
 {
 	internal class Parser
 	{
-		public static bool CkeckEndMessage(byte[] byte_arr)
+		public static bool CheckEndMessage(byte[] byte_arr)
         {
 			string value = Encoding.ASCII.GetString(byte_arr).ToUpperInvariant();
 			if (value.Contains("\r\n" + "error".ToUpperInvariant()))

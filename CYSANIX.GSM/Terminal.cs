@@ -563,8 +563,7 @@ namespace CYSANIX.GSM
                     {
                         Thread.Sleep(2500);
                     }
-                    ItemCommand tmp = ItemCommand.CMGS(sms.GetPacketLen());
-                    this.SendData(tmp.Send);
+                    this.SendData(ItemCommand.CMGS(sms.GetPacketLen()).Send);
                 }
             }
             else

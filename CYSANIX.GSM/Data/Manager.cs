@@ -122,7 +122,6 @@ namespace CYSANIX.GSM.Data
 
 		public void ExecutionCommand(byte[] value)
         {
-			string st = System.Text.Encoding.ASCII.GetString(value);
 			if (Parser.CheckError(value))
 			{
 				ExecutionError(value);

@@ -105,8 +105,6 @@ namespace CYSANIX.GSM.Data
 
 		public static CommandType GetModemReport(byte[] value)
 		{
-			CommandType re = CommandType.None;
-			
 			string txt = GetClearText(value);
 			int index = txt.IndexOf(": ");
 			if(index != -1)
@@ -123,7 +121,7 @@ namespace CYSANIX.GSM.Data
 				return CommandType.CMGL;
 			}
 
-			return re;
+			return CommandType.None;
 		}
 
 		public static int GetRegStatus(byte[] value)

@@ -43,8 +43,7 @@ namespace CYSANIX.GSM.Messages
         {
             try
             {
-                MessageIn result = new MessageIn(value);
-                return result;
+                return new MessageIn(value);
             }
             catch
             {

@@ -543,7 +543,7 @@ namespace CYSANIX.GSM
         #endregion
 
         #region отправка SMS
-        private void SmsSendStart(bool wiht_tm = true)
+        private void SmsSendStart(bool with_delay = true)
         {
             if (MessageManager.MessageCount > 0)
             {
@@ -559,7 +559,7 @@ namespace CYSANIX.GSM
                 ItemSmsOut sms = MessageManager.GetFirstSms();
                 if (sms != null)
                 {
-                    if (wiht_tm)
+                    if (with_delay)
                     {
                         Thread.Sleep(2500);
                     }

@@ -164,8 +164,8 @@ namespace CYSANIX.GSM.Messages
             var message_list = Parser.GetMessagePacket(value);
             foreach (var message_item in message_list)
             {
-                string buffer2 = message_item.Replace("\r\n" + "OK" + "\r\n", string.Empty).Trim();
-                MessageIn tmp = MessageIn.build(buffer2);
+                string message_text = message_item.Replace("\r\n" + "OK" + "\r\n", string.Empty).Trim();
+                MessageIn tmp = MessageIn.build(message_text);
                 if (tmp != null)
                 {
                     Task.Factory.StartNew(() =>

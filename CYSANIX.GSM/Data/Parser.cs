@@ -6,7 +6,7 @@ namespace CYSANIX.GSM.Data
 {
 	internal class Parser
 	{
-		public static bool CkeckEndMessage(byte[] byte_arr)
+		public static bool CheckEndMessage(byte[] byte_arr)
         {
 			string value = Encoding.ASCII.GetString(byte_arr).ToUpperInvariant();
 			if (value.Contains("\r\n" + "error".ToUpperInvariant()))
@@ -105,8 +105,6 @@ namespace CYSANIX.GSM.Data
 
 		public static CommandType GetModemReport(byte[] value)
 		{
-			CommandType re = CommandType.None;
-			
 			string txt = GetClearText(value);
 			int index = txt.IndexOf(": ");
 			if(index != -1)
@@ -123,7 +121,7 @@ namespace CYSANIX.GSM.Data
 				return CommandType.CMGL;
 			}
 
-			return re;
+			return CommandType.None;
 		}
 
 		public static int GetRegStatus(byte[] value)

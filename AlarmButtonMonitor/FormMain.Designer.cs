@@ -170,13 +170,13 @@ namespace AlarmButtonMonitor
             this.toolStripMenuItem5.Text = "Резервная копия";
             this.toolStripMenuItem6.Name = "toolStripMenuItem6";
             this.toolStripMenuItem6.Text = "Создать резервную копию";
-            this.toolStripMenuItem6.Click += new System.EventHandler(this.e4qTUrkwL2);
+            this.toolStripMenuItem6.Click += new System.EventHandler(this.ToolStripMenuItem6_Click);
             this.toolStripMenuItem7.Name = "toolStripMenuItem7";
             this.toolStripMenuItem7.Text = "Восстановить из файла...";
-            this.toolStripMenuItem7.Click += new System.EventHandler(this.KaQTR1MjhF);
+            this.toolStripMenuItem7.Click += new System.EventHandler(this.ToolStripMenuItem7_Click);
             this.toolStripMenuItem8.Name = "toolStripMenuItem8";
             this.toolStripMenuItem8.Text = "Открыть папку резервных копий";
-            this.toolStripMenuItem8.Click += new System.EventHandler(this.B53TrOgnef);
+            this.toolStripMenuItem8.Click += new System.EventHandler(this.ToolStripMenuItem8_Click);
             this.toolStripSeparator1.Name = "toolStripSeparator1";
             this.menuexitItem.Name = "menuexitItem";
             this.menuexitItem.Text = "Выход";
@@ -195,22 +195,22 @@ namespace AlarmButtonMonitor
             this.menushowactItem.CheckOnClick = true;
             this.menushowactItem.Name = "menushowactItem";
             this.menushowactItem.Text = "Активные";
-            this.menushowactItem.CheckedChanged += new System.EventHandler(this.bAQTGK4iAf);
+            this.menushowactItem.CheckedChanged += new System.EventHandler(this.MenushowactItem_CheckedChanged);
             this.menushownoactItem.Checked = true;
             this.menushownoactItem.CheckOnClick = true;
             this.menushownoactItem.Name = "menushownoactItem";
             this.menushownoactItem.Text = "Неактивные";
-            this.menushownoactItem.CheckedChanged += new System.EventHandler(this.bAQTGK4iAf);
+            this.menushownoactItem.CheckedChanged += new System.EventHandler(this.MenushowactItem_CheckedChanged);
             this.menuShowApp.Checked = true;
             this.menuShowApp.CheckOnClick = true;
             this.menuShowApp.Name = "menuShowApp";
             this.menuShowApp.Text = "Кнопки приложения";
-            this.menuShowApp.CheckedChanged += new System.EventHandler(this.bAQTGK4iAf);
+            this.menuShowApp.CheckedChanged += new System.EventHandler(this.MenushowactItem_CheckedChanged);
             this.menushowPhones.Checked = true;
             this.menushowPhones.CheckOnClick = true;
             this.menushowPhones.Name = "menushowPhones";
             this.menushowPhones.Text = "Телефоны";
-            this.menushowPhones.CheckedChanged += new System.EventHandler(this.bAQTGK4iAf);
+            this.menushowPhones.CheckedChanged += new System.EventHandler(this.MenushowactItem_CheckedChanged);
             this.menuaboutItem.Name = "menuaboutItem";
             this.menuaboutItem.Text = "О программе";
             this.menuaboutItem.Click += new System.EventHandler(this.MenuaboutItem_Click);
@@ -275,8 +275,8 @@ namespace AlarmButtonMonitor
             this.txtSearchObject.Name = "txtSearchObject";
             this.txtSearchObject.Size = new System.Drawing.Size(250, 20);
             this.txtSearchObject.TabIndex = 0;
-            this.txtSearchObject.TextChanged += new System.EventHandler(this.J6JTW5jMA3);
-            this.txtSearchObject.Click += new System.EventHandler(this.QWTTyimb3q);
+            this.txtSearchObject.TextChanged += new System.EventHandler(this.TxtSearchObject_TextChanged);
+            this.txtSearchObject.Click += new System.EventHandler(this.TxtSearchObject_Click);
             // 
             // button3
             // 
@@ -286,7 +286,7 @@ namespace AlarmButtonMonitor
             this.button3.TabIndex = 1;
             this.button3.Text = "Сбросить";
             this.button3.UseVisualStyleBackColor = true;
-            this.button3.Click += new System.EventHandler(this.EWNTnFGT1A);
+            this.button3.Click += new System.EventHandler(this.Button3_Click);
             // 
             // listButtons
             // 
@@ -351,20 +351,20 @@ namespace AlarmButtonMonitor
             this.menubtnaddItem.Click += new System.EventHandler(this.MenubtnaddItem_Click);
             this.toolStripMenuItem9.Name = "toolStripMenuItem9";
             this.toolStripMenuItem9.Text = "Добавить телефон";
-            this.toolStripMenuItem9.Click += new System.EventHandler(this.k0lTbor4lJ);
+            this.toolStripMenuItem9.Click += new System.EventHandler(this.ToolStripMenuItem9_Click);
             this.toolStripMenuItem10.Name = "toolStripMenuItem10";
             this.toolStripMenuItem10.Text = "Обновить список";
-            this.toolStripMenuItem10.Click += new System.EventHandler(this.eHpTLfdSwZ);
+            this.toolStripMenuItem10.Click += new System.EventHandler(this.ToolStripMenuItem10_Click);
             this.toolStripSeparator3.Name = "toolStripSeparator3";
             this.menubtneditItem.Name = "menubtneditItem";
             this.menubtneditItem.Text = "Редактировать";
             this.menubtneditItem.Click += new System.EventHandler(this.MenubtneditItem_Click);
             this.menubtneditProfileItem.Name = "menubtneditProfileItem";
             this.menubtneditProfileItem.Text = "Профиль объекта";
-            this.menubtneditProfileItem.Click += new System.EventHandler(this.KyYTNf0pZR);
+            this.menubtneditProfileItem.Click += new System.EventHandler(this.MenubtneditProfileItem_Click);
             this.menubtneditPointItem.Name = "menubtneditPointItem";
             this.menubtneditPointItem.Text = "Расписание отчётов";
-            this.menubtneditPointItem.Click += new System.EventHandler(this.IlmTVjJ92c);
+            this.menubtneditPointItem.Click += new System.EventHandler(this.MenubtneditPointItem_Click);
             this.menubtncopyItem.Name = "menubtncopyItem";
             this.menubtncopyItem.Text = "Копировать данные в другую кнопку";
             this.menubtncopyItem.Click += new System.EventHandler(this.MenubtndellItem_Click_1);
@@ -410,7 +410,7 @@ namespace AlarmButtonMonitor
             this.listEvents.UseCompatibleStateImageBehavior = false;
             this.listEvents.View = System.Windows.Forms.View.Details;
             this.listEvents.SelectedIndexChanged += new System.EventHandler(this.ListEvents_SelectedIndexChanged);
-            this.listEvents.KeyDown += new System.Windows.Forms.KeyEventHandler(this.kHXTgYpcwY);
+            this.listEvents.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ListEvents_KeyDown);
             this.columnHeader7.Text = "№";
             this.columnHeader7.Width = 50;
             this.columnHeader8.Text = "Дата";
@@ -443,9 +443,9 @@ namespace AlarmButtonMonitor
             this.listAlarms.Name = "listAlarms";
             this.listAlarms.UseCompatibleStateImageBehavior = false;
             this.listAlarms.View = System.Windows.Forms.View.Details;
-            this.listAlarms.SelectedIndexChanged += new System.EventHandler(this.gw4TZYBNxO);
-            this.listAlarms.KeyDown += new System.Windows.Forms.KeyEventHandler(this.b28TlnQ3vr);
-            this.listAlarms.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.o52TMgWojV);
+            this.listAlarms.SelectedIndexChanged += new System.EventHandler(this.ListAlarms_SelectedIndexChanged);
+            this.listAlarms.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ListAlarms_KeyDown);
+            this.listAlarms.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.ListAlarms_MouseDoubleClick);
             this.columnHeader11.Text = "№";
             this.columnHeader11.Width = 50;
             this.columnHeader13.Text = "Время";
@@ -464,16 +464,16 @@ namespace AlarmButtonMonitor
             this.toolStripMenuItem3,
             this.toolStripMenuItem4});
             this.contextAlarmsList.Name = "contextAlarmsList";
-            this.contextAlarmsList.Opening += new System.ComponentModel.CancelEventHandler(this.rS3ThrLbAH);
+            this.contextAlarmsList.Opening += new System.ComponentModel.CancelEventHandler(this.ContextAlarmsList_Opening);
             this.toolStripMenuItem2.Name = "toolStripMenuItem2";
             this.toolStripMenuItem2.Text = "Открыть на карте";
-            this.toolStripMenuItem2.Click += new System.EventHandler(this.r4XTPJkjmq);
+            this.toolStripMenuItem2.Click += new System.EventHandler(this.ToolStripMenuItem2_Click);
             this.toolStripMenuItem3.Name = "toolStripMenuItem3";
             this.toolStripMenuItem3.Text = "Копировать координаты";
-            this.toolStripMenuItem3.Click += new System.EventHandler(this.yUoTSTffWw);
+            this.toolStripMenuItem3.Click += new System.EventHandler(this.ToolStripMenuItem3_Click);
             this.toolStripMenuItem4.Name = "toolStripMenuItem4";
             this.toolStripMenuItem4.Text = "Копировать ссылку на карту";
-            this.toolStripMenuItem4.Click += new System.EventHandler(this.zKqT3qy4lS);
+            this.toolStripMenuItem4.Click += new System.EventHandler(this.ToolStripMenuItem4_Click);
             // 
             // groupBox1
             // 
@@ -531,8 +531,8 @@ namespace AlarmButtonMonitor
             this.listReports.Name = "listReports";
             this.listReports.UseCompatibleStateImageBehavior = false;
             this.listReports.View = System.Windows.Forms.View.Details;
-            this.listReports.SelectedIndexChanged += new System.EventHandler(this.aPrT5vf13d);
-            this.listReports.KeyDown += new System.Windows.Forms.KeyEventHandler(this.B27Tctflu4);
+            this.listReports.SelectedIndexChanged += new System.EventHandler(this.ListReports_SelectedIndexChanged);
+            this.listReports.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ListReports_KeyDown);
             this.columnHeader18.Text = "№";
             this.columnHeader18.Width = 50;
             this.columnHeader19.Text = "Время";
@@ -559,12 +559,12 @@ namespace AlarmButtonMonitor
             this.rdReportAll.Name = "rdReportAll";
             this.rdReportAll.TabStop = true;
             this.rdReportAll.Text = "Все";
-            this.rdReportAll.CheckedChanged += new System.EventHandler(this.jfJT4M6msc);
+            this.rdReportAll.CheckedChanged += new System.EventHandler(this.RdReportAll_Checked);
             this.rdReportOnly.Size = new System.Drawing.Size(140, 20);
             this.rdReportOnly.Location = new System.Drawing.Point(70, 17);
             this.rdReportOnly.Name = "rdReportOnly";
             this.rdReportOnly.Text = "Выбранная кнопка";
-            this.rdReportOnly.CheckedChanged += new System.EventHandler(this.blxT7mJont);
+            this.rdReportOnly.CheckedChanged += new System.EventHandler(this.RdReportOnly_Checked);
             this.label7.AutoSize = true;
             this.label7.Location = new System.Drawing.Point(220, 19);
             this.label7.Name = "label7";
@@ -618,27 +618,27 @@ namespace AlarmButtonMonitor
             this.radioButton1.Location = new System.Drawing.Point(770, 22);
             this.radioButton1.Name = "radioButton1";
             this.radioButton1.Text = "Яндекс";
-            this.radioButton1.CheckedChanged += new System.EventHandler(this.t2TTuMI3Uu);
+            this.radioButton1.CheckedChanged += new System.EventHandler(this.RadioButton1_CheckedChanged);
             this.radioButton2.AutoSize = true;
             this.radioButton2.Location = new System.Drawing.Point(770, 40);
             this.radioButton2.Name = "radioButton2";
             this.radioButton2.Text = "Google";
-            this.radioButton2.CheckedChanged += new System.EventHandler(this.eNSTDlOeNO);
+            this.radioButton2.CheckedChanged += new System.EventHandler(this.RadioButton2_CheckedChanged);
             this.radioButton3.AutoSize = true;
             this.radioButton3.Location = new System.Drawing.Point(770, 58);
             this.radioButton3.Name = "radioButton3";
             this.radioButton3.Text = "OpenStreetMap";
-            this.radioButton3.CheckedChanged += new System.EventHandler(this.p6mTJcSg6v);
+            this.radioButton3.CheckedChanged += new System.EventHandler(this.RadioButton3_CheckedChanged);
             this.radioButton4.AutoSize = true;
             this.radioButton4.Location = new System.Drawing.Point(770, 76);
             this.radioButton4.Name = "radioButton4";
             this.radioButton4.Text = "Bing";
-            this.radioButton4.CheckedChanged += new System.EventHandler(this.D6vTQwIb4j);
+            this.radioButton4.CheckedChanged += new System.EventHandler(this.RadioButton4_CheckedChanged);
             this.radioButton5.AutoSize = true;
             this.radioButton5.Location = new System.Drawing.Point(770, 94);
             this.radioButton5.Name = "radioButton5";
             this.radioButton5.Text = "WikiMapia";
-            this.radioButton5.CheckedChanged += new System.EventHandler(this.wrlTKHwADm);
+            this.radioButton5.CheckedChanged += new System.EventHandler(this.RadioButton5_CheckedChanged);
             this.label2.AutoSize = true;
             this.label2.Location = new System.Drawing.Point(770, 120);
             this.label2.Name = "label2";
@@ -657,12 +657,12 @@ namespace AlarmButtonMonitor
             this.button1.Name = "button1";
             this.button1.Size = new System.Drawing.Size(92, 23);
             this.button1.Text = "Маркер";
-            this.button1.Click += new System.EventHandler(this.A8uTOTtfjE);
+            this.button1.Click += new System.EventHandler(this.Button1_Click);
             this.button2.Location = new System.Drawing.Point(868, 166);
             this.button2.Name = "button2";
             this.button2.Size = new System.Drawing.Size(92, 23);
             this.button2.Text = "Область";
-            this.button2.Click += new System.EventHandler(this.zLnTH6F0QF);
+            this.button2.Click += new System.EventHandler(this.Button2_Click);
             this.chkSetLocationReceive.AutoSize = true;
             this.chkSetLocationReceive.Location = new System.Drawing.Point(770, 194);
             this.chkSetLocationReceive.Name = "chkSetLocationReceive";
@@ -730,7 +730,7 @@ namespace AlarmButtonMonitor
             this.Name = "FormMain";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Alarm Button Monitor";
-            this.Activated += new System.EventHandler(this.JpPT2EXQ0G);
+            this.Activated += new System.EventHandler(this.FormMain_Activated);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormMain_FormClosing);
             this.Load += new System.EventHandler(this.FormMain_Load);
             this.menuStrip1.ResumeLayout(false);

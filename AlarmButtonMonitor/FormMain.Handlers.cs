@@ -22,7 +22,7 @@ namespace AlarmButtonMonitor
         #region Part2
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void rS3ThrLbAH(Object e, CancelEventArgs m)
+        private void ContextAlarmsList_Opening(object sender, CancelEventArgs e)
         {
             bool hasSelection = GetSelectedItemsCount(GetSelectedItems(listAlarms)) > 0;
 
@@ -31,27 +31,27 @@ namespace AlarmButtonMonitor
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void o52TMgWojV(Object e, MouseEventArgs m)
+        private void ListAlarms_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             AlarmsMenuOpenMap(ViewModelAlarms);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void r4XTPJkjmq(Object e, EventArgs m)
+        private void ToolStripMenuItem2_Click(object sender, EventArgs e)
         {
             AlarmsMenuOpenMap(ViewModelAlarms);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void yUoTSTffWw(Object e, EventArgs m)
+        private void ToolStripMenuItem3_Click(object sender, EventArgs e)
         {
             AlarmsMenuCopyLocation(ViewModelAlarms);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void kHXTgYpcwY(Object e, KeyEventArgs m)
+        private void ListEvents_KeyDown(object sender, KeyEventArgs e)
         {
-            if (GetKeyCode(m) == Keys.Next || GetKeyCode(m) == Keys.End)
+            if (GetKeyCode(e) == Keys.Next || GetKeyCode(e) == Keys.End)
             {
                 ClearSelectedItems(GetSelectedItems(listEvents));
                 EnsureItemVisible(listEvents, GetListItemsCount(GetListItems(listEvents)) - 1);
@@ -61,7 +61,7 @@ namespace AlarmButtonMonitor
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void gw4TZYBNxO(Object e, EventArgs m)
+        private void ListAlarms_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (GetSelectedItemsCount(GetSelectedItems(listAlarms)) <= 0)
             {
@@ -73,9 +73,9 @@ namespace AlarmButtonMonitor
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void b28TlnQ3vr(Object e, KeyEventArgs m)
+        private void ListAlarms_KeyDown(object sender, KeyEventArgs e)
         {
-            if (GetKeyCode(m) == Keys.Next || GetKeyCode(m) == Keys.End)
+            if (GetKeyCode(e) == Keys.Next || GetKeyCode(e) == Keys.End)
             {
                 ClearSelectedItems(GetSelectedItems(listAlarms));
                 EnsureItemVisible(listAlarms, GetListItemsCount(GetListItems(listAlarms)) - 1);
@@ -85,7 +85,7 @@ namespace AlarmButtonMonitor
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void KaQTR1MjhF(Object e, EventArgs m)
+        private void ToolStripMenuItem7_Click(object sender, EventArgs e)
         {
             SetDialogFilter(DialogOpenFile, IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(4342));
             SetDialogFileName(DialogOpenFile, "");
@@ -101,32 +101,32 @@ namespace AlarmButtonMonitor
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void B53TrOgnef(Object e, EventArgs m)
+        private void ToolStripMenuItem8_Click(object sender, EventArgs e)
         {
             StartProcess(PathHelper.PathBackup);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void zKqT3qy4lS(Object e, EventArgs m)
+        private void ToolStripMenuItem4_Click(object sender, EventArgs e)
         {
             AlarmsMenuCopyUrlMap(ViewModelAlarms);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void e4qTUrkwL2(Object e, EventArgs m)
+        private void ToolStripMenuItem6_Click(object sender, EventArgs e)
         {
             AlarmButtonMonitor.Utils.Factory.Resolve<BackupService>().ExecuteBackup();
             StartProcess(PathHelper.PathBackup);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void A8uTOTtfjE(Object e, EventArgs m)
+        private void Button1_Click(object sender, EventArgs e)
         {
             MapTestMarkerBuild(ViewModelMap);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void zLnTH6F0QF(Object e, EventArgs m)
+        private void Button2_Click(object sender, EventArgs e)
         {
             MapTestMarkerChange(ViewModelMap);
 
@@ -134,44 +134,44 @@ namespace AlarmButtonMonitor
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void t2TTuMI3Uu(Object e, EventArgs m) // Yandex
+        private void RadioButton1_CheckedChanged(object sender, EventArgs e) // Yandex
         {
             SetMapLanguage(LanguageType.Russian);
             YandexMapProvider provider = YandexMapProvider.Instance;
 
-            tPsTk0wXsv(provider);
+            SelectMapProvider(provider);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void eNSTDlOeNO(Object e, EventArgs m) // Google
+        private void RadioButton2_CheckedChanged(object sender, EventArgs e) // Google
         {
             SetMapLanguage(LanguageType.Russian);
             GoogleMapProvider provider = GoogleMapProvider.Instance;
 
-            tPsTk0wXsv(provider);
+            SelectMapProvider(provider);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void p6mTJcSg6v(Object e, EventArgs m) /// OpenStreetMap
+        private void RadioButton3_CheckedChanged(object sender, EventArgs e) /// OpenStreetMap
         {
             SetMapLanguage(LanguageType.Russian);
 
             OpenStreetMapProvider provider = OpenStreetMapProvider.Instance;
 
-            tPsTk0wXsv(provider);
+            SelectMapProvider(provider);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void tPsTk0wXsv(GMapProvider e)
+        private void SelectMapProvider(GMapProvider provider)
         {
-            if (e.MaxZoom.HasValue)
+            if (provider.MaxZoom.HasValue)
             {
-                gmap.MaxZoom = e.MaxZoom.Value;
+                gmap.MaxZoom = provider.MaxZoom.Value;
             }
 
-            gmap.MinZoom = e.MinZoom;
+            gmap.MinZoom = provider.MinZoom;
 
-            gmap.MapProvider = e;
+            gmap.MapProvider = provider;
 
             GMaps.Instance.MemoryCache.Clear();
 
@@ -183,73 +183,73 @@ namespace AlarmButtonMonitor
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void D6vTQwIb4j(Object e, EventArgs m) // BingMap
+        private void RadioButton4_CheckedChanged(object sender, EventArgs e) // BingMap
         {
             SetMapLanguage(LanguageType.Russian);
             BingMapProvider provider = BingMapProvider.Instance;
 
-            tPsTk0wXsv(provider);
+            SelectMapProvider(provider);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void wrlTKHwADm(Object e, EventArgs m) // WikiMap
+        private void RadioButton5_CheckedChanged(object sender, EventArgs e) // WikiMap
         {
             SetMapLanguage(LanguageType.Russian);
             WikiMapiaMapProvider provider = WikiMapiaMapProvider.Instance;
 
-            tPsTk0wXsv(provider);
+            SelectMapProvider(provider);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void k0lTbor4lJ(Object e, EventArgs m)
+        private void ToolStripMenuItem9_Click(object sender, EventArgs e)
         {
             ButtonsMenuAddPhone(ViewModelButtons);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void eHpTLfdSwZ(Object e, EventArgs m)
+        private void ToolStripMenuItem10_Click(object sender, EventArgs e)
         {
             ButtonsListLoadObjects(ViewModelButtons);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void bAQTGK4iAf(Object e, EventArgs m)
+        private void MenushowactItem_CheckedChanged(object sender, EventArgs e)
         {
             ButtonsListLoadObjects(ViewModelButtons);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void J6JTW5jMA3(Object e, EventArgs m)
+        private void TxtSearchObject_TextChanged(object sender, EventArgs e)
         {
            ButtonsListLoadObjects(ViewModelButtons);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void EWNTnFGT1A(Object e, EventArgs m)
+        private void Button3_Click(object sender, EventArgs e)
         {
             SetControlText(txtSearchObject, string.Empty);
             ButtonsListLoadObjects(ViewModelButtons);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void QWTTyimb3q(Object e, EventArgs m)
+        private void TxtSearchObject_Click(object sender, EventArgs e)
         {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void KyYTNf0pZR(Object e, EventArgs m)
+        private void MenubtneditProfileItem_Click(object sender, EventArgs e)
         {
             ButtonsMenuEdit(ViewModelButtons);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void IlmTVjJ92c(Object e, EventArgs m)
+        private void MenubtneditPointItem_Click(object sender, EventArgs e)
         {
             ButtonsMenuEditPoint(ViewModelButtons);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void aPrT5vf13d(Object e, EventArgs m)
+        private void ListReports_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (GetSelectedItemsCount(GetSelectedItems(listReports)) > 0)
                 SetReportStatusCancleScroll(ViewModelReports, true);
@@ -258,9 +258,9 @@ namespace AlarmButtonMonitor
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void B27Tctflu4(Object e, KeyEventArgs m)
+        private void ListReports_KeyDown(object sender, KeyEventArgs e)
         {
-            if (GetKeyCode(m) == Keys.Next || GetKeyCode(m) == Keys.End)
+            if (GetKeyCode(e) == Keys.Next || GetKeyCode(e) == Keys.End)
             {
                 ClearSelectedItems(GetSelectedItems(listReports));
                 EnsureItemVisible(listReports, GetListItemsCount(GetListItems(listReports)) - 1);
@@ -270,19 +270,19 @@ namespace AlarmButtonMonitor
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void jfJT4M6msc(Object e, EventArgs m)
+        private void RdReportAll_Checked(object sender, EventArgs e)
         {
             ReportStatusLoadList(ViewModelReports);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void blxT7mJont(Object e, EventArgs m)
+        private void RdReportOnly_Checked(object sender, EventArgs e)
         {
             ReportStatusLoadList(ViewModelReports);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void JpPT2EXQ0G(Object e, EventArgs m)
+        private void FormMain_Activated(object sender, EventArgs e)
         {
             SetTopMost(this, GetTopWindow(cfg));
         }

@@ -19,8 +19,6 @@ namespace AlarmButtonMonitor
 {
     public partial class FormMain : Form
     {
-        #region Part2
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ContextAlarmsList_Opening(object sender, CancelEventArgs e)
         {
@@ -296,6 +294,5 @@ namespace AlarmButtonMonitor
             }
             base.Dispose(disposing);
         }
-        #endregion
     }
 }

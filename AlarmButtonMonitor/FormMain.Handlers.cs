@@ -135,18 +135,14 @@ namespace AlarmButtonMonitor
         private void RadioButton1_CheckedChanged(object sender, EventArgs e) // Yandex
         {
             SetMapLanguage(LanguageType.Russian);
-            YandexMapProvider provider = YandexMapProvider.Instance;
-
-            SelectMapProvider(provider);
+            SelectMapProvider(YandexMapProvider.Instance);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RadioButton2_CheckedChanged(object sender, EventArgs e) // Google
         {
             SetMapLanguage(LanguageType.Russian);
-            GoogleMapProvider provider = GoogleMapProvider.Instance;
-
-            SelectMapProvider(provider);
+            SelectMapProvider(GoogleMapProvider.Instance);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -154,9 +150,7 @@ namespace AlarmButtonMonitor
         {
             SetMapLanguage(LanguageType.Russian);
 
-            OpenStreetMapProvider provider = OpenStreetMapProvider.Instance;
-
-            SelectMapProvider(provider);
+            SelectMapProvider(OpenStreetMapProvider.Instance);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -184,18 +178,14 @@ namespace AlarmButtonMonitor
         private void RadioButton4_CheckedChanged(object sender, EventArgs e) // BingMap
         {
             SetMapLanguage(LanguageType.Russian);
-            BingMapProvider provider = BingMapProvider.Instance;
-
-            SelectMapProvider(provider);
+            SelectMapProvider(BingMapProvider.Instance);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RadioButton5_CheckedChanged(object sender, EventArgs e) // WikiMap
         {
             SetMapLanguage(LanguageType.Russian);
-            WikiMapiaMapProvider provider = WikiMapiaMapProvider.Instance;
-
-            SelectMapProvider(provider);
+            SelectMapProvider(WikiMapiaMapProvider.Instance);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -367,7 +367,7 @@ namespace AlarmButtonMonitor
             this.menubtneditPointItem.Click += new System.EventHandler(this.MenubtneditPointItem_Click);
             this.menubtncopyItem.Name = "menubtncopyItem";
             this.menubtncopyItem.Text = "Копировать данные в другую кнопку";
-            this.menubtncopyItem.Click += new System.EventHandler(this.MenubtndellItem_Click_1);
+            this.menubtncopyItem.Click += new System.EventHandler(this.MenubtnCopyToButtonItem_Click);
             this.menubtncopybuffItem.Name = "menubtncopybuffItem";
             this.menubtncopybuffItem.Text = "Копировать в буфер обмена";
             this.menubtncopybuffItem.Click += new System.EventHandler(this.MenubtnCopybuffItem_Click);

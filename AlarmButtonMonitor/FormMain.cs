@@ -191,7 +191,7 @@ namespace AlarmButtonMonitor {
 		private void MenubtndellItem_Click(object sender, EventArgs e) {
 			ViewModelButtons.Menu_Delete();
 		}
-		private void MenubtndellItem_Click_1(object sender, EventArgs e) {
+		private void MenubtnCopyToButtonItem_Click(object sender, EventArgs e) {
 			ViewModelButtons.Menu_Copy();
 		}
 		private void MenubtnCopyItem_Click(object sender, EventArgs e) {

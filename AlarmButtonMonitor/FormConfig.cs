@@ -130,38 +130,38 @@ namespace AlarmButtonMonitor
 
         #region Панель настроек
         #region Конфигурация
-        private void btnCloudSave_Click(object e, EventArgs m)          ///Сохранить конфигурацию.
+        private void btnCloudSave_Click(object sender, EventArgs e)          ///Сохранить конфигурацию.
         {
             vm.Set_Cloud();                                               
         }
-        private void btnReloadConfig_Click(object e, EventArgs m)        ///Перезагрузка конфигурации.
+        private void btnReloadConfig_Click(object sender, EventArgs e)        ///Перезагрузка конфигурации.
         {
             vm.InitData();                                                            
         }
 
-        private void chkAutoRun_CheckedChanged(object e, EventArgs m)   ///Включить/Выключить Режим «Автозагрузка»
+        private void chkAutoRun_CheckedChanged(object sender, EventArgs e)   ///Включить/Выключить Режим «Автозагрузка»
         {
             vm.Set_AutoRun();
         }
 
-        private void chkAlarm_Sound_CheckedChanged(object e, EventArgs m)     ///Включить/Выключить Режим «Тревожный звуковой сигнал»
+        private void chkAlarm_Sound_CheckedChanged(object sender, EventArgs e)     ///Включить/Выключить Режим «Тревожный звуковой сигнал»
         {
             vm.Set_Sound();
         }
 
-        private void chkAlarm_Push_CheckedChanged(object e, EventArgs m) ///Включить/Выключить Режим «Push-уведомления о тревоге»
+        private void chkAlarm_Push_CheckedChanged(object sender, EventArgs e) ///Включить/Выключить Режим «Push-уведомления о тревоге»
         {
             vm.Set_Push();
         }
 
-        private void chkLocationLog_CheckedChanged(object e, EventArgs m) ///Включить/Выключить Режим «Журнал местоположения»
+        private void chkLocationLog_CheckedChanged(object sender, EventArgs e) ///Включить/Выключить Режим «Журнал местоположения»
         {
             vm.Set_LocationLog();
         }
         #endregion
 
         #region Учётная запись
-        private void txtCompanyUid_TextChanged(object e, EventArgs m)   ///Фильтрация Uid компании.
+        private void txtCompanyUid_TextChanged(object sender, EventArgs e)   ///Фильтрация Uid компании.
         {
             int intCursor = txtCompanyUid.SelectionStart;
 
@@ -175,7 +175,7 @@ namespace AlarmButtonMonitor
 
         #region Настройки ПЦН
 
-        private void chkSurgardEnable_CheckedChanged(object e, EventArgs m) ///Включить/Выключить передачу событий на ПЦН
+        private void chkSurgardEnable_CheckedChanged(object sender, EventArgs e) ///Включить/Выключить передачу событий на ПЦН
         {
             chkSendSurgardRecovery.Enabled = chkSurgardEnable.Checked;
 
@@ -186,7 +186,7 @@ namespace AlarmButtonMonitor
             chkSendSurgardModemState.Enabled = chkSurgardEnable.Checked;
         }
 
-        private void btnSetupOutServSave_Click(object e, EventArgs m)   ///Сохранить настройки ПЦН.
+        private void btnSetupOutServSave_Click(object sender, EventArgs e)   ///Сохранить настройки ПЦН.
         {
             vm.Set_Surgard();
         }
@@ -195,7 +195,7 @@ namespace AlarmButtonMonitor
 
         #region Панель Сервис
         #region ПЦН
-        private void lnkServerGateway_LinkClicked(object e, LinkLabelLinkClickedEventArgs m)      //Переход по ссылке.
+        private void lnkServerGateway_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)      //Переход по ссылке.
         {
             try
             {
@@ -208,14 +208,14 @@ namespace AlarmButtonMonitor
         }
         #endregion
 
-        private void btnCopyKeyApi_Click(object e, EventArgs m)                     //Копировать ключ API.
+        private void btnCopyKeyApi_Click(object sender, EventArgs e)                     //Копировать ключ API.
         {
             vm.Copy_KeyApi();
         }
         #endregion
 
         #region Панель Модем
-        private void btnComScan_Click(object e, EventArgs m)                        //Обновляет список COM-портов.
+        private void btnComScan_Click(object sender, EventArgs e)                        //Обновляет список COM-портов.
         {
             var tmpPorts = CYSANIX.GSM.Terminal.GetSerialPort();                        // Список доступных портов
 
@@ -224,12 +224,12 @@ namespace AlarmButtonMonitor
             cmbComPorts.Items.AddRange(tmpPorts.ToArray());
         }
 
-        private void btnModemSave_Click(object e, EventArgs m)                      //Сохранить настройки первого модема.
+        private void btnModemSave_Click(object sender, EventArgs e)                      //Сохранить настройки первого модема.
         {
             vm.Set_ModemAlarm();
         }
 
-        private void btnComScan2_Click(object e, EventArgs m)                   //Обновляет список COM-портов второго модема.
+        private void btnComScan2_Click(object sender, EventArgs e)                   //Обновляет список COM-портов второго модема.
         {
             var tmpPorts = CYSANIX.GSM.Terminal.GetSerialPort();                        // Список доступных портов
 
@@ -238,12 +238,12 @@ namespace AlarmButtonMonitor
             cmbComPortsPoint.Items.AddRange(tmpPorts.ToArray());
         }
 
-        private void btnModemSave2_Click(object e, EventArgs m)                     //Сохранить настройки второго модема.
+        private void btnModemSave2_Click(object sender, EventArgs e)                     //Сохранить настройки второго модема.
         {
             vm.Set_ModemPoint();
         }
 
-        private void txtCodeAlarm_TextChanged(object e, EventArgs m)                //Фильтрация кода тревоги.
+        private void txtCodeAlarm_TextChanged(object sender, EventArgs e)                //Фильтрация кода тревоги.
         {
             string sTemp = "";
 
@@ -261,7 +261,7 @@ namespace AlarmButtonMonitor
             txtCodeAlarm.SelectionStart = txtCodeAlarm.Text.Length;
         }
         
-        private void txtCodeRestore_TextChanged(object e, EventArgs m)             //Фильтрация кода восстановления.
+        private void txtCodeRestore_TextChanged(object sender, EventArgs e)             //Фильтрация кода восстановления.
         {
             string sCodes = "";
 
@@ -279,7 +279,7 @@ namespace AlarmButtonMonitor
             txtCodeRecovery.SelectionStart = txtCodeRecovery.Text.Length;
         }
 
-        private void txtPhoneAlarm_TextChanged(object e, EventArgs m)               //Фильтрация номера телефона.
+        private void txtPhoneAlarm_TextChanged(object sender, EventArgs e)               //Фильтрация номера телефона.
         {
             string sPhone = "";
 
@@ -316,7 +316,7 @@ namespace AlarmButtonMonitor
         #endregion
 
         #region Настройка карт
-        private void rdMapYandex_CheckedChanged(object e, EventArgs m)              //Выбран «Яндекс»
+        private void rdMapYandex_CheckedChanged(object sender, EventArgs e)              //Выбран «Яндекс»
         {
             if (rdMapYandex.Checked)
             {
@@ -324,7 +324,7 @@ namespace AlarmButtonMonitor
             }
         }
 
-        private void rdMapGoogle_CheckedChanged(object e, EventArgs m)              //Выбран «Google»
+        private void rdMapGoogle_CheckedChanged(object sender, EventArgs e)              //Выбран «Google»
         {
             if (rdMapGoogle.Checked)
             {
@@ -334,7 +334,7 @@ namespace AlarmButtonMonitor
         #endregion
 
         #region Кнопки нажатия
-        private void txtCodePoint_TextChanged(object e, EventArgs m)                //Фильтрация кода пульта.
+        private void txtCodePoint_TextChanged(object sender, EventArgs e)                //Фильтрация кода пульта.
         {
             string sTemp = "";
 
@@ -354,36 +354,36 @@ namespace AlarmButtonMonitor
         #endregion
 
         #region Сообщения от компонентов
-        private void FormConfig_Load(object e, EventArgs m)
+        private void FormConfig_Load(object sender, EventArgs e)
         {
             vm.InitData();
         }
 
-        private void tabControl1_SelectedIndexChanged(object e, EventArgs m)
+        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
         {
         }
 
-        private void txtSoftwareKey_TextChanged(object e, EventArgs m)
+        private void txtSoftwareKey_TextChanged(object sender, EventArgs e)
         {
         }
 
-        private void chkSendSurgardRecovery_CheckedChanged(object e, EventArgs m)
+        private void chkSendSurgardRecovery_CheckedChanged(object sender, EventArgs e)
         {
         }
 
-        private void txtKeyApi_TextChanged(object e, EventArgs m)
+        private void txtKeyApi_TextChanged(object sender, EventArgs e)
         {
         }
 
-        private void chkSendSurgardModemState_CheckedChanged(object e, EventArgs m)
+        private void chkSendSurgardModemState_CheckedChanged(object sender, EventArgs e)
         {
         }
 
-        private void txtHostAlarm_TextChanged(object e, EventArgs m)
+        private void txtHostAlarm_TextChanged(object sender, EventArgs e)
         {
         }
 
-        private void txtHostPortAlarm_TextChanged(object e, EventArgs m)
+        private void txtHostPortAlarm_TextChanged(object sender, EventArgs e)
         {
         }
         #endregion

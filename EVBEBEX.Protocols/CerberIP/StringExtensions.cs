@@ -1,4 +1,3 @@
-using PacketParsing2;
 using System.Text;
 
 namespace EVBEBEX.Protocols.CerberIP

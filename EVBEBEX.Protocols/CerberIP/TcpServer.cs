@@ -3,7 +3,6 @@ using CYSANIX.Sockets.Arguments;
 using CYSANIX.Sockets.Value;
 using EVBEBEX.Protocols.Arguments;
 using EVBEBEX.Protocols.Interfaces;
-using PacketParsing2;
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;

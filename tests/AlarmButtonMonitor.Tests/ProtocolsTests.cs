@@ -116,7 +116,7 @@ namespace AlarmButtonMonitor.Tests
             Assert.Equal(AnswerType.CommandDisarm, answer.Type);
             Assert.Equal("1234", answer.Number);
             Assert.True(answer.Result);
-            Assert.Equal(new Messaging.ControlMessage("EV01100001234E1300100377").GetCode(), new Messaging.ControlMessage("AN00001234DA01002E").GetCode());
+            Assert.Equal(new EVBEBEX.Protocols.CerberIP.ControlMessage("EV01100001234E1300100377").GetCode(), new EVBEBEX.Protocols.CerberIP.ControlMessage("AN00001234DA01002E").GetCode());
         }
 
         [Fact]

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using EVBEBEX.Protocols;
 
-namespace PacketParsing2
+namespace EVBEBEX.Protocols.CerberIP
 {
     internal static class PacketParser
     {

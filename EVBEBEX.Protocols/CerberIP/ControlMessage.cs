@@ -1,8 +1,7 @@
 using System;
 using EVBEBEX.Protocols;
-using PacketParsing2;
 
-namespace Messaging
+namespace EVBEBEX.Protocols.CerberIP
 {
     internal partial class ControlMessage
     {

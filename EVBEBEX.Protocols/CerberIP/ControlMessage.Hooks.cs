@@ -1,4 +1,4 @@
-namespace Messaging
+namespace EVBEBEX.Protocols.CerberIP
 {
     internal partial class ControlMessage
     {

@@ -1,5 +1,4 @@
 using System;
-using App.Packets;
 using EVBEBEX.Protocols.BaseClasses;
 using EVBEBEX.Protocols.Arguments;
 using EVBEBEX.Protocols.Interfaces;

@@ -1,4 +1,3 @@
-using App.Packets;
 using CYSANIX.Sockets.Arguments;
 using CYSANIX.Sockets.Value;
 using EVBEBEX.Protocols.Arguments;

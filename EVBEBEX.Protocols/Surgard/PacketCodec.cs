@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text;
 using EVBEBEX.Protocols;
 
-namespace App.Packets
+namespace EVBEBEX.Protocols.Surgard
 {
     /// <summary>
     /// Parses and builds packets of the <see cref="ProtocolType.Surgard"/> protocol

@@ -1,4 +1,3 @@
-using Checksum;
 using fWiKddq5FcDwLmf5Ti;
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-namespace Checksum
+namespace EVBEBEX.Protocols.Kondor
 {
     internal class Crc16
     {

@@ -6,8 +6,6 @@ using System.Text;
 using EVBEBEX.Protocols;
 using EVBEBEX.Protocols.BaseClasses;
 using Filtering;
-using PacketModels;
-using PacketParsing;
 
 namespace EVBEBEX.Protocols.Dcs
 {
@@ -92,8 +90,7 @@ namespace EVBEBEX.Protocols.Dcs
         {
         }
     }
-}
-namespace PacketParsing {
+
 	internal class PacketScanner
 	{
 		public static bool ValidateFrame(byte[] buffer)
@@ -240,9 +237,7 @@ namespace PacketParsing {
 
 		}
 	}
-}
-namespace PacketModels
-{
+
 	internal class PacketRecord
 	{
 		private string _Item;

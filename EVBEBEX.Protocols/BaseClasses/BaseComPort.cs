@@ -1,6 +1,6 @@
 using EVBEBEX.Protocols.Arguments;
 using EVBEBEX.Protocols.Interfaces;
-using Filtering;
+using EVBEBEX.Protocols.Filtering;
 using System;
 using System.Linq;
 using System.IO.Ports;

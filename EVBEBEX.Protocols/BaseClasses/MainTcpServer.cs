@@ -4,7 +4,7 @@ using CYSANIX.Sockets.Tcp;
 using CYSANIX.Sockets.Value;
 using EVBEBEX.Protocols.Arguments;
 using EVBEBEX.Protocols.Interfaces;
-using Filtering;
+using EVBEBEX.Protocols.Filtering;
 using System;
 using System.Threading.Tasks;
 using System.Timers;

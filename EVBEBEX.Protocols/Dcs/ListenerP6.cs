@@ -5,7 +5,7 @@ using System.Text;
 
 using EVBEBEX.Protocols;
 using EVBEBEX.Protocols.BaseClasses;
-using Filtering;
+using EVBEBEX.Protocols.Filtering;
 
 namespace EVBEBEX.Protocols.Dcs
 {

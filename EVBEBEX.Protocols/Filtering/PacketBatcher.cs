@@ -4,7 +4,7 @@ using System.Timers;
 using EVBEBEX.Protocols;
 using TimeHelpers;
 
-namespace Filtering
+namespace EVBEBEX.Protocols.Filtering
 {
     internal class PacketBatcher
     {

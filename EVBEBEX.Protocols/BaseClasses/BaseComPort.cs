@@ -217,14 +217,14 @@ namespace EVBEBEX.Protocols.BaseClasses
         /// <summary>
         /// Накопитель пакетов
         /// </summary>
-        private PacketBatcher packetStore;
+        private DuplicateFilter packetStore;
 
-        internal PacketBatcher GetPacketStore()
+        internal DuplicateFilter GetPacketStore()
         {
             return packetStore;
         }
 
-        internal void SetPacketStore(PacketBatcher value)
+        internal void SetPacketStore(DuplicateFilter value)
         {
             packetStore = value;
         }
@@ -263,7 +263,7 @@ namespace EVBEBEX.Protocols.BaseClasses
         public BaseComPort()
         {
             BuffClearLocker = new object();
-            packetStore = new PacketBatcher();
+            packetStore = new DuplicateFilter();
             ConfigComPort();
         }
         /// <summary>
@@ -272,7 +272,7 @@ namespace EVBEBEX.Protocols.BaseClasses
         public BaseComPort(string port, int speed)
         {
             BuffClearLocker = new object();
-            packetStore = new PacketBatcher();
+            packetStore = new DuplicateFilter();
             ComPort = port;
             ComSpeed = speed;
             ConfigComPort();
@@ -440,7 +440,7 @@ namespace EVBEBEX.Protocols.BaseClasses
                     }
                 }
 
-                GetPacketStore().Clear2();
+                GetPacketStore().Clear();
                 ReceivePacket = 0;
 
                 ComListening = true;
@@ -516,7 +516,7 @@ namespace EVBEBEX.Protocols.BaseClasses
                     }
                 }
 
-                GetPacketStore().Clear2();
+                GetPacketStore().Clear();
 
                 ComListening = true;
                 WatchTimer.Enabled = true;
@@ -579,7 +579,7 @@ namespace EVBEBEX.Protocols.BaseClasses
                     CallComStatus(Protocols.ComStatus.Error);
                 }
 
-                GetPacketStore().Clear2();
+                GetPacketStore().Clear();
                 ReceivePacket = 0;
             }
             finally

@@ -35,7 +35,7 @@ namespace EVBEBEX.Protocols.BaseClasses
         private bool numberIsHex;
         private int heartbeatInterval = 30;
         private SessionManager sessionsManager = new SessionManager();
-        private PacketBatcher packetQueue = new PacketBatcher();
+        private DuplicateFilter packetQueue = new DuplicateFilter();
         private int tag = -1;
         protected TcpServer SocketServer = (TcpServer)SocketsFactory.TcpServer();
         protected Timer WatchTimer = new Timer();
@@ -185,12 +185,12 @@ namespace EVBEBEX.Protocols.BaseClasses
             }
         }
 
-        internal PacketBatcher GetPacketQueue()
+        internal DuplicateFilter GetPacketQueue()
         {
             return this.packetQueue;
         }
 
-        internal void SetPacketQueue(PacketBatcher value)
+        internal void SetPacketQueue(DuplicateFilter value)
         {
             this.packetQueue = value;
         }
@@ -364,7 +364,7 @@ namespace EVBEBEX.Protocols.BaseClasses
                     SocketServer.Stop();
                 }
 
-                GetPacketQueue().Clear2();
+                GetPacketQueue().Clear();
                 ReceivePacket = 0;
                 ServerStart = true;
                 WatchTimer.Enabled = true;
@@ -389,7 +389,7 @@ namespace EVBEBEX.Protocols.BaseClasses
                     SocketServer.Stop();
                 }
 
-                GetPacketQueue().Clear2();
+                GetPacketQueue().Clear();
                 ServerStart = true;
                 WatchTimer.Enabled = true;
                 heartbeatTimer.Interval = HeartbeatInterval * 1000;
@@ -406,7 +406,7 @@ namespace EVBEBEX.Protocols.BaseClasses
                 WatchTimer.Enabled = false;
                 heartbeatTimer.Enabled = false;
                 SocketServer.Stop();
-                GetPacketQueue().Clear2();
+                GetPacketQueue().Clear();
                 ReceivePacket = 0;
             }
         }

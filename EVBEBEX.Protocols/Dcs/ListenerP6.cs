@@ -62,7 +62,7 @@ namespace EVBEBEX.Protocols.Dcs
                             Nx = ReceivePacket;
                             ReceivePacket = Nx + 1;
 
-                            if (((PacketBatcher)GetPacketStore()).Upsert(item, FilterTimeout, FilterOnlyMain))
+                            if (((DuplicateFilter)GetPacketStore()).Upsert(item, FilterTimeout, FilterOnlyMain))
                             {
                                 CallReceiveDataDouble(item);
                             }

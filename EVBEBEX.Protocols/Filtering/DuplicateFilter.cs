@@ -6,7 +6,7 @@ using TimeHelpers;
 
 namespace EVBEBEX.Protocols.Filtering
 {
-    internal class PacketBatcher
+    internal class DuplicateFilter
     {
         private List<ItemMainPacket> packets;
         private System.Timers.Timer purgeTimer;
@@ -25,7 +25,7 @@ namespace EVBEBEX.Protocols.Filtering
             set { lifetimeSeconds = value; }
         }
 
-        public PacketBatcher()
+        public DuplicateFilter()
         {
             packets = new List<ItemMainPacket>();
             purgeTimer = new System.Timers.Timer();
@@ -41,7 +41,7 @@ namespace EVBEBEX.Protocols.Filtering
             PurgeExpired();
         }
 
-        public void Clear2()
+        public void Clear()
         {
             lock (Packets)
             {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Timers;
 using EVBEBEX.Protocols;
-using TimeHelpers;
 
 namespace EVBEBEX.Protocols.Filtering
 {
@@ -86,7 +85,7 @@ namespace EVBEBEX.Protocols.Filtering
                         Packets.Add(packet);
                         isDuplicate = false;
                     }
-                    else if (TimeHelpers2.SecondsAgo(existing.PacketTime) >= seconds)
+                    else if (TimeHelpers.SecondsAgo(existing.PacketTime) >= seconds)
                     {
                         existing.PacketTime = DateTime.Now;
                         isDuplicate = false;
@@ -107,7 +106,7 @@ namespace EVBEBEX.Protocols.Filtering
 
         private bool IsExpired(ItemMainPacket packet)
         {
-            return TimeHelpers2.SecondsAgo(packet.PacketTime) >= Lifetime;
+            return TimeHelpers.SecondsAgo(packet.PacketTime) >= Lifetime;
         }
     }
 }

@@ -1,8 +1,8 @@
 using System;
 
-namespace TimeHelpers
+namespace EVBEBEX.Protocols
 {
-    internal class TimeHelpers2
+    internal class TimeHelpers
     {
         public static bool IsBetween(DateTime value, DateTime start, DateTime end)
         {

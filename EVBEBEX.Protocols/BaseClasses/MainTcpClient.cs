@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using System.Timers;
 using EVBEBEX.Protocols.Arguments;
 using CYSANIX.Sockets.Tcp;
-using ItemPacketBuffering;
+using EVBEBEX.Protocols.Buffering;
 
 namespace EVBEBEX.Protocols.BaseClasses
 {

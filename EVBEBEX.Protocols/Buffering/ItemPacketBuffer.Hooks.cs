@@ -1,4 +1,4 @@
-namespace ItemPacketBuffering
+namespace EVBEBEX.Protocols.Buffering
 {
     // Точки расширения конструкторов, реализаций нет
     internal partial class ItemPacketBuffer
@@ -8,17 +8,6 @@ namespace ItemPacketBuffering
         private sealed partial class ItemSearchContext
         {
             partial void FinishContextConstruction(ItemSearchContext e);
-        }
-    }
-}
-
-namespace Bootstrap
-{
-    // Вызов запуска защиты сборки; делать ему нечего
-    internal static class Bootstrapper
-    {
-        internal static void WarmUp()
-        {
         }
     }
 }

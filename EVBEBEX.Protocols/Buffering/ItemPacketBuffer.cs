@@ -1,4 +1,4 @@
-namespace ItemPacketBuffering
+namespace EVBEBEX.Protocols.Buffering
 {
 internal partial class ItemPacketBuffer
 {

@@ -23,9 +23,9 @@ namespace EVBEBEX.Protocols.CerberIP
             return ConcatStrings(PacketParser.LookupString(850), HelpersMain.NullAdd(number, 8), PacketParser.LookupString(code), ConcatStrings(values));
         }
 
-        public static string BuildCommand(string number, string user) => Command(858, number, user);
+        public static string BuildArmCommand(string number, string user) => Command(858, number, user);
 
-        public static string BuildCommandWithSection(string number, string section, string user) => Command(858, number, section, user);
+        public static string BuildArmCommandWithSection(string number, string section, string user) => Command(858, number, section, user);
 
         public static string BuildDisarmCommand(string number, string user) => Command(866, number, user);
 

@@ -64,13 +64,11 @@ namespace EVBEBEX.Protocols.CerberIP
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected internal override void SocketServer_ReceiveMessage(object sender, ReceiveServerArgs e)
         {
-            ReceiveServerArgs ts = e;
-
-            base.SocketServer_ReceiveMessage(sender, ts);
+            base.SocketServer_ReceiveMessage(sender, e);
 
             try
             {
-                string[] l = PacketParser.SplitRecords(ts.MessageString);
+                string[] l = PacketParser.SplitRecords(e.MessageString);
 
                 for (int i = 0; i < l.Length; i++)
                 {
@@ -79,7 +77,7 @@ namespace EVBEBEX.Protocols.CerberIP
                     switch (PacketParser.ClassifyMessage(s))
                     {
                         case MessageKind.Heartbeat:
-                            SessionsManager.RefreshBySocket(ts.ClientID);
+                            SessionsManager.RefreshBySocket(e.ClientID);
                             break;
 
                         case MessageKind.Main:
@@ -92,15 +90,15 @@ namespace EVBEBEX.Protocols.CerberIP
                                 string h = s.Substring(5, 8);
                                 string k = s.Substring(22, 2);
 
-                                SocketValue v = SocketServer.ConnectionList.Find(c => c.SocketID.Equals(ts.ClientID));
+                                SocketValue v = SocketServer.ConnectionList.Find(c => c.SocketID.Equals(e.ClientID));
 
                                 if (v != null)
                                 {
-                                    if (SessionsManager.AddSession(p.Number, ts.ClientID, v.RemoteIP, 0) == false)
-                                        SessionsManager.RefreshBySocket(ts.ClientID);
+                                    if (SessionsManager.AddSession(p.Number, e.ClientID, v.RemoteIP, 0) == false)
+                                        SessionsManager.RefreshBySocket(e.ClientID);
                                 }
 
-                                SendOut(ts.ClientID, StringExtensions.ConcatStrings(h, k));
+                                SendOut(e.ClientID, StringExtensions.ConcatStrings(h, k));
 
                                 ReceivePacket++;
 
@@ -119,12 +117,12 @@ namespace EVBEBEX.Protocols.CerberIP
                                 if (a == null)
                                     break;
 
-                                SocketValue v = SocketServer.ConnectionList.Find(c => c.SocketID.Equals(ts.ClientID));
+                                SocketValue v = SocketServer.ConnectionList.Find(c => c.SocketID.Equals(e.ClientID));
 
                                 if (v != null)
                                 {
-                                    if (SessionsManager.AddSession(a.Number, ts.ClientID, v.RemoteIP, 0) == false)
-                                        SessionsManager.RefreshBySocket(ts.ClientID);
+                                    if (SessionsManager.AddSession(a.Number, e.ClientID, v.RemoteIP, 0) == false)
+                                        SessionsManager.RefreshBySocket(e.ClientID);
                                 }
 
                                 CallStatusData(a);
@@ -165,7 +163,7 @@ namespace EVBEBEX.Protocols.CerberIP
             {
                 ItemSession h = l[i];
 
-                SendOut(h.SocketID, StringExtensions.BuildCommand(s, "3130303031303030"));
+                SendOut(h.SocketID, StringExtensions.BuildArmCommand(s, "3130303031303030"));
             }
         }
 
@@ -187,7 +185,7 @@ namespace EVBEBEX.Protocols.CerberIP
             {
                 ItemSession h = l[i];
 
-                SendOut(h.SocketID, StringExtensions.BuildCommand(s, user.ToString()));
+                SendOut(h.SocketID, StringExtensions.BuildArmCommand(s, user.ToString()));
             }
         }
 
@@ -210,7 +208,7 @@ namespace EVBEBEX.Protocols.CerberIP
             {
                 ItemSession k = l[i];
 
-                SendOut(k.SocketID, StringExtensions.BuildCommandWithSection(h, section.ToString(), user.ToString()));
+                SendOut(k.SocketID, StringExtensions.BuildArmCommandWithSection(h, section.ToString(), user.ToString()));
             }
         }
 

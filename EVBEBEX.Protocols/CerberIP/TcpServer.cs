@@ -68,13 +68,13 @@ namespace EVBEBEX.Protocols.CerberIP
 
             try
             {
-                string[] l = PacketParser.SplitRecords(e.MessageString);
+                string[] records = PacketParser.SplitRecords(e.MessageString);
 
-                for (int i = 0; i < l.Length; i++)
+                for (int i = 0; i < records.Length; i++)
                 {
-                    string s = l[i];
+                    string record = records[i];
 
-                    switch (PacketParser.ClassifyMessage(s))
+                    switch (PacketParser.ClassifyMessage(record))
                     {
                         case MessageKind.Heartbeat:
                             SessionsManager.RefreshBySocket(e.ClientID);
@@ -82,50 +82,50 @@ namespace EVBEBEX.Protocols.CerberIP
 
                         case MessageKind.Main:
                             {
-                                ItemMainPacket p = PacketParser.ParseMainPacket(s, NumberIsHEX);
+                                ItemMainPacket packet = PacketParser.ParseMainPacket(record, NumberIsHEX);
 
-                                if (p == null)
+                                if (packet == null)
                                     break;
 
-                                string h = s.Substring(5, 8);
-                                string k = s.Substring(22, 2);
+                                string number = record.Substring(5, 8);
+                                string suffix = record.Substring(22, 2);
 
-                                SocketValue v = SocketServer.ConnectionList.Find(c => c.SocketID.Equals(e.ClientID));
+                                SocketValue connection = SocketServer.ConnectionList.Find(c => c.SocketID.Equals(e.ClientID));
 
-                                if (v != null)
+                                if (connection != null)
                                 {
-                                    if (SessionsManager.AddSession(p.Number, e.ClientID, v.RemoteIP, 0) == false)
+                                    if (SessionsManager.AddSession(packet.Number, e.ClientID, connection.RemoteIP, 0) == false)
                                         SessionsManager.RefreshBySocket(e.ClientID);
                                 }
 
-                                SendOut(e.ClientID, StringExtensions.ConcatStrings(h, k));
+                                SendOut(e.ClientID, StringExtensions.ConcatStrings(number, suffix));
 
                                 ReceivePacket++;
 
-                                if (GetPacketQueue().Upsert(p, FilterTimeout, FilterOnlyMain) == true)
-                                    CallReceiveDataDouble(p);
+                                if (GetPacketQueue().Upsert(packet, FilterTimeout, FilterOnlyMain) == true)
+                                    CallReceiveDataDouble(packet);
                                 else
-                                    CallReceiveData(p);
+                                    CallReceiveData(packet);
 
                                 break;
                             }
 
                         case MessageKind.Answer:
                             {
-                                ItemAnswerPacket a = PacketParser.TryConvertToAnswer(s, NumberIsHEX);
+                                ItemAnswerPacket answer = PacketParser.TryConvertToAnswer(record, NumberIsHEX);
 
-                                if (a == null)
+                                if (answer == null)
                                     break;
 
-                                SocketValue v = SocketServer.ConnectionList.Find(c => c.SocketID.Equals(e.ClientID));
+                                SocketValue connection = SocketServer.ConnectionList.Find(c => c.SocketID.Equals(e.ClientID));
 
-                                if (v != null)
+                                if (connection != null)
                                 {
-                                    if (SessionsManager.AddSession(a.Number, e.ClientID, v.RemoteIP, 0) == false)
+                                    if (SessionsManager.AddSession(answer.Number, e.ClientID, connection.RemoteIP, 0) == false)
                                         SessionsManager.RefreshBySocket(e.ClientID);
                                 }
 
-                                CallStatusData(a);
+                                CallStatusData(answer);
 
                                 break;
                             }
@@ -156,14 +156,14 @@ namespace EVBEBEX.Protocols.CerberIP
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CommandToArm(string object_number)
         {
-            string s = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
+            string number = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
 
-            ItemSession[] l = SessionsManager.GetSessions(object_number).ToArray();
-            for (int i = 0; i < l.Length; i++)
+            ItemSession[] sessions = SessionsManager.GetSessions(object_number).ToArray();
+            for (int i = 0; i < sessions.Length; i++)
             {
-                ItemSession h = l[i];
+                ItemSession session = sessions[i];
 
-                SendOut(h.SocketID, StringExtensions.BuildArmCommand(s, "3130303031303030"));
+                SendOut(session.SocketID, StringExtensions.BuildArmCommand(number, "3130303031303030"));
             }
         }
 
@@ -175,17 +175,17 @@ namespace EVBEBEX.Protocols.CerberIP
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CommandToArm(string object_number, int user)
         {
-            string s = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
+            string number = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
 
             if (user < 0 || user > 999)
                 user = 1;
 
-            ItemSession[] l = SessionsManager.GetSessions(object_number).ToArray();
-            for (int i = 0; i < l.Length; i++)
+            ItemSession[] sessions = SessionsManager.GetSessions(object_number).ToArray();
+            for (int i = 0; i < sessions.Length; i++)
             {
-                ItemSession h = l[i];
+                ItemSession session = sessions[i];
 
-                SendOut(h.SocketID, StringExtensions.BuildArmCommand(s, user.ToString()));
+                SendOut(session.SocketID, StringExtensions.BuildArmCommand(number, user.ToString()));
             }
         }
 
@@ -198,17 +198,17 @@ namespace EVBEBEX.Protocols.CerberIP
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CommandToArm(string object_number, int section, int user)
         {
-            string h = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
+            string number = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
 
             if (user < 0 || user > 999)
                 user = 1;
 
-            ItemSession[] l = SessionsManager.GetSessions(object_number).ToArray();
-            for (int i = 0; i < l.Length; i++)
+            ItemSession[] sessions = SessionsManager.GetSessions(object_number).ToArray();
+            for (int i = 0; i < sessions.Length; i++)
             {
-                ItemSession k = l[i];
+                ItemSession session = sessions[i];
 
-                SendOut(k.SocketID, StringExtensions.BuildArmCommandWithSection(h, section.ToString(), user.ToString()));
+                SendOut(session.SocketID, StringExtensions.BuildArmCommandWithSection(number, section.ToString(), user.ToString()));
             }
         }
 
@@ -219,14 +219,14 @@ namespace EVBEBEX.Protocols.CerberIP
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CommandToDisarm(string object_number)
         {
-            string s = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
+            string number = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
 
-            ItemSession[] l = SessionsManager.GetSessions(object_number).ToArray();
-            for (int i = 0; i < l.Length; i++)
+            ItemSession[] sessions = SessionsManager.GetSessions(object_number).ToArray();
+            for (int i = 0; i < sessions.Length; i++)
             {
-                ItemSession h = l[i];
+                ItemSession session = sessions[i];
 
-                SendOut(h.SocketID, StringExtensions.BuildDisarmCommand(s, "3100"));
+                SendOut(session.SocketID, StringExtensions.BuildDisarmCommand(number, "3100"));
             }
         }
 
@@ -238,17 +238,17 @@ namespace EVBEBEX.Protocols.CerberIP
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CommandToDisarm(string object_number, int user)
         {
-            string s = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
+            string number = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
 
             if (user < 0 || user > 999)
                 user = 1;
 
-            ItemSession[] l = SessionsManager.GetSessions(object_number).ToArray();
-            for (int i = 0; i < l.Length; i++)
+            ItemSession[] sessions = SessionsManager.GetSessions(object_number).ToArray();
+            for (int i = 0; i < sessions.Length; i++)
             {
-                ItemSession h = l[i];
+                ItemSession session = sessions[i];
 
-                SendOut(h.SocketID, StringExtensions.BuildDisarmCommand(s, user.ToString()));
+                SendOut(session.SocketID, StringExtensions.BuildDisarmCommand(number, user.ToString()));
             }
         }
 
@@ -261,17 +261,17 @@ namespace EVBEBEX.Protocols.CerberIP
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CommandToDisarm(string object_number, int section, int user)
         {
-            string h = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
+            string number = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
 
             if (user < 0 || user > 999)
                 user = 1;
 
-            ItemSession[] l = SessionsManager.GetSessions(object_number).ToArray();
-            for (int i = 0; i < l.Length; i++)
+            ItemSession[] sessions = SessionsManager.GetSessions(object_number).ToArray();
+            for (int i = 0; i < sessions.Length; i++)
             {
-                ItemSession k = l[i];
+                ItemSession session = sessions[i];
 
-                SendOut(k.SocketID, StringExtensions.BuildDisarmCommandWithSection(h, section.ToString(), user.ToString()));
+                SendOut(session.SocketID, StringExtensions.BuildDisarmCommandWithSection(number, section.ToString(), user.ToString()));
             }
         }
 
@@ -283,17 +283,17 @@ namespace EVBEBEX.Protocols.CerberIP
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CommandOutOn(string object_number, int out_number)
         {
-            string h = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
+            string number = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
 
             if (out_number < 0 || out_number > 999)
                 return;
 
-            ItemSession[] l = SessionsManager.GetSessions(object_number).ToArray();
-            for (int i = 0; i < l.Length; i++)
+            ItemSession[] sessions = SessionsManager.GetSessions(object_number).ToArray();
+            for (int i = 0; i < sessions.Length; i++)
             {
-                ItemSession k = l[i];
+                ItemSession session = sessions[i];
 
-                SendOut(k.SocketID, StringExtensions.BuildOutOnCommand(h, out_number.ToString()));
+                SendOut(session.SocketID, StringExtensions.BuildOutOnCommand(number, out_number.ToString()));
             }
         }
 
@@ -305,17 +305,17 @@ namespace EVBEBEX.Protocols.CerberIP
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CommandOutOff(string object_number, int out_number)
         {
-            string h = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
+            string number = (NumberIsHEX ? HelpersMain.IntToHex(object_number) : object_number);
 
             if (out_number < 0 || out_number > 999)
                 return;
 
-            ItemSession[] l = SessionsManager.GetSessions(object_number).ToArray();
-            for (int i = 0; i < l.Length; i++)
+            ItemSession[] sessions = SessionsManager.GetSessions(object_number).ToArray();
+            for (int i = 0; i < sessions.Length; i++)
             {
-                ItemSession k = l[i];
+                ItemSession session = sessions[i];
 
-                SendOut(k.SocketID, StringExtensions.BuildOutOffCommand(h, out_number.ToString()));
+                SendOut(session.SocketID, StringExtensions.BuildOutOffCommand(number, out_number.ToString()));
             }
         }
     }

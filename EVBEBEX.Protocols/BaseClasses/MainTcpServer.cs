@@ -37,7 +37,7 @@ namespace EVBEBEX.Protocols.BaseClasses
         private SessionManager sessionsManager = new SessionManager();
         private DuplicateFilter packetQueue = new DuplicateFilter();
         private int tag = -1;
-        protected TcpServer SocketServer = (TcpServer)SocketsFactory.TcpServer();
+        protected TcpServer SocketServer = SocketsFactory.TcpServer();
         protected Timer WatchTimer = new Timer();
         private Timer heartbeatTimer = new Timer();
         private object syncRoot = new object();
@@ -238,7 +238,7 @@ namespace EVBEBEX.Protocols.BaseClasses
             Task.Factory.StartNew(() => ClientConnected?.Invoke(this, socket_id));
         }
 
-        protected void CallClientDisonnected(nint socket_id)
+        protected void CallClientDisconnected(nint socket_id)
         {
             Task.Factory.StartNew(() => ClientDisconnected?.Invoke(this, socket_id));
         }
@@ -291,17 +291,13 @@ namespace EVBEBEX.Protocols.BaseClasses
 
         protected internal virtual void SocketServer_CloseClientConnection(object sender, ClientConnectionArgs e)
         {
-            SessionManager sessionsManager = SessionsManager;
-            nint clientID = e.ClientID;
-            sessionsManager.RemoveBySocket(clientID);
-            nint socket_id = e.ClientID;
-            CallClientDisonnected(socket_id);
+            SessionsManager.RemoveBySocket(e.ClientID);
+            CallClientDisconnected(e.ClientID);
         }
 
         protected internal virtual void SocketServer_OpenClientConnection(object sender, ClientConnectionArgs e)
         {
-            nint socket_id = e.ClientID;
-            CallClientConnected(socket_id);
+            CallClientConnected(e.ClientID);
         }
 
         protected internal virtual void SocketServer_ServerErrors(object sender, ErrorServerArgs e)
@@ -321,7 +317,7 @@ namespace EVBEBEX.Protocols.BaseClasses
 
         protected internal virtual void SocketServer_ServerStatus(object sender, CYSANIX.Sockets.ServerStatus e)
         {
-            if (e != 0)
+            if (e != CYSANIX.Sockets.ServerStatus.ServerStart)
             {
                 if (e != CYSANIX.Sockets.ServerStatus.ServerStop)
                 {

@@ -34,7 +34,7 @@ namespace EVBEBEX.Protocols.Surgard
                         else
                             CallReceiveData(data);
                     }
-                    Send(e.ClientID, new byte[] { 6 });
+                    Send(e.ClientID, new byte[] { HelpMe.ACK });
                 }
             }
             catch (Exception ex)

@@ -5,7 +5,6 @@ using System.Text;
 
 using EVBEBEX.Protocols;
 using EVBEBEX.Protocols.BaseClasses;
-using EVBEBEX.Protocols.Filtering;
 
 namespace EVBEBEX.Protocols.Dcs
 {
@@ -47,22 +46,19 @@ namespace EVBEBEX.Protocols.Dcs
 
         internal override void ProcessReceivedBytes(byte[] data)
         {
-            int Nx = 0;
-
             try
             {
                 if (PacketScanner.ValidateFrame(ByteBuff))
                 {
-                    foreach (var xx in PacketScanner.ParseHexRecords(ByteBuff))
+                    foreach (var record in PacketScanner.ParseHexRecords(ByteBuff))
                     {
-                        ItemMainPacket item = PacketScanner.CreateMainPacket(xx);
+                        ItemMainPacket item = PacketScanner.CreateMainPacket(record);
 
                         if (item != null)
                         {
-                            Nx = ReceivePacket;
-                            ReceivePacket = Nx + 1;
+                            ReceivePacket++;
 
-                            if (((DuplicateFilter)GetPacketStore()).Upsert(item, FilterTimeout, FilterOnlyMain))
+                            if (GetPacketStore().Upsert(item, FilterTimeout, FilterOnlyMain))
                             {
                                 CallReceiveDataDouble(item);
                             }

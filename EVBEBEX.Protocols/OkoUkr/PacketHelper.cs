@@ -18,12 +18,12 @@ namespace EVBEBEX.Protocols.OkoUkr
         {
 			try
 			{
-				string[] vs12 = value.Split(new string[] { "/DAT?" }, StringSplitOptions.None);
+				string[] fields = value.Split(new string[] { "/DAT?" }, StringSplitOptions.None);
 
 				string version = "NoVersion",
-						number = HelpersMain.HexToInt(vs12[5]).ToString(),
-						events = HelpersMain.NullDelete(vs12[0].Length > 8 ? vs12[0].Substring(vs12[0].Length - 8, 8) : vs12[0]),
-						prefix = HelpersMain.HexToInt(vs12[1]).ToString(),
+						number = HelpersMain.HexToInt(fields[5]).ToString(),
+						events = HelpersMain.NullDelete(fields[0].Length > 8 ? fields[0].Substring(fields[0].Length - 8, 8) : fields[0]),
+						prefix = HelpersMain.HexToInt(fields[1]).ToString(),
 						precence = "0",
 						section = "0";
 

@@ -23,7 +23,7 @@ namespace EVBEBEX.Protocols.OkoUkr
 
                 for (int i = 0; i < data.Length; i++)
                 {
-                    ItemMainPacket packetData = (ItemMainPacket)PacketHelper.ParsePacket(data[i]);
+                    ItemMainPacket packetData = PacketHelper.ParsePacket(data[i]);
 
                     if (packetData == null)
                     {

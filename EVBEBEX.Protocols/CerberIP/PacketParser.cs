@@ -55,9 +55,9 @@ namespace EVBEBEX.Protocols.CerberIP
             {
                 if (ClassifyMessage(arrTx) == MessageKind.Main)
                 {
-                    object additions = (arrTx as string).Substring(4, 1);
+                    string additions = (arrTx as string).Substring(4, 1);
 
-                    string codeStr = (string)((arrTx as string).Substring(5, 8)).NullDelete();
+                    string codeStr = ((arrTx as string).Substring(5, 8)).NullDelete();
 
                     if (mode)
                     {
@@ -69,13 +69,13 @@ namespace EVBEBEX.Protocols.CerberIP
                     string numCust = (arrTx as string).Substring(13, 4);
                     numCust = numCust.Substring(0, 1).Replace(LookupString(18), LookupString(24)).Replace(LookupString(30), LookupString(36)) + numCust.Substring(1);
 
-                    string temp = (string)((arrTx as string).Substring(17, 2)).NullDelete();
+                    string temp = ((arrTx as string).Substring(17, 2)).NullDelete();
 
-                    string hw = (string)((arrTx as string).Substring(19, 3)).NullDelete();
+                    string hw = ((arrTx as string).Substring(19, 3)).NullDelete();
 
                     var result = new ItemMainPacket(
-                        (string)additions,
-                        (string)(arrTx as string).Substring(2, 2),
+                        additions,
+                        (arrTx as string).Substring(2, 2),
                         codeStr,
                         numCust,
                         temp,
@@ -99,7 +99,7 @@ namespace EVBEBEX.Protocols.CerberIP
                 if (ClassifyMessage(arrAnswer) != MessageKind.Answer)
                     return null;
 
-                var codeStr = (string)((arrAnswer as string).Substring(2, 8)).NullDelete();
+                var codeStr = ((arrAnswer as string).Substring(2, 8)).NullDelete();
 
                 if (hexMode)
                 {

@@ -22,9 +22,8 @@ internal partial class ItemPacketBuffer
 	[System.Runtime.CompilerServices.SpecialName]
 	public int GetPacketCount()
 	{
-		int i = ItemPacketBuffer.CountPackets
+		return ItemPacketBuffer.CountPackets
 		(GetPackets());
-		return i;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl
@@ -105,10 +104,9 @@ internal partial class ItemPacketBuffer
 	public bool
 	NeedsSelection()
 	{
-		bool result = GetCurrentItem() == null &&
+		return GetCurrentItem() == null &&
 		              ItemPacketBuffer.CountPackets
 		              (GetPackets()) > 0;
-		return result;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl
@@ -137,8 +135,7 @@ internal partial class ItemPacketBuffer
 			 (GetPackets()) > 0 && GetCurrentItem() !=
 			 null)
 			{
-				int i = GetAttemptCount();
-				SetAttemptCount(i + 1);
+				SetAttemptCount(GetAttemptCount() + 1);
 				if (GetAttemptCount() > 10)
 				{
 					lock (GetPackets())

@@ -14,12 +14,12 @@ namespace EVBEBEX.Protocols
             Sessions = new List<ItemSession>();
         }
 
-        internal bool AddSession(string connection_number, IntPtr socket_id, string object_num, int typeObject)
+        internal bool AddSession(string connection_number, IntPtr socket_id, string ip_address, int port)
         {
             if (GetSessions(connection_number).Count == 0)
             {
                 lock (Sessions) {
-                    Sessions.Add(new ItemSession(connection_number, socket_id, object_num, typeObject));
+                    Sessions.Add(new ItemSession(connection_number, socket_id, ip_address, port));
                 }
                 return true;
             }
@@ -28,7 +28,7 @@ namespace EVBEBEX.Protocols
                 if (GetSessions(socket_id).Count == 0)
                 {
                     lock (Sessions) {
-                        Sessions.Add(new ItemSession(connection_number, socket_id, object_num, typeObject));
+                        Sessions.Add(new ItemSession(connection_number, socket_id, ip_address, port));
                     }
                     return true;
                 }

@@ -186,9 +186,9 @@ namespace EVBEBEX.Protocols.BaseClasses
         /// <summary>
         /// Срабатывает при истичении таймера охранника
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="o"></param>
-        private void _heartbeatTimer_Elapsed(object e, ElapsedEventArgs o)
+        private void _heartbeatTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             if (packetQueue.GetPacketCount() == 0)
                 SendHeartbeat(new byte[1]);
@@ -197,7 +197,7 @@ namespace EVBEBEX.Protocols.BaseClasses
         /// <summary>
         /// Таймер переподключения сработал
         /// </summary>
-        private void WatchTimer_Elapsed(object e, ElapsedEventArgs o)
+        private void WatchTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             if (!ClientStart) { return; }
             if (SocketClient.IsConnected)

@@ -43,7 +43,7 @@ namespace EVBEBEX.Protocols.Kondor
         {
             base.SendHeartbeat(new byte[1]
             {
-                ((byte)35)
+                35
             });
         }
 

@@ -27,14 +27,14 @@ namespace EVBEBEX.Protocols.Almaz711
             {
                 string[] packets = PacketHelper.DataSeparator(e.MessageString);
 
-                PacketStructure currrentPacket = null;
+                PacketStructure packetStructure = null;
 
                 for (int l = 0; l < packets.Length; ++l)
                     if
-                    ((currrentPacket = PacketStructure.Build(packets[l])) != null)
+                    ((packetStructure = PacketStructure.Build(packets[l])) != null)
                 {
 
-                    ItemMainPacket[] message = PacketHelper.ParsePacket(currrentPacket).ToArray();
+                    ItemMainPacket[] message = PacketHelper.ParsePacket(packetStructure).ToArray();
                     //находим соединние с полученным сокет  ид
                     SocketValue currentConnection = SocketServer.ConnectionList.Find(x => x.SocketID.Equals(e.ClientID));
 
@@ -59,10 +59,10 @@ namespace EVBEBEX.Protocols.Almaz711
                         }
                     }
 
-                    if (currrentPacket.Echo)
+                    if (packetStructure.Echo)
                     {
                         Send
-                        (e.ClientID, UTF8Encoding.ASCII.GetBytes(currrentPacket.RawValue + 1040));
+                        (e.ClientID, UTF8Encoding.ASCII.GetBytes(packetStructure.RawValue + 1040));
                     }
                 }
             }

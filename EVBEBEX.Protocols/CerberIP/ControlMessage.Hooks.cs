@@ -1,0 +1,7 @@
+namespace EVBEBEX.Protocols.CerberIP
+{
+    internal partial class ControlMessage
+    {
+        partial void OnCreated(ControlMessage e);
+    }
+}

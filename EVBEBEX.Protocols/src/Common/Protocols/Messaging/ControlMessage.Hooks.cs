@@ -1,7 +1,0 @@
-namespace Messaging
-{
-    internal partial class ControlMessage
-    {
-        partial void OnCreated(ControlMessage e);
-    }
-}

@@ -10,7 +10,7 @@ namespace AlarmButtonMonitor
     /// </summary>
     public class FormPhoneAdd : Form
     {
-        private nR1LQAVYqT9V5uvHaQ.PhoneAddModel VMAdd;
+        private ViewModel.PhoneAddModel VMAdd;
 
         public Label label1;
         public TextBox txtButtonPhone;
@@ -20,7 +20,7 @@ namespace AlarmButtonMonitor
         {
             InitializeComponent();
 
-            VMAdd = new nR1LQAVYqT9V5uvHaQ.PhoneAddModel(this);
+            VMAdd = new ViewModel.PhoneAddModel(this);
         }
 
         private void BtnAdd_Click(object sender, EventArgs e)

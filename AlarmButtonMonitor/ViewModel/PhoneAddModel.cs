@@ -4,7 +4,7 @@ using AlarmButtonMonitor.Buttons;
 using AlarmButtonMonitor.Events;
 using AlarmButtonMonitor.ViewModel;
 
-namespace nR1LQAVYqT9V5uvHaQ
+namespace AlarmButtonMonitor.ViewModel
 {
     internal class PhoneAddModel : AlarmButtonMonitor.ViewModel.MainModel
     {

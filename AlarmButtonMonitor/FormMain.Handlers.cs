@@ -87,9 +87,9 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void KaQTR1MjhF(Object e, EventArgs m)
         {
-            SetDialogFilter(DialogOpenFile, IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(4342));
+            SetDialogFilter(DialogOpenFile, Strings.Get(4342));
             SetDialogFileName(DialogOpenFile, "");
-            SetDialogInitialDirectory(DialogOpenFile, ConcatStrings(PathHelper.PathBackup, IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(4432)));
+            SetDialogInitialDirectory(DialogOpenFile, ConcatStrings(PathHelper.PathBackup, Strings.Get(4432)));
 
             SetDialogRestoreDirectory(DialogOpenFile, false);
             SetDialogAutoUpgradeEnabled(DialogOpenFile, false);

@@ -96,7 +96,7 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetString(int e)
         {
-            return StringStore.Resources.Get(e);
+            return Strings.Get(e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

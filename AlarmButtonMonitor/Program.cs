@@ -29,7 +29,7 @@ namespace AlarmButtonMonitor
 
             if (!AppConfig.Instance().IssetCompany() && !AppConfig.Instance().NotAnswerReg)
             {
-                WriteEventLog(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14826));
+                WriteEventLog(Strings.Get(14826));
                 Application.Run(new FormHello());
                 return;
             }
@@ -37,18 +37,18 @@ namespace AlarmButtonMonitor
             FormMain form = new FormMain();
             foreach (string arg in args)
             {
-                if (arg == IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14600))
+                if (arg == Strings.Get(14600))
                 {
                     form.LastFormState = form.WindowState;
                     form.WindowState = FormWindowState.Minimized;
                     form.ShowInTaskbar = false;
                     form.trayIcon.Visible = true;
-                    form.trayIcon.ShowBalloonTip(2000, form.Text, IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14614), ToolTipIcon.Info);
-                    WriteEventLog(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14688));
+                    form.trayIcon.ShowBalloonTip(2000, form.Text, Strings.Get(14614), ToolTipIcon.Info);
+                    WriteEventLog(Strings.Get(14688));
                 }
                 else
                 {
-                    WriteEventLog(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14756));
+                    WriteEventLog(Strings.Get(14756));
                 }
             }
             Application.Run(form);
@@ -59,9 +59,9 @@ namespace AlarmButtonMonitor
         {
             try
             {
-                using (EventLog log = new EventLog(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14910)))
+                using (EventLog log = new EventLog(Strings.Get(14910)))
                 {
-                    log.Source = IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14936);
+                    log.Source = Strings.Get(14936);
                     log.WriteEntry(message, EventLogEntryType.Information);
                 }
             }
@@ -73,7 +73,7 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void SetCulture()
         {
-            CultureInfo culture = new CultureInfo(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14976));
+            CultureInfo culture = new CultureInfo(Strings.Get(14976));
             Thread.CurrentThread.CurrentCulture = culture;
             Thread.CurrentThread.CurrentUICulture = culture;
             CultureInfo.DefaultThreadCurrentCulture = culture;
@@ -86,7 +86,7 @@ namespace AlarmButtonMonitor
             if (!Debugger.IsAttached && !OS.UserIsAdministartor())
             {
                 string fileName = Process.GetCurrentProcess().MainModule.FileName;
-                string arguments = args.Length != 0 ? string.Join(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(4336), args) : "";
+                string arguments = args.Length != 0 ? string.Join(Strings.Get(4336), args) : "";
                 // Под Mono процесс - это среда выполнения: программа передаётся ей первым аргументом
                 if (Type.GetType("Mono.Runtime") != null)
                     arguments = "\"" + System.Reflection.Assembly.GetEntryAssembly().Location + "\" " + arguments;
@@ -94,10 +94,10 @@ namespace AlarmButtonMonitor
                 Environment.Exit(0);
             }
 
-            if (!RunningProcesses.BlockingRunProcces(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14936)))
+            if (!RunningProcesses.BlockingRunProcces(Strings.Get(14936)))
             {
-                WriteEventLog(string.Concat(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(14990), args != null && args.Length != 0 ? IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(15068) : IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(15038)));
-                MessageBox.Show(IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(15114), IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(15290), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                WriteEventLog(string.Concat(Strings.Get(14990), args != null && args.Length != 0 ? Strings.Get(15068) : Strings.Get(15038)));
+                MessageBox.Show(Strings.Get(15114), Strings.Get(15290), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 Environment.Exit(0);
             }
         }

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 
-// The program's string table, called by id under the names the files use
-namespace IX7K0sl1rkMrm6OPNkZ
+// The program's string table, called by id
+namespace AlarmButtonMonitor
 {
-    internal static class KokIb1l5IATnkn0JbgT
+    internal static class Strings
     {
         private static readonly Dictionary<int, string> Table = new Dictionary<int, string>()
         {
@@ -91,26 +91,10 @@ namespace IX7K0sl1rkMrm6OPNkZ
             { 25690, "\r\nДополнительно: " },
         };
 
-        internal static string DOjBm3T0vQ(int id)
+        internal static string Get(int id)
         {
             return Table[id];
         }
-    }
-}
-
-namespace CYSANIX.Language
-{
-    internal static class LangPack
-    {
-        internal static string DOjBm3T0vQ(int id) => IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(id);
-    }
-}
-
-namespace StringStore
-{
-    internal static class Resources
-    {
-        internal static object Get(int id) => IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(id);
     }
 }
 

@@ -129,7 +129,7 @@ namespace AlarmButtonMonitor.Buttons
 
         public string GetCurrentZone()
         {
-            if (string.IsNullOrWhiteSpace(Zone)) return CYSANIX.Language.LangPack.DOjBm3T0vQ(25312);
+            if (string.IsNullOrWhiteSpace(Zone)) return Strings.Get(25312);
             return Zone;
         }
 
@@ -140,31 +140,31 @@ namespace AlarmButtonMonitor.Buttons
             if (IsMobileApp)
             {
                 data = string.Concat(data,
-                CYSANIX.Language.LangPack.DOjBm3T0vQ(25322),
+                Strings.Get(25322),
                 ButtonID,
-                CYSANIX.Language.LangPack.DOjBm3T0vQ(25412),
+                Strings.Get(25412),
                 Phone1,
-                CYSANIX.Language.LangPack.DOjBm3T0vQ(25442),
+                Strings.Get(25442),
                 Phone2,
-                CYSANIX.Language.LangPack.DOjBm3T0vQ(25472));
+                Strings.Get(25472));
             }
             else
             {
-                data = CYSANIX.Language.LangPack.DOjBm3T0vQ(25484) + Phone1 + CYSANIX.Language.LangPack.DOjBm3T0vQ(25472);
+                data = Strings.Get(25484) + Phone1 + Strings.Get(25472);
             }
 
 
 
             data = string.Concat(data,
-              CYSANIX.Language.LangPack.DOjBm3T0vQ(25558),
+              Strings.Get(25558),
                 Number,
-                CYSANIX.Language.LangPack.DOjBm3T0vQ(25596),
+                Strings.Get(25596),
                 GetCurrentZone(),
-                CYSANIX.Language.LangPack.DOjBm3T0vQ(25628),
+                Strings.Get(25628),
                 Name,
-                CYSANIX.Language.LangPack.DOjBm3T0vQ(25668),
+                Strings.Get(25668),
                 City,
-                CYSANIX.Language.LangPack.DOjBm3T0vQ(25690),
+                Strings.Get(25690),
                 Adds);
 
             return data;

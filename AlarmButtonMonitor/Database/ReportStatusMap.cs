@@ -16,7 +16,7 @@ namespace AlarmButtonMonitor.Database
 
         static string GetString(int id)
         {
-            return (string)IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(id);
+            return Strings.Get(id);
         }
     }
 }

@@ -23,7 +23,6 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         static EventColor()
         {
-            bakDA9lC1Wj1Jpt10YC.oWtTj4lYE0Y1AYXclGa.accngbvzsI1ft();
             Default = Color.White;
             Default_bg = Color.DarkGray;
             System = Color.DimGray;

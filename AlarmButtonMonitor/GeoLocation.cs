@@ -9,7 +9,6 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GeoLocation(string lat, string lon) : this()
         {
-            InitializeRuntime();
             Latitude = lat;
             Longitude = lon;
         }
@@ -17,7 +16,6 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GeoLocation(string location) : this()
         {
-            InitializeRuntime();
             string[] array = location.Split(new string[]
             {
                 (string)GetString(17866)
@@ -97,12 +95,6 @@ namespace AlarmButtonMonitor
         internal static object GetString(int e)
         {
             return Strings.Get(e);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InitializeRuntime()
-        {
-            RuntimeGuard.Startup.Initialize();
         }
 
         private string latitude;

@@ -7,7 +7,6 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         static MsgStrings()
         {
-            InitializeRuntime();
             autnNot = (string)GetString(15334);
             autnBlock = (string)GetString(15366);
             autnOk = (string)GetString(15394);
@@ -92,12 +91,6 @@ namespace AlarmButtonMonitor
         public static string msg_txt_btnedit_err { [MethodImpl(MethodImplOptions.NoInlining)] get { return txtBtnEditErr; } }
 
         public static string msg_txt_btn_copy_ok { [MethodImpl(MethodImplOptions.NoInlining)] get { return txtBtnCopyOk; } }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InitializeRuntime()
-        {
-            RuntimeGuard.Startup.Initialize();
-        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetString(int e)

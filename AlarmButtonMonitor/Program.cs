@@ -25,7 +25,6 @@ namespace AlarmButtonMonitor
             Application.SetCompatibleTextRenderingDefault(false);
             GMapProvider.WebProxy = System.Net.WebRequest.GetSystemWebProxy();
             GMapProvider.WebProxy.Credentials = System.Net.CredentialCache.DefaultCredentials;
-            bakDA9lC1Wj1Jpt10YC.oWtTj4lYE0Y1AYXclGa.accngbvzsI1ft();
 
             if (!AppConfig.Instance().IssetCompany() && !AppConfig.Instance().NotAnswerReg)
             {

@@ -97,20 +97,3 @@ namespace AlarmButtonMonitor
         }
     }
 }
-
-// The obfuscator's start-up calls: nothing is left for them to do
-namespace bakDA9lC1Wj1Jpt10YC
-{
-    internal static class oWtTj4lYE0Y1AYXclGa
-    {
-        internal static void accngbvzsI1ft() { }
-    }
-}
-
-namespace RuntimeGuard
-{
-    internal static class Startup
-    {
-        internal static void Initialize() { }
-    }
-}

@@ -87,13 +87,6 @@ namespace AlarmButtonMonitor.ViewModel
 	}
 
 	[MethodImplAttribute(
-	    MethodImplOptions.NoInlining)]internal static void
-	    RunInitialization()
-	{
-	    bakDA9lC1Wj1Jpt10YC.oWtTj4lYE0Y1AYXclGa.accngbvzsI1ft();
-	}
-
-	[MethodImplAttribute(
 	    MethodImplOptions.NoInlining)]internal static System.String
 	    GetControlText(object control)
 	{

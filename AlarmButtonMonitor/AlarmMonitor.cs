@@ -58,7 +58,7 @@ namespace AlarmButtonMonitor
             timer_work_send = new System.Timers.Timer();
             timer_surgard_send = new System.Timers.Timer();
 
-            Config = (AppConfig)AppConfig.Instance();
+            Config = AppConfig.Instance();
 
             SurgardSendBuffer = Utils.Factory.Resolve<BufferManager>();
             MButtons = Utils.Factory.Resolve<ButtonsManager>();
@@ -94,7 +94,7 @@ namespace AlarmButtonMonitor
 
         public void GetBackup(string file)
         {
-            BackupContainer backup = (BackupContainer)Utils.Factory.Resolve<BackupService>().GetBackup(file);
+            BackupContainer backup = Utils.Factory.Resolve<BackupService>().GetBackup(file);
 
             if (backup == null)
                 return;
@@ -105,7 +105,7 @@ namespace AlarmButtonMonitor
 
                 PointTime pointtime = button.IsMobileApp ? null : backup.PointTimes.Find(p => p.ButtonID == button.Index);
 
-                ItemButton button_exist = (ItemButton)(button.IsMobileApp ? MButtons.GetButton(button.ButtonID) : MButtons.GetPhone(button.Phone1));
+                ItemButton button_exist = button.IsMobileApp ? MButtons.GetButton(button.ButtonID) : MButtons.GetPhone(button.Phone1);
 
                 if (button_exist == null)
                 {
@@ -133,7 +133,7 @@ namespace AlarmButtonMonitor
 
                     if (pointtime != null)
                     {
-                        var pointtime_new = (PointTime)MButtons.GetPointTime(button_exist.Index);
+                        var pointtime_new = MButtons.GetPointTime(button_exist.Index);
 
                         if (pointtime_new != null)
                         {
@@ -175,7 +175,7 @@ namespace AlarmButtonMonitor
 
         public void SetModemAlarm()
         {
-            ModemController.SetConfigAlarm(Config.ModemEnable, (string)Config.ComPort, Config.ComSpeed);
+            ModemController.SetConfigAlarm(Config.ModemEnable, Config.ComPort, Config.ComSpeed);
             Client.SetPhoneAlarm(Config.PhoneAlarm);
         }
 
@@ -187,7 +187,7 @@ namespace AlarmButtonMonitor
         void ModemController_OnChangeState(object sender, ModemController.ModemStateEventArg e)
         {
             string name = (e.ModemNumber == 1) ? "Modem 1" : "Modem 2";
-            string port = (e.ModemNumber == 1) ? (string)Config.ComPort : (string)Config.ComPort2;
+            string port = (e.ModemNumber == 1) ? Config.ComPort : Config.ComPort2;
 
             if (e.State == true) //Modem Connected
             {
@@ -207,7 +207,7 @@ namespace AlarmButtonMonitor
 
         void ModemController_OnReceivePoint(object sender, ModemController.ModemEventArgs e)
         {
-            ItemButton button = (ItemButton)MButtons.GetPhone(e.Phone);
+            ItemButton button = MButtons.GetPhone(e.Phone);
 
             if (button == null || button.Enabled == false || button.PointReport == false)
             {
@@ -215,7 +215,7 @@ namespace AlarmButtonMonitor
                 return;
             }
 
-            PointTime p = (PointTime)MButtons.GetPointTime(button.Index);
+            PointTime p = MButtons.GetPointTime(button.Index);
             p.LastReport = DateTime.Now;
             MButtons.EditPointTime(p);
             reportStatusManager.AddReport(button.Phone1, false);
@@ -225,7 +225,7 @@ namespace AlarmButtonMonitor
 
         void ModemController_OnReceiveAlarm(object sender, ModemController.ModemEventArgs e)
         {
-            ItemButton button = (ItemButton)MButtons.GetPhone(e.Phone);
+            ItemButton button = MButtons.GetPhone(e.Phone);
 
             if (button == null || button.Enabled == false)
             {
@@ -276,7 +276,7 @@ namespace AlarmButtonMonitor
 
         void StartServerApi()
         {
-            ServerApi.AuthKey = (string)Config.GetKeyApi();
+            ServerApi.AuthKey = Config.GetKeyApi();
             ServerApi.Start();
         }
 
@@ -286,7 +286,7 @@ namespace AlarmButtonMonitor
             ModemController.OnReceivePoint += ModemController_OnReceivePoint;
             ModemController.OnChangeState += ModemController_OnChangeState;
 
-            ModemController.SetConfigAlarm(Config.ModemEnable, (string)Config.ComPort, Config.ComSpeed);
+            ModemController.SetConfigAlarm(Config.ModemEnable, Config.ComPort, Config.ComSpeed);
             ModemController.SetConfigPoint(Config.Modem2Enable, Config.ComPort2, Config.ComSpeed2);
         }
 
@@ -347,7 +347,7 @@ namespace AlarmButtonMonitor
         {
             Client.SendPacketData(PacketBuilder.AlarmAccepted(e.index, e.button_id));
 
-            ItemButton button = (ItemButton)MButtons.GetButton(e.button_id);
+            ItemButton button = MButtons.GetButton(e.button_id);
 
             if (button == null || button.Enabled == false)
                 return;
@@ -361,7 +361,7 @@ namespace AlarmButtonMonitor
 
         private void Client_ButtonReceive(object sender, DataButton e)
         {
-            ItemButton button = (ItemButton)MButtons.GetButton(e.button_id);
+            ItemButton button = MButtons.GetButton(e.button_id);
 
             if (button != null)
             {
@@ -375,7 +375,7 @@ namespace AlarmButtonMonitor
             }
             else
             {
-                button = (ItemButton)ItemButton.build(e);
+                button = ItemButton.build(e);
 
                 if (button == null)
                     return;
@@ -391,7 +391,7 @@ namespace AlarmButtonMonitor
         {
             ItemButton button;
 
-            if ((button = (ItemButton)MButtons.GetButton(e.button_id)) == null)
+            if ((button = MButtons.GetButton(e.button_id)) == null)
                 return;
 
             if (MButtons.DeleteButton(e.button_id) == false)
@@ -405,7 +405,7 @@ namespace AlarmButtonMonitor
             if (MButtons.GetButton(e.button_id) != null)
                 return;
 
-            ItemButton button = (ItemButton)ItemButton.build(e);
+            ItemButton button = ItemButton.build(e);
 
             if (button == null)
                 return;
@@ -418,7 +418,7 @@ namespace AlarmButtonMonitor
 
         void Client_LocationReceive(object sender, DataLocation e)
         {
-            ItemButton button = (ItemButton)MButtons.GetButton(e.button_id);
+            ItemButton button = MButtons.GetButton(e.button_id);
 
             if (button == null || button.Enabled == false)
                 return;
@@ -432,7 +432,7 @@ namespace AlarmButtonMonitor
             if (SurgardClient.IsClientConnected == false)
                 return;
 
-            BufferData data = (BufferData)SurgardSendBuffer.GetToSend();
+            BufferData data = SurgardSendBuffer.GetToSend();
 
             if (data == null)
                 return;
@@ -546,7 +546,7 @@ namespace AlarmButtonMonitor
 
         void MAlarms_AlarmNew(ItemAlarm e)
         {
-            ItemButton button = (ItemButton)(e.AppAlarm ? MButtons.GetButton(e.DeviceID) : MButtons.GetPhone(e.DeviceID));
+            ItemButton button = e.AppAlarm ? MButtons.GetButton(e.DeviceID) : MButtons.GetPhone(e.DeviceID);
 
             if (button == null)
                 return;

@@ -18,7 +18,7 @@ namespace AlarmButtonMonitor
         {
             string[] array = location.Split(new string[]
             {
-                (string)GetString(17866)
+                GetString(17866)
             }, StringSplitOptions.RemoveEmptyEntries);
             if (array.Length != 2)
             {
@@ -36,7 +36,7 @@ namespace AlarmButtonMonitor
             string result;
             if (!this.IsEmpty)
             {
-                result = string.Concat(this.Latitude, (string)GetString(17866), this.Longitude);
+                result = string.Concat(this.Latitude, GetString(17866), this.Longitude);
             }
             else
             {
@@ -50,7 +50,7 @@ namespace AlarmButtonMonitor
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return new GeoLocation((string)GetString(17856), (string)GetString(17856));
+                return new GeoLocation(GetString(17856), GetString(17856));
             }
         }
 
@@ -92,7 +92,7 @@ namespace AlarmButtonMonitor
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetString(int e)
+        internal static string GetString(int e)
         {
             return Strings.Get(e);
         }

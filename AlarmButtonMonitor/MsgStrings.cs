@@ -7,44 +7,44 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         static MsgStrings()
         {
-            autnNot = (string)GetString(15334);
-            autnBlock = (string)GetString(15366);
-            autnOk = (string)GetString(15394);
-            autnErr = (string)GetString(15420);
-            autnNa = (string)GetString(15460);
-            autnBlockInfo = (string)GetString(15482);
-            serverErr = (string)GetString(15710);
-            serverStart = (string)GetString(15748);
-            serverStop = (string)GetString(15766);
-            clientStart = (string)GetString(15790);
-            clientStop = (string)GetString(15812);
-            clientErr = (string)GetString(15832);
-            titleError = (string)GetString(908);
-            titleSaveOk = (string)GetString(15872);
-            txtEmptyCompany = (string)GetString(15894);
-            txtSaveOk = (string)GetString(15958);
-            txtSaveErr = (string)GetString(16000);
-            txtSaveErrPortEmpty = (string)GetString(16088);
-            txtSaveErrPort = (string)GetString(16152);
-            txtNoConnect = (string)GetString(16232);
-            txtSaveErrPort2 = (string)GetString(16348);
-            txtServOutEmpty = (string)GetString(16498);
-            titleBtnAddOk = (string)GetString(16576);
-            txtBtnAddOk = (string)GetString(16598);
-            txtBtnAddErr = (string)GetString(16766);
-            txtBtnAddAnother = (string)GetString(16826);
-            txtBtnAddInBase = (string)GetString(16922);
-            txtBtnAddMaxLimit = (string)GetString(16990);
-            txtPhAddMaxLimit = (string)GetString(17076);
-            txtBtnAddNot = (string)GetString(17180);
-            txtBtnDellNot = (string)GetString(17254);
-            txtBtnNotSelect = (string)GetString(17300);
-            titleBtnEditNum = (string)GetString(17346);
-            titleBtnEditOk = (string)GetString(15872);
-            txtBtnEditNum = (string)GetString(17382);
-            txtBtnEditOk = (string)GetString(17546);
-            txtBtnEditErr = (string)GetString(17610);
-            txtBtnCopyOk = (string)GetString(17794);
+            autnNot = GetString(15334);
+            autnBlock = GetString(15366);
+            autnOk = GetString(15394);
+            autnErr = GetString(15420);
+            autnNa = GetString(15460);
+            autnBlockInfo = GetString(15482);
+            serverErr = GetString(15710);
+            serverStart = GetString(15748);
+            serverStop = GetString(15766);
+            clientStart = GetString(15790);
+            clientStop = GetString(15812);
+            clientErr = GetString(15832);
+            titleError = GetString(908);
+            titleSaveOk = GetString(15872);
+            txtEmptyCompany = GetString(15894);
+            txtSaveOk = GetString(15958);
+            txtSaveErr = GetString(16000);
+            txtSaveErrPortEmpty = GetString(16088);
+            txtSaveErrPort = GetString(16152);
+            txtNoConnect = GetString(16232);
+            txtSaveErrPort2 = GetString(16348);
+            txtServOutEmpty = GetString(16498);
+            titleBtnAddOk = GetString(16576);
+            txtBtnAddOk = GetString(16598);
+            txtBtnAddErr = GetString(16766);
+            txtBtnAddAnother = GetString(16826);
+            txtBtnAddInBase = GetString(16922);
+            txtBtnAddMaxLimit = GetString(16990);
+            txtPhAddMaxLimit = GetString(17076);
+            txtBtnAddNot = GetString(17180);
+            txtBtnDellNot = GetString(17254);
+            txtBtnNotSelect = GetString(17300);
+            titleBtnEditNum = GetString(17346);
+            titleBtnEditOk = GetString(15872);
+            txtBtnEditNum = GetString(17382);
+            txtBtnEditOk = GetString(17546);
+            txtBtnEditErr = GetString(17610);
+            txtBtnCopyOk = GetString(17794);
         }
 
         public static string Autn_not { [MethodImpl(MethodImplOptions.NoInlining)] get { return autnNot; } }
@@ -93,7 +93,7 @@ namespace AlarmButtonMonitor
         public static string msg_txt_btn_copy_ok { [MethodImpl(MethodImplOptions.NoInlining)] get { return txtBtnCopyOk; } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetString(int e)
+        internal static string GetString(int e)
         {
             return Strings.Get(e);
         }

@@ -118,7 +118,7 @@ namespace AlarmButtonMonitor
                 return;
             }
 
-            AppConfig config = (AppConfig)migrate.Migrate(values);
+            AppConfig config = migrate.Migrate(values);
             if (config == null)
             {
                 return;

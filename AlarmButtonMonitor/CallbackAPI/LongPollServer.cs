@@ -431,7 +431,7 @@ namespace AlarmButtonMonitor.CallbackAPI
                 return;
 
             // Парсим пришедшее сообщение в пакет
-            MainPacket packet = (MainPacket)Parser.FromJson(e.MessageString);
+            MainPacket packet = Parser.FromJson(e.MessageString);
 
             // Сообщение = null ?
             if (packet == null)

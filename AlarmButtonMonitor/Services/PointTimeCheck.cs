@@ -25,7 +25,7 @@ namespace AlarmButtonMonitor.Services
             m_Events = events;
             m_Buttons = buttons;
             m_Status = manager;
-            m_Config = (AppConfig)AppConfig.Instance();
+            m_Config = AppConfig.Instance();
             m_MinDayTime = (int)TimeSpan.FromDays(1).TotalMinutes;
             LoopDelay = TimeSpan.FromSeconds(60);
         }
@@ -55,7 +55,7 @@ namespace AlarmButtonMonitor.Services
             var day = (int)DateTime.Now.DayOfWeek;
             foreach (var p in m_Buttons.PointTimes)
             {
-                var button = (ItemButton)m_Buttons.GetButton(p.ButtonID);
+                var button = m_Buttons.GetButton(p.ButtonID);
                 if (button == null || !button.PointReport) { continue; }
                 if (!p.IsControl) { continue; }
 
@@ -235,7 +235,7 @@ namespace AlarmButtonMonitor.Services
 
         private void ExecuteEvent(PointTime p)
         {
-            ItemButton button = (ItemButton)m_Buttons.GetButton(p.ButtonID);
+            ItemButton button = m_Buttons.GetButton(p.ButtonID);
             if (button == null)
             { return; }
 

@@ -31,7 +31,7 @@ namespace AlarmButtonMonitor.Setting
                 {
                     if (m != null)
                     {
-                        ((IDisposable)m).Dispose();
+                        m.Dispose();
                     }
                 }
                 return true;

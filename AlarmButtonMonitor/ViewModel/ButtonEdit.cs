@@ -25,7 +25,7 @@ namespace AlarmButtonMonitor.ViewModel
 
         public void Data_LoadButton()
         {
-            var item = (ItemButton)this.buttonsManager.GetButton(ItemIndex);
+            var item = this.buttonsManager.GetButton(ItemIndex);
 
             if (item == null)
             {
@@ -66,7 +66,7 @@ namespace AlarmButtonMonitor.ViewModel
         {
             if (this.Data_ButtonValidation() == true)
             {
-                ItemButton item = (ItemButton)this.buttonsManager.GetButton(this.ItemIndex);
+                ItemButton item = this.buttonsManager.GetButton(this.ItemIndex);
                 if (item == null)
                 {
                     msg_BOX_ERROR

@@ -522,7 +522,7 @@ namespace AlarmButtonMonitor.ViewModel
             {
                 // Оределяем индекс выбранной записи
                 // мы получаем его из той же записи визуального списка
-                ListViewItem item_index = (ListViewItem)formMain.listButtons.FindItemWithText(item.Index.ToString(), false, 0, false);
+                ListViewItem item_index = formMain.listButtons.FindItemWithText(item.Index.ToString(), false, 0, false);
 
                 if (item_index != null)
                 {
@@ -586,7 +586,7 @@ namespace AlarmButtonMonitor.ViewModel
             {
                 // Оределяем индекс выбранной записи
                 // мы получаем его из той же записи визуального списка
-                ListViewItem item_index = (ListViewItem)formMain.listButtons.FindItemWithText(item.Index.ToString(), false, 0, false);
+                ListViewItem item_index = formMain.listButtons.FindItemWithText(item.Index.ToString(), false, 0, false);
 
                 if (item_index != null)
                 {
@@ -607,7 +607,7 @@ namespace AlarmButtonMonitor.ViewModel
             ()
         {
             //Определяем 
-            ItemButton item = (ItemButton)BMButtons.GetButton(SelectItemIndex());
+            ItemButton item = BMButtons.GetButton(SelectItemIndex());
 
             bool is_auth = Monitor.Client.Status_auth;
             // Телефоны доступны всегда, мобильные устройства - только при авторизации
@@ -651,7 +651,7 @@ namespace AlarmButtonMonitor.ViewModel
         /// </summary>
         public void Menu_AddPhone()
         {
-            AppConfig Admin = (AppConfig)AppConfig.Instance();
+            AppConfig Admin = AppConfig.Instance();
 
             // Определяем доступен ли вообще этот инструмент
             if (Admin.ModemEnable == false & Admin.Modem2Enable == false)
@@ -679,7 +679,7 @@ namespace AlarmButtonMonitor.ViewModel
         /// </summary>
         public void Menu_Edit()
         {
-            ItemButton item = (ItemButton)BMButtons.GetButton(SelectItemIndex());
+            ItemButton item = BMButtons.GetButton(SelectItemIndex());
             if (item == null) return;
 
             //Для мобильного устройства требуется авторизация
@@ -694,7 +694,7 @@ namespace AlarmButtonMonitor.ViewModel
         /// </summary>
         public void Menu_EditPoint()
         {
-            ItemButton item = (ItemButton)BMButtons.GetButton(SelectItemIndex());
+            ItemButton item = BMButtons.GetButton(SelectItemIndex());
             if (item == null) return;
 
             //Если выбрано мобильное устройство
@@ -717,7 +717,7 @@ namespace AlarmButtonMonitor.ViewModel
             {
                 return;
             }
-            ItemButton item = (ItemButton)BMButtons.GetButton(index);
+            ItemButton item = BMButtons.GetButton(index);
 
             if (item == null)
             {
@@ -764,7 +764,7 @@ namespace AlarmButtonMonitor.ViewModel
             int intIndex = SelectItemIndex();
             if (intIndex <= 0) return;
 
-            ItemButton sitem = (ItemButton)BMButtons.GetButton(intIndex);
+            ItemButton sitem = BMButtons.GetButton(intIndex);
 
             // Проверяем активный ли объект в списке
             if (sitem == null) return;
@@ -780,7 +780,7 @@ namespace AlarmButtonMonitor.ViewModel
             if(frm.SelectIndex > 0)
             {
                 // Получаем новый объект из менеджера
-                ItemButton new_item_person = (ItemButton)BMButtons.GetButton(frm.SelectIndex);
+                ItemButton new_item_person = BMButtons.GetButton(frm.SelectIndex);
                 if ( new_item_person != null)
                 {
                     // Вносим новые данные в объект
@@ -804,7 +804,7 @@ namespace AlarmButtonMonitor.ViewModel
         {
             // Получаем доступ к активному объекту
             int intIndex = SelectItemIndex();
-            ItemButton sitem = (ItemButton)BMButtons.GetButton(intIndex);
+            ItemButton sitem = BMButtons.GetButton(intIndex);
 
             // Проверяем активный ли объект в списке
             if (sitem == null) return;

@@ -38,7 +38,7 @@ namespace AlarmButtonMonitor.ViewModel
 
             int button_ind = this.buttonSelected.Index;
 
-            this.currentPoint = (PointTime)this.buttonasManager.GetPointTime(button_ind);
+            this.currentPoint = this.buttonasManager.GetPointTime(button_ind);
 
             this.minutes_interval = this.currentPoint.Interval;
 

@@ -1,0 +1,6 @@
+namespace AlarmButtonMonitor.Buttons
+{
+    public class ItemAlarmPhone
+    {
+    }
+}

@@ -211,7 +211,7 @@ namespace AlarmButtonMonitor.CallbackAPI
         /// Запустить событие
         /// </summary>
         /// <param name="e"></param>
-        private void RaiseEvent2(ItemClientApi e)
+        private void RaiseClientDisconnected(ItemClientApi e)
         {
             Task.Factory.StartNew(() =>
             {
@@ -494,7 +494,7 @@ namespace AlarmButtonMonitor.CallbackAPI
                 ItemClientApi q = Clients.Find(f => f.SocketID.Equals(e.ClientID));
 
                 if (q != null && q.Auth)
-                    RaiseEvent2(q);
+                    RaiseClientDisconnected(q);
                 // Удаляем клиента
                 Clients.RemoveAll(F => F.SocketID.Equals(e.ClientID));
             }

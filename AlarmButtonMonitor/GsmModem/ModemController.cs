@@ -14,10 +14,10 @@ namespace AlarmButtonMonitor.GsmModem
         Terminal _Alarm;
         Terminal _Point;
         IModemStateContext _stateAlarm;
-        IModemStateContext _stateGprs;
+        IModemStateContext _statePoint;
 
         bool _enableAlarm;
-        bool _enableGprs;
+        bool _enablePoint;
 
         KeySet<string> _callPhones;
         KeySet<string> _messagePhones;
@@ -32,7 +32,7 @@ namespace AlarmButtonMonitor.GsmModem
             _stateAlarm = new ModemStateContext();
 
             _Point = new Terminal();
-            _stateGprs = new ModemStateContext();
+            _statePoint = new ModemStateContext();
 
             _callPhones = new KeySet<string>(time, true);
             _messagePhones = new KeySet<string>(time, true);
@@ -52,8 +52,8 @@ namespace AlarmButtonMonitor.GsmModem
             this._stateAlarm.OnConnected += (s, m) => this.OnChangeState?.Invoke(this, new ModemStateEventArg(1, true));
             this._stateAlarm.OnDisconnected += (s, m) => this.OnChangeState?.Invoke(this, new ModemStateEventArg(1, false));
 
-            this._stateGprs.OnConnected += (s, m) => this.OnChangeState?.Invoke(this, new ModemStateEventArg(2, true));
-            this._stateGprs.OnDisconnected += (s, m) => this.OnChangeState?.Invoke(this, new ModemStateEventArg(2, false));
+            this._statePoint.OnConnected += (s, m) => this.OnChangeState?.Invoke(this, new ModemStateEventArg(2, true));
+            this._statePoint.OnDisconnected += (s, m) => this.OnChangeState?.Invoke(this, new ModemStateEventArg(2, false));
 
             _lifeTask = Task.Run(async () =>
             {
@@ -78,17 +78,17 @@ namespace AlarmButtonMonitor.GsmModem
                         }
                     }
 
-                    if (_enableGprs)
+                    if (_enablePoint)
                     {
                         var info = this._Point.Information;
                         switch (info.RegistrationStatus)
                         {
                             case CYSANIX.GSM.RegistrationType.Home:
                             case CYSANIX.GSM.RegistrationType.Roaming:
-                                _stateGprs.Connected();
+                                _statePoint.Connected();
                                 break;
                             default:
-                                _stateGprs.Disconnected();
+                                _statePoint.Disconnected();
                                 break;
                         }
                     }
@@ -121,7 +121,7 @@ namespace AlarmButtonMonitor.GsmModem
         {
             if (enable)
             {
-                if (!this._enableGprs || !this._Point.COMName.Equals(port) || this._Point.COMSpeed != speed)
+                if (!this._enablePoint || !this._Point.COMName.Equals(port) || this._Point.COMSpeed != speed)
                 {
                     this._Point.Setting(port, speed, true);
                 }
@@ -129,9 +129,9 @@ namespace AlarmButtonMonitor.GsmModem
             else
             {
                 this._Point.Stop(true);
-                this._stateGprs.Refresh();
+                this._statePoint.Refresh();
             }
-            this._enableGprs = enable;
+            this._enablePoint = enable;
         }
         public ModemInfo GetStatusModemAlarm()
         {

@@ -6,12 +6,12 @@ namespace AlarmButtonMonitor.Services
 {
     public class LongPollHandler : IFirstLoader
     {
-        private readonly LongPollServer httpServer;
+        private readonly LongPollServer pollServer;
         private readonly EventsManager eventsManager;
 
         public LongPollHandler(LongPollServer server, EventsManager manager)
         {
-            httpServer = server;
+            pollServer = server;
             eventsManager = manager;
 
             server.ClientConnected += OnClientConnected;

@@ -11,7 +11,7 @@ namespace AlarmButtonMonitor.ViewModel
 {
     public class ButtonSelect: MainModel
     {
-        private FormButtonSelect frmMain_;
+        private FormButtonSelect frmSelect_;
 
         private ButtonsManager _btnsManager;
 
@@ -25,7 +25,7 @@ namespace AlarmButtonMonitor.ViewModel
 
         public ButtonSelect(FormButtonSelect frm, int index) : base(frm)
         {
-            frmMain_ = frm;
+            frmSelect_ = frm;
             _btnsManager = Monitor.MButtons;
             Index = index;
         }
@@ -57,9 +57,9 @@ namespace AlarmButtonMonitor.ViewModel
         {
             try
             {
-                if (frmMain_.listButtons.SelectedItems.Count == 1)
+                if (frmSelect_.listButtons.SelectedItems.Count == 1)
                 {
-                    return int.Parse(frmMain_.listButtons.SelectedItems[0].SubItems[0].Text);
+                    return int.Parse(frmSelect_.listButtons.SelectedItems[0].SubItems[0].Text);
                 }
             }
             catch 
@@ -109,18 +109,18 @@ namespace AlarmButtonMonitor.ViewModel
                 }
             }
 
-            SynchronizedInvoke(frmMain_.listButtons, () =>
+            SynchronizedInvoke(frmSelect_.listButtons, () =>
             {
-                frmMain_.listButtons.BeginUpdate();
-                frmMain_.listButtons.Items.Clear();
+                frmSelect_.listButtons.BeginUpdate();
+                frmSelect_.listButtons.Items.Clear();
 
-                frmMain_.listButtons.Items.AddRange(items.ToArray());
+                frmSelect_.listButtons.Items.AddRange(items.ToArray());
 
-                frmMain_.listButtons.EndUpdate();
+                frmSelect_.listButtons.EndUpdate();
 
-                frmMain_.listButtons.Sort();
+                frmSelect_.listButtons.Sort();
 
-                frmMain_.listButtons.ListViewItemSorter = new ListViewItemComparer(SortColumn, frmMain_.listButtons.Sorting);
+                frmSelect_.listButtons.ListViewItemSorter = new ListViewItemComparer(SortColumn, frmSelect_.listButtons.Sorting);
 
                 int selected = SelectItemIndex();
 
@@ -128,11 +128,11 @@ namespace AlarmButtonMonitor.ViewModel
                 {
                     try
                     {
-                        var item = frmMain_.listButtons.FindItemWithText(selected.ToString(), false, 0, false);
+                        var item = frmSelect_.listButtons.FindItemWithText(selected.ToString(), false, 0, false);
 
                         if (item != null)
                         {
-                            frmMain_.listButtons.Items[item.Index].Selected = true;
+                            frmSelect_.listButtons.Items[item.Index].Selected = true;
                         }
                     }
                     catch
@@ -171,18 +171,18 @@ namespace AlarmButtonMonitor.ViewModel
                 items.Add(item);
             }
 
-            SynchronizedInvoke(frmMain_.listButtons, () =>
+            SynchronizedInvoke(frmSelect_.listButtons, () =>
             {
-                frmMain_.listButtons.BeginUpdate();
-                frmMain_.listButtons.Items.Clear();
+                frmSelect_.listButtons.BeginUpdate();
+                frmSelect_.listButtons.Items.Clear();
 
-                frmMain_.listButtons.Items.AddRange(items.ToArray());
+                frmSelect_.listButtons.Items.AddRange(items.ToArray());
 
-                frmMain_.listButtons.EndUpdate();
+                frmSelect_.listButtons.EndUpdate();
 
-                frmMain_.listButtons.Sort();
+                frmSelect_.listButtons.Sort();
 
-                frmMain_.listButtons.ListViewItemSorter = new ListViewItemComparer(SortColumn, frmMain_.listButtons.Sorting);
+                frmSelect_.listButtons.ListViewItemSorter = new ListViewItemComparer(SortColumn, frmSelect_.listButtons.Sorting);
 
                 int selected = SelectItemIndex();
 
@@ -190,11 +190,11 @@ namespace AlarmButtonMonitor.ViewModel
                 {
                     try
                     {
-                        var item= frmMain_.listButtons.FindItemWithText(selected.ToString(),false,0,false);
+                        var item= frmSelect_.listButtons.FindItemWithText(selected.ToString(),false,0,false);
 
                         if (item!=null)
                         {
-                            frmMain_.listButtons.Items[item.Index].Selected = true;
+                            frmSelect_.listButtons.Items[item.Index].Selected = true;
                         }
                     }
                     catch
@@ -209,23 +209,23 @@ namespace AlarmButtonMonitor.ViewModel
             if (e.Column != SortColumn && e.Column != -1)
             {
                 SortColumn = e.Column;
-                frmMain_.listButtons.Sorting = SortOrder.Ascending;
+                frmSelect_.listButtons.Sorting = SortOrder.Ascending;
             }
             else
             {
-                if (frmMain_.listButtons.Sorting == SortOrder.Ascending)
+                if (frmSelect_.listButtons.Sorting == SortOrder.Ascending)
                 {
-                    frmMain_.listButtons.Sorting = SortOrder.Descending;
+                    frmSelect_.listButtons.Sorting = SortOrder.Descending;
                 }
                 else
                 {
-                    frmMain_.listButtons.Sorting = SortOrder.Ascending;
+                    frmSelect_.listButtons.Sorting = SortOrder.Ascending;
                 }
             }
 
-            frmMain_.listButtons.Sort();
+            frmSelect_.listButtons.Sort();
 
-            this.frmMain_.listButtons.ListViewItemSorter = new ListViewItemComparer(e.Column, frmMain_.listButtons.Sorting);
+            this.frmSelect_.listButtons.ListViewItemSorter = new ListViewItemComparer(e.Column, frmSelect_.listButtons.Sorting);
         }
     }
 }

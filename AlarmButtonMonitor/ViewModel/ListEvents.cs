@@ -49,7 +49,7 @@ namespace AlarmButtonMonitor.ViewModel
 			}
 		}
 
-		private void EventsManager_EventNew(ItemAlarm e)
+		private void MAlarms_AlarmNew(ItemAlarm e)
 		{
 			string Text;
 			if (Setting.AppConfig.Instance().AlarmPush) {
@@ -256,7 +256,7 @@ namespace AlarmButtonMonitor.ViewModel
 
 		private void MAlarms_AlarmNewInvoke(ItemAlarm e)
 		{
-			ThreadSafeInvoke(() => EventsManager_EventNew(e));
+			ThreadSafeInvoke(() => MAlarms_AlarmNew(e));
 		}
 
 		private void MEvents_EventNewInvoke(ItemEvent e)

@@ -87,7 +87,7 @@ namespace AlarmButtonMonitor.ViewModel
         public void ListLoadObjects()
         {
             // Предыдущая загрузка не прерывается: её строки не попадут в список после этой
-            SetLoadObject_thread(new Thread(ReoladlistButtons_thread));
+            SetLoadObject_thread(new Thread(ReloadlistButtons_thread));
             GetLoadObject_thread().Start();
         }
 
@@ -227,7 +227,7 @@ namespace AlarmButtonMonitor.ViewModel
 
         }
 
-        public void ReoladlistButtons_thread()
+        public void ReloadlistButtons_thread()
         {
             // Список для отображения [Визуальный список]
             List<ListViewItem> listViewItems = new List<ListViewItem>();

@@ -14,7 +14,7 @@ namespace AlarmButtonMonitor.ViewModel
     public class ListReportStatus : MainModel
     {
         public bool CancleScroll { get; set; } = false;
-        private ReportStatusManager CManger { get; set; }
+        private ReportStatusManager CManager { get; set; }
         /// <summary>
         /// 檢索button 
         /// </summary>
@@ -24,9 +24,9 @@ namespace AlarmButtonMonitor.ViewModel
 
         public ListReportStatus(FormMain frm) : base(frm)
         {
-            CManger = Monitor.reportStatusManager;
+            CManager = Monitor.reportStatusManager;
             BManager = Monitor.MButtons;
-            CManger.OnReport += ReportTrigger;
+            CManager.OnReport += ReportTrigger;
             //首次載入在視窗的執行緒
             LoadReport();
         }
@@ -107,7 +107,7 @@ namespace AlarmButtonMonitor.ViewModel
                 button = BManager.GetButton(index);
                 CheckBox(false);
             }
-            var reports = (CManger.Reports).ToArray();
+            var reports = CManager.Reports.ToArray();
             for (var j = 0; j < reports.Length; j++)
             {
                 var a = reports[j];

@@ -18,14 +18,14 @@ namespace AlarmButtonMonitor.ViewModel
         private ItemButton buttonSelected;
         private PointTime currentPoint;
 
-        private ButtonsManager buttonasManager;
+        private ButtonsManager buttonsManager;
 
         private int minutes_interval = -1;
 
         public PointTimeModel(View frm) : base(frm)
         {
             this.form = frm;
-            this.buttonasManager = this.Monitor.MButtons;
+            this.buttonsManager = this.Monitor.MButtons;
         }
 
         /// <summary>
@@ -34,11 +34,11 @@ namespace AlarmButtonMonitor.ViewModel
         /// <param name="index">The row to load from the parent control.</param>
         public void LoadData(int index)
         {
-            this.buttonSelected = this.buttonasManager.Buttons.FirstOrDefault(e => e.Index == index);
+            this.buttonSelected = this.buttonsManager.Buttons.FirstOrDefault(e => e.Index == index);
 
             int button_ind = this.buttonSelected.Index;
 
-            this.currentPoint = this.buttonasManager.GetPointTime(button_ind);
+            this.currentPoint = this.buttonsManager.GetPointTime(button_ind);
 
             this.minutes_interval = this.currentPoint.Interval;
 
@@ -270,7 +270,7 @@ namespace AlarmButtonMonitor.ViewModel
             }
 
             //save the changes
-            if (this.buttonasManager.EditPointTime(newPoint))
+            if (this.buttonsManager.EditPointTime(newPoint))
             {
                 //update data point
                 Utils.CopyObjectData(newPoint, this.currentPoint);

@@ -18,7 +18,7 @@ namespace AlarmButtonMonitor.Buttons
         public string DeviceID
         {
             get => ButtonID;
-            set => (ButtonID) = (value);
+            set => ButtonID = value;
         }
 
         public string ButtonID { get; set; } = string.Empty;
@@ -50,8 +50,6 @@ namespace AlarmButtonMonitor.Buttons
 
         public ItemButton()
         {
-            #region нормально
-
             ButtonID = string.Empty;
             Enabled = true;
             Index = -1;
@@ -65,15 +63,11 @@ namespace AlarmButtonMonitor.Buttons
             Number = string.Empty;
             IsMobileApp = true;
             FirstCheck = true;
-
-            #endregion
         }
 
         public ItemButton(string devid, bool enab, string num, string zn,
             string nm, string city, string ads, bool send)
         {
-
-            #region нормально
 
             ButtonID = devid;
             Enabled = enab;
@@ -89,8 +83,6 @@ namespace AlarmButtonMonitor.Buttons
             LastCheck = DateTime.Now;
             IsMobileApp = true;
             FirstCheck = true;
-
-            #endregion
         }
 
         public static ItemButton build(DataButton value)

@@ -195,14 +195,11 @@ namespace AlarmButtonMonitor.ViewModel
 		{
 			string[] _DateTime;
 			ListViewItem _E;
-			DateTime _Time;
-			KnowEventsType _CType;
 
-			_Time = e.Time;
-			_DateTime = _Time.ToString().Split(' ');
+			_DateTime = e.Time.ToString().Split(' ');
 			_E = new ListViewItem(new string[] { e.Index.ToString(), _DateTime[0], _DateTime[1], e.Description, e.ObjectName });
 
-			switch (_CType = e.Type) {
+			switch (e.Type) {
 				case KnowEventsType.Alarm :
 					_E.ForeColor = EventColor.Alarm;
 					_E.BackColor = EventColor.Alarm_bg;
@@ -230,7 +227,7 @@ namespace AlarmButtonMonitor.ViewModel
 			}
 
 			formMain.listEvents.BeginUpdate();
-			formMain.listEvents.Items.Add((_E));
+			formMain.listEvents.Items.Add(_E);
 
 			if (!CancleScroll) {
 				formMain.listEvents.EnsureVisible(formMain.listEvents.Items.Count - 1);

@@ -60,12 +60,12 @@ namespace AlarmButtonMonitor
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static int DifferenceSeconds(DateTime time_now, DateTime time_last)
         {
-            return (int)((time_now.Ticks - time_last.Ticks) / 10000000);
+            return (int)((time_now.Ticks - time_last.Ticks) / TimeSpan.TicksPerSecond);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static int DifferenceSeconds(this DateTime time_last)
         {
-            return (int)((DateTime.Now.Ticks - time_last.Ticks) / 10000000);
+            return (int)((DateTime.Now.Ticks - time_last.Ticks) / TimeSpan.TicksPerSecond);
         }
 
         /// <summary>

@@ -95,17 +95,17 @@ namespace AlarmButtonMonitor.ViewModel
             //全部列出
             if (only == false)
             {
-                CheckBox(false);
+                SelectVisible(false);
             }
             //未選擇
             else if (index <= 0)
             {
-                CheckBox(true);
+                SelectVisible(true);
             }
             else
             {
                 button = BManager.GetButton(index);
-                CheckBox(false);
+                SelectVisible(false);
             }
             var reports = CManager.Reports.ToArray();
             for (var j = 0; j < reports.Length; j++)
@@ -153,7 +153,7 @@ namespace AlarmButtonMonitor.ViewModel
                  formMain.listReports.EndUpdate();
              });
         }
-        private void CheckBox(bool e)
+        private void SelectVisible(bool e)
         {
             var a = base.formMain.lbReportObjectSelect;
             MainModel.SynchronizedInvoke(a,

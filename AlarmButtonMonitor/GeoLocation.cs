@@ -9,7 +9,6 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GeoLocation(string lat, string lon) : this()
         {
-            InitializeRuntime();
             Latitude = lat;
             Longitude = lon;
         }
@@ -17,10 +16,9 @@ namespace AlarmButtonMonitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GeoLocation(string location) : this()
         {
-            InitializeRuntime();
             string[] array = location.Split(new string[]
             {
-                (string)GetString(17866)
+                GetString(17866)
             }, StringSplitOptions.RemoveEmptyEntries);
             if (array.Length != 2)
             {
@@ -38,7 +36,7 @@ namespace AlarmButtonMonitor
             string result;
             if (!this.IsEmpty)
             {
-                result = string.Concat(this.Latitude, (string)GetString(17866), this.Longitude);
+                result = string.Concat(this.Latitude, GetString(17866), this.Longitude);
             }
             else
             {
@@ -52,7 +50,7 @@ namespace AlarmButtonMonitor
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return new GeoLocation((string)GetString(17856), (string)GetString(17856));
+                return new GeoLocation(GetString(17856), GetString(17856));
             }
         }
 
@@ -94,15 +92,9 @@ namespace AlarmButtonMonitor
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetString(int e)
+        internal static string GetString(int e)
         {
-            return StringStore.Resources.Get(e);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InitializeRuntime()
-        {
-            RuntimeGuard.Startup.Initialize();
+            return Strings.Get(e);
         }
 
         private string latitude;

@@ -14,7 +14,7 @@ namespace AlarmButtonMonitor.ViewModel
     public class ListReportStatus : MainModel
     {
         public bool CancleScroll { get; set; } = false;
-        private ReportStatusManager CManger { get; set; }
+        private ReportStatusManager CManager { get; set; }
         /// <summary>
         /// 檢索button 
         /// </summary>
@@ -24,9 +24,9 @@ namespace AlarmButtonMonitor.ViewModel
 
         public ListReportStatus(FormMain frm) : base(frm)
         {
-            CManger = Monitor.reportStatusManager;
+            CManager = Monitor.reportStatusManager;
             BManager = Monitor.MButtons;
-            CManger.OnReport += ReportTrigger;
+            CManager.OnReport += ReportTrigger;
             //首次載入在視窗的執行緒
             LoadReport();
         }
@@ -95,19 +95,19 @@ namespace AlarmButtonMonitor.ViewModel
             //全部列出
             if (only == false)
             {
-                CheckBox(false);
+                SelectVisible(false);
             }
             //未選擇
             else if (index <= 0)
             {
-                CheckBox(true);
+                SelectVisible(true);
             }
             else
             {
                 button = BManager.GetButton(index);
-                CheckBox(false);
+                SelectVisible(false);
             }
-            var reports = (CManger.Reports).ToArray();
+            var reports = CManager.Reports.ToArray();
             for (var j = 0; j < reports.Length; j++)
             {
                 var a = reports[j];
@@ -153,7 +153,7 @@ namespace AlarmButtonMonitor.ViewModel
                  formMain.listReports.EndUpdate();
              });
         }
-        private void CheckBox(bool e)
+        private void SelectVisible(bool e)
         {
             var a = base.formMain.lbReportObjectSelect;
             MainModel.SynchronizedInvoke(a,

@@ -4,7 +4,7 @@ using AlarmButtonMonitor.Buttons;
 using AlarmButtonMonitor.Events;
 using AlarmButtonMonitor.ViewModel;
 
-namespace nR1LQAVYqT9V5uvHaQ
+namespace AlarmButtonMonitor.ViewModel
 {
     internal class PhoneAddModel : AlarmButtonMonitor.ViewModel.MainModel
     {
@@ -87,13 +87,6 @@ namespace nR1LQAVYqT9V5uvHaQ
 	}
 
 	[MethodImplAttribute(
-	    MethodImplOptions.NoInlining)]internal static void
-	    RunInitialization()
-	{
-	    bakDA9lC1Wj1Jpt10YC.oWtTj4lYE0Y1AYXclGa.accngbvzsI1ft();
-	}
-
-	[MethodImplAttribute(
 	    MethodImplOptions.NoInlining)]internal static System.String
 	    GetControlText(object control)
 	{
@@ -118,7 +111,7 @@ namespace nR1LQAVYqT9V5uvHaQ
 	    MethodImplOptions.NoInlining)]internal static string GetString(
 	    int id)
 	{
-	    return (string)IX7K0sl1rkMrm6OPNkZ.KokIb1l5IATnkn0JbgT.DOjBm3T0vQ(id);
+	    return Strings.Get(id);
 	}
 
 	[MethodImplAttribute(

@@ -65,7 +65,6 @@ internal partial class ItemPacketBuffer
 	(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public ItemPacketBuffer()
 	{
-		ItemPacketBuffer.Initialize();
 		packets =
 		new
 		System.Collections.Generic.List<EVBEBEX.Protocols.ItemMainPacket>();
@@ -257,17 +256,6 @@ internal partial class ItemPacketBuffer
 	[System.Runtime.CompilerServices.MethodImpl
 	(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	internal static void
-	Initialize()
-	{
-		Bootstrap
-		.
-		Bootstrapper
-		.WarmUp();
-	}
-
-	[System.Runtime.CompilerServices.MethodImpl
-	(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-	internal static void
 	ClearList(object e)
 	{
 		((System.Collections.Generic.List<EVBEBEX.Protocols.ItemMainPacket>)e).
@@ -300,7 +288,6 @@ internal partial class ItemPacketBuffer
 		(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public ItemSearchContext()
 		{
-			ItemSearchContext.InitializeContext();
 			FinishContextConstruction(this);
 		}
 
@@ -313,13 +300,6 @@ internal partial class ItemPacketBuffer
 			       (e) ==
 			       ItemSearchContext.GetItemIndexKey
 			       (SearchItem);
-		}
-
-		[System.Runtime.CompilerServices.MethodImpl
-		(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal static void InitializeContext()
-		{
-			Bootstrap.Bootstrapper.WarmUp();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl

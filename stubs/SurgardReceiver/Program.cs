@@ -1,4 +1,4 @@
-// Stands in for the central station's Surgard receiver: 008's TcpServer acknowledges and prints each record
+// Stands in for the central station's Surgard receiver: the protocols library's Surgard TcpServer acknowledges and prints each record
 using System;
 using EVBEBEX.Protocols.Surgard;
 

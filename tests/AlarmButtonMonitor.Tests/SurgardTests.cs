@@ -13,7 +13,7 @@ using static AlarmButtonMonitor.Tests.ProgramTests;
 
 namespace AlarmButtonMonitor.Tests
 {
-    // Alarms forwarded through the buffer and the Surgard client to 008's receiver on 127.0.0.1
+    // Alarms forwarded through the buffer and the Surgard client to the protocols library's receiver on 127.0.0.1
     [Collection("Program")]
     public class SurgardTests : IDisposable
     {

@@ -70,7 +70,7 @@ namespace AlarmButtonMonitor.ViewModel
         /// <param name="visible"></param>
         private void SelectVisible(bool visible)
         {
-            SynchronizedInvoke(formMain.lbAlarmObjectSelect, () => formMain.lbAlarmObjectSelect.Visible = visible);
+            SynchronizedInvoke(formMain, () => formMain.lbAlarmObjectSelect.Visible = visible);
         }
 
         /// <summary>

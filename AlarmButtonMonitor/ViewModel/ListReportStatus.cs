@@ -156,7 +156,7 @@ namespace AlarmButtonMonitor.ViewModel
         private void SelectVisible(bool e)
         {
             var a = base.formMain.lbReportObjectSelect;
-            MainModel.SynchronizedInvoke(a,
+            MainModel.SynchronizedInvoke(base.formMain,
                     delegate
                     {
                         a.Visible = e;

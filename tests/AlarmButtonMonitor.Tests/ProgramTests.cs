@@ -159,6 +159,24 @@ namespace AlarmButtonMonitor.Tests
         }
 
         [Fact]
+        public void SelectButtonHintIsMadeOnTheMainWindowsThread()
+        {
+            var form = program.Form;
+            var tabs = (TabControl)typeof(FormMain).GetField("tabControl1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            // shown, with no button selected: "Выбранная кнопка" in the open alarms tab, then in the open reports tab, shows the hint
+            form.Invoke((Action)(() => { form.Show(); form.listButtons.SelectedItems.Clear(); tabs.SelectedIndex = 1; form.rdOnly.Checked = true; }));
+            bool shown = WaitFor(() => form.lbAlarmObjectSelect.Visible);
+            form.Invoke((Action)(() => { tabs.SelectedIndex = 2; form.rdReportOnly.Checked = true; }));
+            shown &= WaitFor(() => form.lbReportObjectSelect.Visible);
+            // a hint made on a pool thread takes every later load to that thread, which runs no messages
+            var madeElsewhere = (bool[])form.Invoke((Func<bool[]>)(() => new[] { form.lbAlarmObjectSelect.InvokeRequired, form.lbReportObjectSelect.InvokeRequired }));
+            form.Invoke((Action)(() => { form.rdAll.Checked = true; form.rdReportAll.Checked = true; tabs.SelectedIndex = 0; form.Hide(); }));
+
+            Assert.True(shown);
+            Assert.Equal(new[] { false, false }, madeElsewhere);
+        }
+
+        [Fact]
         public void StoredAlarmsAndReportsAreListedAtStart()
         {
             AlarmMonitor.Instance.MAlarms.Add(new ItemAlarm { DeviceID = "0F0F0F0F0F" });

@@ -417,7 +417,9 @@ namespace AlarmButtonMonitor.CallbackAPI
         private void _server_ReceiveMessage(object sender, ReceiveServerArgs e)
         {
             // Ищем подключение
-            ItemClientApi itemClient = Clients.Find(x => x.SocketID.Equals(e.ClientID));
+            ItemClientApi itemClient;
+            lock (Clients)
+                itemClient = Clients.Find(x => x.SocketID.Equals(e.ClientID));
 
             // Подключения нет ?
             if (itemClient == null)

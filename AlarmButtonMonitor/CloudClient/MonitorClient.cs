@@ -237,7 +237,7 @@ namespace AlarmButtonMonitor.CloudClient
             for (int i = 0; i < messages.Length; i++)
             {
                 string msg = PacketHelper.PacketDecrypt(messages[i]);
-                if (string.IsNullOrWhiteSpace(msg)) return;
+                if (string.IsNullOrWhiteSpace(msg)) continue;
 
                 PacketServer packets = PacketHelper.DeserializeData(msg);
                 if (packets == null) continue;

@@ -198,7 +198,7 @@ namespace AlarmButtonMonitor.Events
             }
             else
             {
-                return string.Format(name + ": {0}", button_id);
+                return string.Format("{0}: {1}", name, button_id);
             }
         }
 
@@ -210,7 +210,7 @@ namespace AlarmButtonMonitor.Events
             }
             else
             {
-                return string.Format(name + " ({0})", phone);
+                return string.Format("{0} ({1})", name, phone);
             }
         }
     }

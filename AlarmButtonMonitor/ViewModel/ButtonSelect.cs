@@ -111,6 +111,8 @@ namespace AlarmButtonMonitor.ViewModel
 
             SynchronizedInvoke(frmSelect_.listButtons, () =>
             {
+                int selected = SelectItemIndex();
+
                 frmSelect_.listButtons.BeginUpdate();
                 frmSelect_.listButtons.Items.Clear();
 
@@ -121,8 +123,6 @@ namespace AlarmButtonMonitor.ViewModel
                 frmSelect_.listButtons.Sort();
 
                 frmSelect_.listButtons.ListViewItemSorter = new ListViewItemComparer(SortColumn, frmSelect_.listButtons.Sorting);
-
-                int selected = SelectItemIndex();
 
                 if (selected > 0)
                 {
@@ -173,6 +173,8 @@ namespace AlarmButtonMonitor.ViewModel
 
             SynchronizedInvoke(frmSelect_.listButtons, () =>
             {
+                int selected = SelectItemIndex();
+
                 frmSelect_.listButtons.BeginUpdate();
                 frmSelect_.listButtons.Items.Clear();
 
@@ -183,8 +185,6 @@ namespace AlarmButtonMonitor.ViewModel
                 frmSelect_.listButtons.Sort();
 
                 frmSelect_.listButtons.ListViewItemSorter = new ListViewItemComparer(SortColumn, frmSelect_.listButtons.Sorting);
-
-                int selected = SelectItemIndex();
 
                 if (selected > 0)
                 {

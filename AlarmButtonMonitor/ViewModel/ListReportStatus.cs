@@ -81,13 +81,14 @@ namespace AlarmButtonMonitor.ViewModel
             var index = SelectButtonIndex();
             ListTask?.Cancel();
             ListTask = new System.Threading.CancellationTokenSource();
+            var token = ListTask.Token;
             Task.Run(() =>
              {
-                 LoadReport(index);
+                 LoadReport(index, token);
              },
-            ListTask.Token);
+            token);
         }
-        private void LoadReport(int index = -1)
+        private void LoadReport(int index = -1, System.Threading.CancellationToken token = default)
         {
             ItemButton button = null;
             List<ListViewItem> itemsr = new List<ListViewItem>();
@@ -143,6 +144,7 @@ namespace AlarmButtonMonitor.ViewModel
             /////畫方法
             MainModel.SynchronizedInvoke(formMain.listReports, delegate
              {
+                 if (token.IsCancellationRequested) return;
                  formMain.listReports.BeginUpdate();
                  formMain.listReports.Items.Clear();
                  formMain.listReports.Items.AddRange(itemsr.ToArray());

@@ -74,7 +74,7 @@ namespace AlarmButtonMonitor.Events
         public static ItemEvent PhoneEdit(string phone, string name)
         {
             var new_phone = ParseNamePhone(phone, name);
-            return new ItemEvent(KnowEventsType.Default, DateTime.Now, "Редактирование номера», «Удаление кнопки", new_phone);
+            return new ItemEvent(KnowEventsType.Default, DateTime.Now, "Редактирование номера", new_phone);
         }
 
         public static ItemEvent ButtonDelete(string button_id, string name)
@@ -121,7 +121,7 @@ namespace AlarmButtonMonitor.Events
         public static ItemEvent PointCall(string phone, string name)
         {
             var new_phone = ParseNamePhone(phone, name);
-            return new ItemEvent(KnowEventsType.Point, DateTime.Now, "Звонок по контрольной точке», «Отправка SMS по контрольной точке", new_phone);
+            return new ItemEvent(KnowEventsType.Point, DateTime.Now, "Звонок по контрольной точке", new_phone);
         }
 
         public static ItemEvent PointSms(string phone, string name)

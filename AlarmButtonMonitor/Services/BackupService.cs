@@ -85,10 +85,10 @@ namespace AlarmButtonMonitor.Services
             try
             {
                 var writer = new XmlSerializer(typeof(BackupContainer));
-                var file = new StreamWriter(Utils.PathHelper.PathBackup + $@"/{time}" + ".backup");
-
-                writer.Serialize(file, inf);
-                file.Close();
+                using (var file = new StreamWriter(Utils.PathHelper.PathBackup + $@"/{time}" + ".backup"))
+                {
+                    writer.Serialize(file, inf);
+                }
                 return true;
             }
             catch
@@ -104,11 +104,10 @@ namespace AlarmButtonMonitor.Services
                 if (File.Exists(file))
                 {
                     var reader = new XmlSerializer(typeof(BackupContainer));
-                    var file_s = new StreamReader(file);
-                    var info = reader.Deserialize(file_s) as BackupContainer;                    
-                    file_s.Close();
-
-                    return info;
+                    using (var file_s = new StreamReader(file))
+                    {
+                        return reader.Deserialize(file_s) as BackupContainer;
+                    }
                 }
             }
             catch

@@ -155,19 +155,9 @@ namespace AlarmButtonMonitor.ViewModel
                 ItemButton itembutton = buttons[i];
 
                 // Проверяем параметры отображения
-                if (itembutton.Enabled == true)
+                if (ItemActiveVisible(itembutton) == false)
                 {
-                    if (formMain.menushowactItem.Checked == false)
-                    {
-                        continue;
-                    }
-                }
-                else
-                {
-                    if (formMain.menushownoactItem.Checked == false)
-                    {
-                        continue;
-                    }
+                    continue;
                 }
 
                 if (itembutton.ButtonID.ToUpperInvariant().Contains(e) == true
@@ -191,6 +181,7 @@ namespace AlarmButtonMonitor.ViewModel
             MainModel.SynchronizedInvoke(formMain.listButtons, () =>
             {
                 if (GetLoadObject_thread() != current) return;
+                int index = SelectItemIndex();
                 formMain.listButtons.BeginUpdate();
                 ////Очищаем список перед использованием
                 formMain.listButtons.Items.Clear();
@@ -207,7 +198,6 @@ namespace AlarmButtonMonitor.ViewModel
                 formMain.listButtons.EndUpdate();
 
                 // Восстанавливаем выделение
-                int index = SelectItemIndex();
                 if (index > 0)
                 {
                     try
@@ -268,6 +258,7 @@ namespace AlarmButtonMonitor.ViewModel
             {
                 // Отображаем данные, если загрузку не сменила более новая
                 if (GetLoadObject_thread() != current) return;
+                int index = SelectItemIndex();
                 formMain.listButtons.BeginUpdate();
 
                 ////Очищаем список перед использованием
@@ -283,7 +274,6 @@ namespace AlarmButtonMonitor.ViewModel
                 formMain.listButtons.EndUpdate();
 
                 // Восстанавливаем выделение
-                int index = SelectItemIndex();
                 if (index > 0)
                 {
                     try
@@ -468,20 +458,10 @@ namespace AlarmButtonMonitor.ViewModel
         {
             ListViewItem item1;
 
-            // Проверяем параметры отображения
-            if (item.Enabled == true)
+            // Проверяем параметры отображения и поиска
+            if (ItemActiveVisible(item) == false || ItemSearch(item) == false)
             {
-                if (formMain.menushowactItem.Checked == false)
-                {
-                    return;
-                }
-            }
-            else
-            {
-                if (formMain.menushownoactItem.Checked == false)
-                {
-                    return;
-                }
+                return;
             }
 
 
@@ -687,6 +667,7 @@ namespace AlarmButtonMonitor.ViewModel
 
             FormButtonEdit ct = new FormButtonEdit(item.Index);
             ct.ShowDialog();
+            ct.Dispose();
         }
 
         /// <summary>

@@ -57,6 +57,10 @@ namespace AlarmButtonMonitor.ViewModel
                 }
             }
             var b = m ?? BManager.GetPhone(e.Phone);
+            if (b != null && !b.PointReport)
+            {
+                return;
+            }
             string name;
             if (b == null || string.IsNullOrWhiteSpace(b.Name))
             {

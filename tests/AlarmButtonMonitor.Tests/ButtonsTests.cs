@@ -234,7 +234,7 @@ namespace AlarmButtonMonitor.Tests
             }
             Thread.Sleep(500);
             Assert.Equal(new[] { "Слива" }, names());
-            form.Invoke((Action)(() => reset.PerformClick()));
+            form.Invoke((Action)(() => form.txtSearchObject.Text = ""));
         }
 
         [Fact]

@@ -181,6 +181,7 @@ namespace EVBEBEX.Protocols
                 {
                 }
             }
+            serialPort.Dispose();
             output.Sort();
             return output;
         }

@@ -31,6 +31,7 @@ namespace EVBEBEX.Protocols
             ObjectNumber = object_number;
             SocketID = socket_id;
             IPAddress = ip_address;
+            RemotePort = port;
             TimeActive = DateTime.Now;
         }
     }

@@ -71,7 +71,9 @@ namespace EVBEBEX.Protocols
 
         internal void ResetSessionConnection(string connection_number)
         {
-            var copySessions = Sessions.ToArray();
+            ItemSession[] copySessions;
+            lock (Sessions)
+                copySessions = Sessions.ToArray();
             foreach (var item in copySessions)
             {
                 if (item.ObjectNumber.Equals(connection_number))
@@ -113,7 +115,7 @@ namespace EVBEBEX.Protocols
         {
             IReadOnlyList<ItemSession> result;
             lock (Sessions)
-                result = Sessions.AsReadOnly();
+                result = Sessions.ToArray();
             return result;
         }
 

@@ -334,12 +334,12 @@ namespace EVBEBEX.Protocols.BaseClasses
             int bytesCount = 0;
 
             sp = (SerialPort)sender;
-            bytesCount = sp.BytesToRead;
 
             try
             {
+                bytesCount = sp.BytesToRead;
                 byte[] buff = new byte[bytesCount];
-                sp.Read(buff, 0, bytesCount);
+                Array.Resize(ref buff, sp.Read(buff, 0, bytesCount));
                 CallDataStream(new DataStreamArgs(buff, DataStreamType.Read));
                 ByteBuffAdd(buff);
                 ProcessReceivedBytes(buff);

@@ -20,6 +20,7 @@ namespace EVBEBEX.Protocols.CerberIP
             MessageKind messageKind = PacketParser.ClassifyMessage(raw);
             if (messageKind == MessageKind.None)
                 throw new ArgumentException(LookupText(890));
+            SetKind(messageKind);
 
             if (messageKind != MessageKind.Main && messageKind != MessageKind.Answer)
                 return;

@@ -18,7 +18,7 @@ namespace EVBEBEX.Protocols.Kondor
 
         public PacketStructure(byte[] value)
         {
-            if (!value[0].Equals((byte)0x23) && !value[1].Equals((byte)0))
+            if (!value[0].Equals((byte)0x23) || !value[1].Equals((byte)0))
             {
                 throw new ArgumentException("Invalid packet format");
             }

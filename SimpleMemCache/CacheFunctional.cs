@@ -18,7 +18,10 @@ namespace SimpleMemCache
 
         protected override void AutoRemove()
         {
-            foreach (var row in cache.ToArray())
+            CacheContainer<T>[] rows;
+            lock (locker)
+                rows = cache.ToArray();
+            foreach (var row in rows)
             {
                 if (!timeServices.CheckAlive(row.Time, LifeTime))
                     lock (locker)
@@ -106,7 +109,7 @@ namespace SimpleMemCache
             lock (locker)
             {
                 var now = timeServices.GetNow();
-                var row = cache.Find(o => o.Data.Equals(value));
+                var row = cache.Find(o => Equals(o.Data, value));
                 if (row != null)
                     row.Time = now;
                 else
@@ -136,7 +139,7 @@ namespace SimpleMemCache
         {
             lock (locker)
             {
-                return cache.RemoveAll(o => o.Data.Equals(value)) > 0;
+                return cache.RemoveAll(o => Equals(o.Data, value)) > 0;
             }
         }
     }

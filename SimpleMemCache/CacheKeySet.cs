@@ -19,8 +19,11 @@ namespace SimpleMemCache
         public IEnumerable<T> GetCollection()
         {
             List<T> result = new List<T>(cache.Count);
+            KeyValuePair<T, DateTime>[] rows;
+            lock (locker)
+                rows = cache.ToArray();
 
-            foreach (var row in cache.ToArray())
+            foreach (var row in rows)
             {
                 if (timeServices.CheckAlive(row.Value, LifeTime))
                     result.Add(row.Key);
@@ -38,7 +41,10 @@ namespace SimpleMemCache
 
         protected override void AutoRemove()
         {
-            foreach (var row in cache.ToArray())
+            KeyValuePair<T, DateTime>[] rows;
+            lock (locker)
+                rows = cache.ToArray();
+            foreach (var row in rows)
             {
                 if (!timeServices.CheckAlive(row.Value, LifeTime))
                     lock (locker)

@@ -19,7 +19,10 @@ namespace SimpleMemCache
 
         protected override void AutoRemove()
         {
-            foreach (var row in cache.ToArray())
+            KeyValuePair<TKey, CacheContainer<TValue>>[] rows;
+            lock (locker)
+                rows = cache.ToArray();
+            foreach (var row in rows)
             {
                 if (!timeServices.CheckAlive(row.Value.Time, LifeTime))
                     lock (locker)
@@ -36,8 +39,11 @@ namespace SimpleMemCache
         public IEnumerable<TValue> GetCollection()
         {
             List<TValue> result = new List<TValue>(cache.Count);
+            KeyValuePair<TKey, CacheContainer<TValue>>[] rows;
+            lock (locker)
+                rows = cache.ToArray();
 
-            foreach (var row in cache.ToArray())
+            foreach (var row in rows)
             {
                 if (timeServices.CheckAlive(row.Value.Time, LifeTime))
                     result.Add(row.Value.Data);

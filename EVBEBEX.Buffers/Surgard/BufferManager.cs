@@ -55,7 +55,9 @@ namespace EVBEBEX.Buffers.Surgard
                 {
                     Queue.RemoveAll(o => o.IsSendSuccess == true);
                 }
-                var list = Queue.ToArray();
+                BufferData[] list;
+                lock (Queue)
+                    list = Queue.ToArray();
                 foreach (var evnt in list)
                 {
                     //滞留时间越限
@@ -109,7 +111,9 @@ namespace EVBEBEX.Buffers.Surgard
         //获取可以发送的数据
         public BufferData GetToSend()
         {
-            var list = Queue.ToArray();
+            BufferData[] list;
+            lock (Queue)
+                list = Queue.ToArray();
             foreach (var evnt in list)
             {
                 //未发送成功；或者未超过滞留时间

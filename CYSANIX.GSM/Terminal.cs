@@ -465,15 +465,16 @@ namespace CYSANIX.GSM
         {
             //получение набора байтов
             SerialPort serial = (SerialPort)sender;
-            int i = serial.BytesToRead;
-            byte[] buffer = new byte[i];
+            byte[] buffer;
             try
             {
-                serial.Read(buffer, 0, i);
+                int i = serial.BytesToRead;
+                buffer = new byte[i];
+                Array.Resize(ref buffer, serial.Read(buffer, 0, i));
             }
             catch
             {
-
+                return;
             }
             Receive(buffer);
         }

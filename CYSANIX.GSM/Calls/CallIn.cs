@@ -19,7 +19,8 @@ namespace CYSANIX.GSM.Calls
             Phone = str[0].Replace("\"", "").Replace("+", "").Trim();
             int te = (int)CallInPhoneType.None;
             
-            int.TryParse(str[1].Replace("\"", "").Trim(), out te);
+            if (!int.TryParse(str[1].Replace("\"", "").Trim(), out te))
+                te = (int)CallInPhoneType.None;
             PhoneType = (CallInPhoneType)te;
         }
 

@@ -38,7 +38,9 @@ namespace CYSANIX.GSM.Data
 
 		public ItemCommand GetCommand()
 		{
-			ItemCommand[] cArr = ListCommands.ToArray();
+			ItemCommand[] cArr;
+			lock (ListCommands)
+				cArr = ListCommands.ToArray();
 			foreach (ItemCommand item in cArr)
 			{
 				if (item.Completed)

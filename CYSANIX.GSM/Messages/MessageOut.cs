@@ -58,7 +58,7 @@ namespace CYSANIX.GSM.Messages
         /// <returns>Идентификатор коменды</returns>
         private string GetSMSRefID()
         {
-            int val = ReferenceIndToSMS++;
+            int val = ReferenceIndToSMS;
             string val16 = val.ToString("X2");
             if (ReferenceIndToSMS < 255)
             {

@@ -48,7 +48,7 @@ namespace AlarmButtonMonitorClient
             o.Cancel = true;
 
             var result = await this.ShowMessageAsync("", "", MessageDialogStyle.AffirmativeAndNegativeAndSingleAuxiliary,
-                new MetroDialogSettings() {NegativeButtonText = "No", AffirmativeButtonText = "Yes", FirstAuxiliaryButtonText= "No", ColorScheme = MetroDialogOptions.ColorScheme});
+                new MetroDialogSettings() {NegativeButtonText = "No", AffirmativeButtonText = "Yes", FirstAuxiliaryButtonText= "Minimize to tray", ColorScheme = MetroDialogOptions.ColorScheme});
 
             switch (result)
             {

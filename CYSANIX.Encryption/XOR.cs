@@ -35,6 +35,7 @@ namespace CYSANIX.Encryption
                 return value;
             }
 
+            value = (byte[])value.Clone();
             var currentByteKeyIndex = 0;
             for (var i = 0; i < value.Length; i++)
             {
@@ -78,6 +79,7 @@ namespace CYSANIX.Encryption
                 return value;
             }
 
+            value = (byte[])value.Clone();
             var currentByteKeyIndex = 0;
             for (var i = 0; i < value.Length; i++)
             {

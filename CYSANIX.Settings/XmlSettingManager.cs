@@ -38,11 +38,10 @@ namespace CYSANIX.Settings
 		{
 			XmlSerializer serializer = new XmlSerializer(value.GetType());
 
-			TextWriter textWriter = new StreamWriter($"{Path}\\{file_name}.xml");
-
-			serializer.Serialize(textWriter, value);
-
-			textWriter.Close();
+			using (TextWriter textWriter = new StreamWriter($"{Path}\\{file_name}.xml"))
+			{
+				serializer.Serialize(textWriter, value);
+			}
 		}
 
 		/// <summary>

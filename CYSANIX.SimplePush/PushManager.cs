@@ -24,7 +24,11 @@ namespace CYSANIX.SimplePush
             {
                 var form = new PushForm(push);
                 var area = Screen.PrimaryScreen.WorkingArea;
-                form.Location = new Point(area.Right - form.Width, area.Bottom - form.Height * (shown.Count + 1));
+                // Нижнее свободное место
+                int slot = 1;
+                while (shown.Exists(o => o.Top == area.Bottom - form.Height * slot))
+                    slot++;
+                form.Location = new Point(area.Right - form.Width, area.Bottom - form.Height * slot);
                 shown.Add(form);
                 form.FormClosed += (s, e) => shown.Remove(form);
                 form.Show();

@@ -16,7 +16,7 @@ namespace SqlTableAssistant.SQLite
 
         public IDbConnection GetConnection()
         {
-            var connection = new SQLiteConnection(Config.ConnectionString);
+            var connection = new SQLiteConnection(Config.ConnectionString + ";Journal Mode=" + Config.JournalMode);
             connection.Open();
             return connection;
         }

@@ -24,9 +24,13 @@ namespace SqlTableAssistant.SQLite
         public void SetConfig(SQLiteConfig config)
         {
             Config = config;
-            // auto_vacuum takes effect only before the first table is created
-            using (var connection = GetConnection())
+            // auto_vacuum takes effect only before the first table is created and before the file is in WAL mode,
+            // so this connection opens without the journal mode that GetConnection gives
+            using (var connection = new SQLiteConnection(config.ConnectionString))
+            {
+                connection.Open();
                 connection.Execute("PRAGMA auto_vacuum = " + config.AutoVacuum + "; PRAGMA journal_mode = " + config.JournalMode);
+            }
         }
 
         public void InitTables(IEnumerable<SchemasTable> tables)
